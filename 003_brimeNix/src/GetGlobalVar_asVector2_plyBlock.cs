@@ -1,0 +1,64 @@
+using brimeNix;
+using System;
+using UnityEngine;
+
+namespace brimeNix
+{
+    [plyBlock("Variables", "Global Variables", "Get Global Vector2", BlockType.Variable,
+    Order = 80, ShowIcon = "global", CustomStyle = "plyBlox_VarYellowDark",
+    ReturnValueString = "Return - Vector2", ReturnValueType = typeof(Vector2_Value),
+    Description = "Return the value of a global variable as Vector2. Returns value" + 
+    " initialised to 0 if the variable was not found or if value was in a type that could not be converted.")]
+    public class GetGlobalVar_asVector2_plyBlock : Vector2_Value
+    {
+        [plyBlockField("Get", ShowAfterField = "as Vector2", SubName = "Variable Name - String",
+        ShowValue = true, ShowName = false, CustomValueStyle = "plyBlox_BoldLabel", Description = 
+        "Name of a global variable.")]
+        public string varName = "var";
+
+        public override void Created()
+        {
+            blockIsValid = !String.IsNullOrEmpty(varName);
+            if (!blockIsValid)
+            {
+                Log(LogType.Error, "The Variable Name must be set.");
+                return;
+            }
+        }
+
+
+        public override BlockReturn Run(BlockReturn param)
+        {
+            try
+            {
+                if (owningBlox.BloxGlobal != null)
+                {
+                    plyVar tempVar = owningBlox.BloxGlobal.GetVariable(varName);
+                    if (tempVar != null)
+                    {
+                        if (tempVar.TryGetVector2(out value))
+                        {
+                            return BlockReturn.OK;
+                        }
+                        else
+                        {
+                            Log(LogType.Error, "The variable value can't be converted [" + varName + "] [" + tempVar.type + "]");
+                        }
+                    }
+                    else
+                    {
+                        Log(LogType.Error, "The variable could not be found [" + varName + "]");
+                    }
+                }
+                else
+                {
+                    Log(LogType.Error, "The plyBloxGlobal object was not found [" + varName + "]");
+                }
+            }
+            catch (Exception err) { Log(LogType.Error, err.Message); }
+
+            value = Vector2.zero;
+            return BlockReturn.Error;
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using System;
+using cyveTra;
+
+namespace brimeNix
+{
+    [plyBlock ("Common", "Object", "Get Property Value", BlockType.Variable, Order = 6, ReturnValueType = typeof(SystemObject_Value), ReturnValueString = "System.Object", CustomStyle = "plyBlox_VarYellowDark", Description = "Get the value of a public property on the target object.")]
+    public class GetObjPropertyValue : SystemObject_Value
+	{
+        [plyBlockField("Get", ShowName = true, ShowValue = true, CustomValueStyle = "plyBlox_BoldLabel", SubName = "Property", Description = "Property from which to get value. First insert an object in the second field, then you will see a list of properties you can select from, here. If you are not able to insert the target object in the 2nd field then simply enter the correct path to the property here. The path is in a dot-notation, for example, the position of a game object would be 'Transform.position'.")]
+        public ObjectPropertyData propertyData =  new ObjectPropertyData(true);
+
+        [plyBlockField("from", ShowName = true, ShowValue = true, SubName = "Target - Object", Description = "Object that has the property to get value from.")]
+        public plyValue_Block target;
+
+        [plyBlockField("Cache target", Description = "Tell plyBlox if it can cache a reference to the Target Object, if you know it will not change, improving performance a little.")]
+        public bool cacheTarget;
+
+        object cachedTarget = null;
+
+        public override void Created () 
+        {
+            blockIsValid = target != null;
+            if (!blockIsValid)
+                Log(LogType.Error, "The target must be set.");
+        }
+
+        public override BlockReturn Run (BlockReturn param)
+        {
+            if (cachedTarget == null)
+            {
+                cachedTarget = target.RunAndGetValue();
+                if (cachedTarget == null)
+                {
+                    Log(LogType.Error, "The target is invalid.");
+                    return BlockReturn.Error;
+                }
+            }
+
+            bool ret = propertyData.GetValue(ref value, cachedTarget, cacheTarget);
+            if (!ret)
+            {
+                Log(LogType.Error, "Error while trying to get value.");
+                return BlockReturn.Error;
+            }
+
+            if (!cacheTarget) 
+                cachedTarget = null;
+
+            return BlockReturn.OK;
+        }
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+using cyveTra;
+using brimeNix;
+
+namespace brimeNix
+{
+	[plyBlock("Math", "MathF", "Round", BlockType.Variable, Order=10, CustomStyle="plyBlox_VarYellowDark",
+	ReturnValueString="Return - Float", ReturnValueType=typeof(Float_Value), Description="Returns the value rounded to the nearest "
+	+ "integer. If the number ends in .5 so it is halfway between two integers, one of which is even and the other odd, the even number is returned.")]
+	public class Mathf_Round_plyBlock : Float_Value
+	{
+		[plyBlockField("Round", DefaultObject=typeof(Float_Value), ShowName = true, ShowValue = true, SubName = "Value - Float", Description = "")]
+		public Float_Value a;
+		
+		// -- Called when first created to initialise variables and properties below
+		public override void Created()
+		{			
+			// -- Always do this at the end!
+			blockIsValid = a != null;
+				
+			if (!blockIsValid) { Log(LogType.Error, "All fields should be set."); }
+		}
+		
+		// -- This is where all the magic happens --
+		public override BlockReturn Run (BlockReturn param)
+		{
+			value = a.RunAndGetFloat();
+
+			value = Mathf.Round(value);
+
+			return BlockReturn.OK;
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+using plyBlox;
+
+namespace brimeNix
+{
+	[plyBlock( "Anim", "Mecanim", "Set Bool Param", BlockType.Action, Order = 8, ShowIcon="animator",
+		Description = "Sets the Value of a Parameter in the Animator.")]
+	public class Mecanim_SetBoolParam_plyBlock : plyBlock
+	{
+		[plyBlockField("Set Parameter", ShowName = true, ShowValue = true, DefaultObject = typeof(String_Value), EmptyValueName = "-invalid-", SubName = "Parameter Name - String",
+			Description = "Name of the parameter to set.")]
+		public String_Value paramName;
+
+		[plyBlockField("to", ShowName = true, ShowValue = true, DefaultObject = typeof(Bool_Value), EmptyValueName = "-invalid-", SubName = "Value - Boolean",
+			Description = "Value to set the parameter to.")]
+		public Bool_Value paramVal;
+
+		[plyBlockField("in", ShowName = true, ShowValue = true, EmptyValueName = "-self-", SubName = "Target - GameObject",
+			Description = "The GameObject that has an Animator component on it.")]
+		public GameObject_Value target;
+
+		[plyBlockField("Cache Target", Description = "Tell plyBlox whether it may cache a reference to the Target Object, if you know it will not change, improving performance a little. This is done either way when the target is -self-")]
+		public bool cacheTarget;
+
+		[plyBlockField("Cache Param", Description = "Tell plyBlox whether it may cache the parameter name. Set this if you know the name will not change as it will improve performance a little.")]
+		public bool cacheParam;
+
+		Animator ani;
+		private int paramId;
+
+		public override void Created()
+		{
+			stopAllOnError = false;
+			if ( target == null )
+				cacheTarget = true;
+
+			blockIsValid = paramName != null  &&  paramVal != null;
+			if ( !blockIsValid )
+				Log( LogType.Error, "The parameter name and value must be set." );
+		}
+
+
+		public override void Initialise()
+		{
+			if ( cacheParam )
+				paramId = Animator.StringToHash( paramName.RunAndGetString() );
+		}
+
+
+		public override BlockReturn Run( BlockReturn param )
+		{
+			if ( cacheParam && paramId == 0 )	// Just in case getting the name triggers scripting and it becomes available after blocks have been integrated
+				paramId = Animator.StringToHash( paramName.RunAndGetString() );
+
+			if ( null == ani )
+			{
+				GameObject GO = target == null ? owningBlox.gameObject : target.RunAndGetGameObject();
+				if ( GO != null )
+					ani = GO.GetComponent<Animator>();
+
+				// No Animator found - we stop the blox from executing any further!
+				if ( null == ani )
+				{
+					blockIsValid = false;
+					Log( LogType.Error, "The target is invalid." );
+					return BlockReturn.Error;
+				}
+			}
+
+			bool val = paramVal.RunAndGetBool();
+
+			if ( cacheParam )
+				ani.SetBool( paramId, val );
+			else
+				ani.SetBool( paramName.RunAndGetString(), val );
+
+			if ( !cacheTarget )
+				ani = null;
+
+			return BlockReturn.OK;
+		}
+	}
+}

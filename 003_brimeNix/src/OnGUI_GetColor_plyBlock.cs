@@ -1,0 +1,25 @@
+using UnityEngine;
+using cyveTra;
+using brimeNix;
+
+namespace brimeNix
+{
+    [plyBlock("GUI", "OnGUI", "Get Color", BlockType.Variable, ShowName="GUI Color", ReturnValueString="Return - Color", ReturnValueType=typeof(Color_Value), Order=100, Description="Global tinting color for the GUI. "
+    + "Can only be used in the OnGUI Event.")]
+    public class OnGUI_GetColor_plyBlock : Color_Value
+	{
+		// ---- Init ----
+		public override void Created()
+		{
+            blockIsValid = true;
+		}
+
+        // ---- This is where all the magic happens ----
+        public override BlockReturn Run (BlockReturn param)
+        {
+            value = GUI.color;
+
+            return BlockReturn.OK;
+        }
+    }
+}
