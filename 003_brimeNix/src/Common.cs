@@ -168,7 +168,7 @@ namespace brimeNix
             string s1 = val.RunAndGetString();
             string s2 = val2.RunAndGetString();
 
-            if (s != null && s1 != null && s1 != null)
+            if (s != null && s1 != null && s2 != null)
                value = s.Replace(s1, s2);
             else
                value = s;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using plyBlox;
+using brimeNix;
 
 namespace brimeNix
 {

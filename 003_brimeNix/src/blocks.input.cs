@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using plyBlox;
+using brimeNix;
 
 namespace brimeNix 
 {

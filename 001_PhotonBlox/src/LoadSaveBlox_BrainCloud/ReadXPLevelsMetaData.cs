@@ -1,6 +1,6 @@
 /*
- * Requests the list of experience levels and their rewards from brainCloud and passes the raw JSON
- * reply to the XP-level event. Nothing is cached locally, so handlers parse the reply themselves.
+ * Requests the list of experience levels and their rewards from brainCloud, keeps the levels in
+ * LoadSave.xpLevels and passes the raw JSON reply to the XP-level event.
  * When the player is not authenticated, only an error is logged and the block still returns Ok.
  */
 using UnityEngine;
@@ -37,6 +37,7 @@ namespace LoadSaveBlox_BrainCloud
 		
 		void OnSuccess(string response, object cbObject)
 		{
+			LoadSave.xpLevels = JsonMapper.ToObject<XPLevel[]>(JsonMapper.ToObject(response)["data"]["xp_levels"].ToJson());
 			EventHandler.XPLevelMetaData(response,cbObject);
 		}
 		

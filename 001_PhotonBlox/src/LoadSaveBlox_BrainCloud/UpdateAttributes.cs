@@ -3,6 +3,8 @@
  * owning event's temporary variables and then in the blox's local variables. Created marks the
  * block invalid and logs an error when no dictionary name field is set. Run logs an error when the
  * player is not authenticated, and always returns Ok.
+ * The dictionary is sent to brainCloud as the player's attributes; the reply reaches the success
+ * or error event.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -48,6 +50,7 @@ namespace LoadSaveBlox_BrainCloud
 					dict= owningEvent.GetTempVarValue(fieldName) as Dictionary<string,object>;
 				else if(owningBlox.LocalVariableDefined(fieldName)) 
 					dict=owningBlox.GetLocalVarValue(fieldName) as Dictionary<string,object>;
+				BrainCloudWrapper.GetBC().PlayerStateService.UpdateAttributes(LitJson.JsonMapper.ToJson(dict), false, EventHandler.Success, EventHandler.Error, null);
 			}
 			else
 				Log(LogType.Error, "You need to be Authenticated to BrainCloud before do this.");

@@ -228,7 +228,7 @@ namespace PhotonBlox
                     }
                     else
                     {
-                        spawned.Remove(prefabName);
+                        spawned.Remove(en.Current.Key);
                     }
                 }
 

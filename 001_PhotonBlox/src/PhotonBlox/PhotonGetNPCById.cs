@@ -1,6 +1,6 @@
 /*
- * Declares a value block with an Int_Value id field labelled with Id. Run returns param unchanged,
- * without reading id or setting value.
+ * Declares a value block with an Int_Value id field labelled with Id. Run sets value to the
+ * PhotonNPC registered under that id (null when there is none) and returns param unchanged.
  */
 using UnityEngine;
 using brimeNix;
@@ -16,6 +16,7 @@ namespace PhotonBlox
         
 				public override BlockReturn Run (BlockReturn param)
 				{
+						value = PhotonObject.FindById(id == null ? 0 : id.RunAndGetInt()) as PhotonNPC;
 						return param;
 				}
 		}

@@ -1,0 +1,21 @@
+/*
+ * Adds Shuffle to lists: puts the elements in a random order in place.
+ */
+using System.Collections.Generic;
+
+namespace RuneArena
+{
+	public static class ListExtensions
+	{
+		public static void Shuffle<T>(this List<T> list)
+		{
+			for (int i = list.Count - 1; i > 0; i--)
+			{
+				int j = UnityEngine.Random.Range(0, i + 1);
+				T tmp = list[i];
+				list[i] = list[j];
+				list[j] = tmp;
+			}
+		}
+	}
+}

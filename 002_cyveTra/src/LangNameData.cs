@@ -1,0 +1,10 @@
+using System;
+
+namespace cyveTra
+{
+	[Serializable]
+	public class LangNameData
+	{
+		public string name = "";
+	}
+}

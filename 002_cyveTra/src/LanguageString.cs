@@ -1,0 +1,6 @@
+namespace cyveTra
+{
+	public class LanguageString
+	{
+	}
+}

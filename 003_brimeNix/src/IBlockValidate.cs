@@ -1,0 +1,7 @@
+namespace brimeNix
+{
+	public interface IBlockValidate
+	{
+		bool IsValid();
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace brimeNix
+{
+	[Serializable]
+	public class KeyCodeData
+	{
+		public KeyCode code;
+	}
+}

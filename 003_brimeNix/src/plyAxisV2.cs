@@ -1,0 +1,7 @@
+namespace brimeNix
+{
+	public enum plyAxisV2
+	{
+		X, Y
+	}
+}

@@ -1,0 +1,7 @@
+namespace brimeNix
+{
+	public enum plyAxisV3
+	{
+		X, Y, Z
+	}
+}

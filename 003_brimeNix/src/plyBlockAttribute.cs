@@ -1,0 +1,30 @@
+using System;
+
+namespace brimeNix
+{
+	[AttributeUsage(AttributeTargets.Class)]
+	public class plyBlockAttribute : Attribute
+	{
+		public string group;
+		public string subGroup;
+		public string name;
+		public BlockType blockType;
+
+		public int Order;
+		public string ShowName;
+		public string ShowIcon;
+		public string CustomStyle;
+		public string ReturnValueString;
+		public Type ReturnValueType;
+		public string Description;
+		public Type[] FollowOnly;
+
+		public plyBlockAttribute(string group, string subGroup, string name, BlockType blockType)
+		{
+			this.group = group;
+			this.subGroup = subGroup;
+			this.name = name;
+			this.blockType = blockType;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace brimeNix
+{
+	public enum plyRectValues
+	{
+		X, Y, Width, Height
+	}
+}

@@ -1,0 +1,7 @@
+namespace brimeNix
+{
+	public enum plyRotationLimit
+	{
+		None, RotateOnly, TiltOnly, RollOnly
+	}
+}

@@ -1,0 +1,7 @@
+namespace brimeNix
+{
+	public enum plySpace
+	{
+		World, Local
+	}
+}

@@ -1,0 +1,7 @@
+namespace brimeNix
+{
+	public enum plyVectorType
+	{
+		Forward, Up, Right
+	}
+}

@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine's PlayerPrefs (host program, not rebuilt): an in-memory store where each key has one type.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		internal static readonly Dictionary<string, object> store = new Dictionary<string, object>();
+
+		public static void SetInt(string key, int value) { store[key] = value; }
+		public static void SetFloat(string key, float value) { store[key] = value; }
+		public static void SetString(string key, string value) { store[key] = value; }
+
+		public static int GetInt(string key, int defaultValue)
+		{
+			return store.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		}
+
+		public static float GetFloat(string key, float defaultValue)
+		{
+			return store.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+		}
+
+		public static string GetString(string key, string defaultValue)
+		{
+			return store.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		}
+
+		public static bool HasKey(string key) { return store.ContainsKey(key); }
+		public static void DeleteKey(string key) { store.Remove(key); }
+		public static void DeleteAll() { store.Clear(); }
+
+		public static void Save()
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for plyGame's actor status (outside library, small working replacement): how an actor stands towards another.
+namespace plyGame
+{
+	public enum ActorStatus
+	{
+		Friendly,
+		Neutral,
+		Hostile
+	}
+}
