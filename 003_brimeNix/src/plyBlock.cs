@@ -65,8 +65,9 @@ namespace brimeNix
 				ret = b.Run(ret);
 				if (ret == BlockReturn.Error)
 				{
+					// A container passing up its child's Error leaves the choice to the failing block.
+					if (!ev.halted && b.stopAllOnError && b.owningBlox != null) b.owningBlox.halted = true;
 					ev.halted = true;
-					if (b.stopAllOnError && b.owningBlox != null) b.owningBlox.halted = true;
 					return ret;
 				}
 				if (ret == BlockReturn.Exit)

@@ -107,7 +107,7 @@ public static class PhotonStandIn {
 			Debug.LogWarning("RPC " + methodName + " is only sent inside a room.");
 			return;
 		}
-		Rpc rpc = new Rpc { view = view, methodName = methodName, target = target, targetPlayer = targetPlayer, parameters = parameters ?? new object[0] };
+		Rpc rpc = new Rpc { view = view, methodName = methodName, target = target, targetPlayer = targetPlayer, parameters = Snapshot(parameters) };
 		sent.Add(rpc);
 		if (targetPlayer == null && (target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer))
 			buffered.Add(rpc);
@@ -117,6 +117,19 @@ public static class PhotonStandIn {
 		else if (target == PhotonTargets.MasterClient) local = PhotonNetwork.isMasterClient;
 		else local = true;
 		if (local) ExecuteRpc(rpc);
+	}
+
+	// what is sent is what the parameters held when sent, as a serialized message would be
+	static object[] Snapshot(object[] parameters) {
+		object[] copy = parameters == null ? new object[0] : (object[])parameters.Clone();
+		for (int i = 0; i < copy.Length; i++) {
+			Hashtable h = copy[i] as Hashtable;
+			if (h == null) continue;
+			Hashtable c = new Hashtable();
+			foreach (DictionaryEntry e in h) c[e.Key] = e.Value;
+			copy[i] = c;
+		}
+		return copy;
 	}
 
 	static void ExecuteRpc(Rpc rpc) {

@@ -279,9 +279,12 @@ namespace UnityEngine
 			}
 		}
 
+		// Every component of the object gets its calls while its siblings still exist, as in Unity.
 		static void DestroyTree(GameObject g)
 		{
-			foreach (Component c in g.components.ToArray()) DestroyComponent(c);
+			Component[] all = g.components.ToArray();
+			foreach (Component c in all) Farewell(c);
+			foreach (Component c in all) Drop(c);
 			foreach (Transform t in g.transform.children.ToArray()) DestroyTree(t.gameObject);
 			g.destroyed = true;
 			scene.Remove(g);
@@ -289,9 +292,20 @@ namespace UnityEngine
 
 		static void DestroyComponent(Component c)
 		{
+			Farewell(c);
+			Drop(c);
+		}
+
+		static void Farewell(Component c)
+		{
 			if (c.destroyed) return;
 			if (c.awoken && c is Behaviour b && b.isEnabled && c.go.activeInHierarchy) Send(c, "OnDisable");
 			if (c.awoken) Send(c, "OnDestroy");
+		}
+
+		static void Drop(Component c)
+		{
+			if (c.destroyed) return;
 			c.destroyed = true;
 			if (c is MonoBehaviour mb)
 			{

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using cyveTra;
 using UnityEngine;
 
@@ -44,27 +43,6 @@ namespace Games.Tests.CyveTra
 		{
 			StandIn.isPlaying = true;
 			return UnityEngine.Object.Instantiate(prefab);
-		}
-	}
-
-	sealed class LogCapture : IDisposable
-	{
-		readonly StringWriter w = new StringWriter();
-		readonly TextWriter old = Console.Out;
-
-		public LogCapture()
-		{
-			Console.SetOut(w);
-		}
-
-		public string[] Lines
-		{
-			get { return w.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries); }
-		}
-
-		public void Dispose()
-		{
-			Console.SetOut(old);
 		}
 	}
 }
