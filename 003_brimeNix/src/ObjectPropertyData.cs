@@ -13,11 +13,9 @@ namespace brimeNix
 	public class ObjectPropertyData
 	{
 		public string path = "";
-		public bool forGet;
 
 		public ObjectPropertyData(bool forGet)
 		{
-			this.forGet = forGet;
 		}
 
 		public bool GetValue(ref object value, object target, bool cacheTarget)

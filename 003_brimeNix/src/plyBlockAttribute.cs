@@ -5,11 +5,6 @@ namespace brimeNix
 	[AttributeUsage(AttributeTargets.Class)]
 	public class plyBlockAttribute : Attribute
 	{
-		public string group;
-		public string subGroup;
-		public string name;
-		public BlockType blockType;
-
 		public int Order;
 		public string ShowName;
 		public string ShowIcon;
@@ -21,10 +16,6 @@ namespace brimeNix
 
 		public plyBlockAttribute(string group, string subGroup, string name, BlockType blockType)
 		{
-			this.group = group;
-			this.subGroup = subGroup;
-			this.name = name;
-			this.blockType = blockType;
 		}
 	}
 }

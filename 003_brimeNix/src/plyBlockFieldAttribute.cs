@@ -6,8 +6,6 @@ namespace brimeNix
 	[AttributeUsage(AttributeTargets.Field)]
 	public class plyBlockFieldAttribute : Attribute
 	{
-		public string label;
-
 		public bool ShowName;
 		public bool ShowValue;
 		public string SubName;
@@ -21,7 +19,6 @@ namespace brimeNix
 
 		public plyBlockFieldAttribute(string label)
 		{
-			this.label = label;
 		}
 	}
 }

@@ -1,11 +1,5 @@
 // Stand-in for the brainCloud server (a remote service, not rebuilt): one in-memory store per process
-// with accounts, statistics, XP levels, achievements and leaderboards. Failure reason codes it sends:
-//   403 / 40307 WRONG_PASSWORD       authenticate with a known id and another password
-//   403 / 40208 UNKNOWN_ACCOUNT      authenticate an unknown id without forceCreate
-//   400 / 40209 UNKNOWN_EMAIL        password reset for an e-mail with no account
-//   403 / 40304 NO_SESSION           a player call while nobody is authenticated
-//   400 / 40410 UNKNOWN_LEADERBOARD  page or reset of a leaderboard nobody has posted to
-//   400 / 40001 BAD_REQUEST          a statistic increment that is not a number, or attributes / score data that are not a JSON object
+// with accounts, statistics, XP levels, achievements and leaderboards.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 // Stand-in for DOTween's ShortcutExtensions (outside library, small working replacement): the tweens started on engine objects, and DOKill.
-using System;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -38,13 +37,13 @@ namespace DG.Tweening
 			});
 		}
 
-		// Cancels the tweens started on target without firing their callbacks (unless complete).
+		// Cancels the tweens started on target without firing their callbacks.
 		public static int DOKill(this Component target, bool complete = false)
 		{
 			Tween[] found = TweenRunner.Tweens.FindAll(t => t.active && ReferenceEquals(t.target, target)).ToArray();
 			foreach (Tween t in found)
 			{
-				t.Kill(complete);
+				t.Kill();
 			}
 			return found.Length;
 		}

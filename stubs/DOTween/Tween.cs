@@ -5,7 +5,6 @@ namespace DG.Tweening
 	{
 		internal object target;
 		internal float delay;
-		internal Ease ease;
 		internal TweenCallback onComplete;
 		internal Sequence parent;
 		internal bool active = true;

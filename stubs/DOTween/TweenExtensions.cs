@@ -3,13 +3,9 @@ namespace DG.Tweening
 {
 	public static class TweenExtensions
 	{
-		// Stops the tween for good; with complete it first jumps to the end (firing its callbacks).
-		public static void Kill(this Tween t, bool complete = false)
+		// Stops the tween for good, without firing its callbacks.
+		public static void Kill(this Tween t)
 		{
-			if (complete)
-			{
-				t.Goto(float.MaxValue);
-			}
 			t.active = false;
 		}
 	}

@@ -4,7 +4,6 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-	[AddComponentMenu("")]
 	internal class TweenRunner : MonoBehaviour
 	{
 		static TweenRunner instance;

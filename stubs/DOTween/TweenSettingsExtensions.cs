@@ -36,7 +36,6 @@ namespace DG.Tweening
 
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween
 		{
-			t.ease = ease;
 			return t;
 		}
 	}

@@ -109,12 +109,11 @@ public static class PhotonStandIn {
 		}
 		Rpc rpc = new Rpc { view = view, methodName = methodName, target = target, targetPlayer = targetPlayer, parameters = Snapshot(parameters) };
 		sent.Add(rpc);
-		if (targetPlayer == null && (target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer))
+		if (targetPlayer == null && target == PhotonTargets.OthersBuffered)
 			buffered.Add(rpc);
 		bool local;
 		if (targetPlayer != null) local = targetPlayer.isLocal;
 		else if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) local = false;
-		else if (target == PhotonTargets.MasterClient) local = PhotonNetwork.isMasterClient;
 		else local = true;
 		if (local) ExecuteRpc(rpc);
 	}

@@ -20,10 +20,6 @@ public class PhotonStream {
 		get { return !write; }
 	}
 
-	public int Count {
-		get { return data.Count; }
-	}
-
 	public void SendNext(object obj) {
 		if (write) data.Add(obj);
 	}

@@ -2,9 +2,6 @@
 public enum PhotonTargets {
 	All,
 	Others,
-	MasterClient,
-	AllBuffered,
 	OthersBuffered,
-	AllViaServer,
-	AllBufferedViaServer
+	AllViaServer
 }

@@ -5,7 +5,6 @@ using ExitGames.Client.Photon;
 public class Room {
 	internal Room(string roomName) {
 		name = roomName;
-		customProperties = new Hashtable();
 	}
 
 	public string name { get; internal set; }
@@ -14,10 +13,7 @@ public class Room {
 		get { return PhotonStandIn.players.Count; }
 	}
 
-	public Hashtable customProperties { get; internal set; }
-
 	public void SetCustomProperties(Hashtable propertiesToSet) {
-		PhotonStandIn.Merge(customProperties, propertiesToSet);
 		PhotonStandIn.SendMonoMessage(PhotonNetworkingMessage.OnPhotonCustomRoomPropertiesChanged, propertiesToSet);
 	}
 }

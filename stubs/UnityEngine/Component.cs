@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's Component (host program, not rebuilt): a part of a GameObject.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object

@@ -37,7 +37,6 @@ namespace UnityEngine
 			depth = 0;
 			skinValue = null;
 			GUILayout.pressedButtons.Clear();
-			Event.current = new Event();
 		}
 	}
 
@@ -95,20 +94,10 @@ namespace UnityEngine
 		public string text { get; set; }
 		public Texture image { get; set; }
 		public string tooltip { get; set; }
-
-		public GUIContent()
-		{
-		}
-
-		public GUIContent(string text)
-		{
-			this.text = text;
-		}
 	}
 
 	public sealed class GUIStyle
 	{
-		public string name { get; set; }
 	}
 
 	public sealed class GUISkin : ScriptableObject
@@ -120,7 +109,7 @@ namespace UnityEngine
 			GUIStyle s;
 			if (!styles.TryGetValue(styleName, out s))
 			{
-				s = new GUIStyle { name = styleName };
+				s = new GUIStyle();
 				styles[styleName] = s;
 			}
 			return s;
@@ -129,27 +118,15 @@ namespace UnityEngine
 
 	public sealed class Event
 	{
-		// setter: stand-in, host sets the event OnGUI sees (Unity sends Layout, then Repaint)
-		public static Event current { get; set; } = new Event();
+		public static Event current { get; } = new Event();
 
-		public EventType type { get; set; } = EventType.Layout;
+		public EventType type { get; } = EventType.Layout;
 	}
 
 	public enum EventType
 	{
-		MouseDown = 0,
-		MouseUp = 1,
-		MouseMove = 2,
-		MouseDrag = 3,
-		KeyDown = 4,
-		KeyUp = 5,
-		ScrollWheel = 6,
 		Repaint = 7,
-		Layout = 8,
-		DragUpdated = 9,
-		DragPerform = 10,
-		Ignore = 11,
-		Used = 12
+		Layout = 8
 	}
 
 	public sealed class Gizmos

@@ -147,61 +147,12 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
 		Space = 32,
-		Alpha0 = 48,
-		Alpha1 = 49,
-		Alpha2 = 50,
-		Alpha3 = 51,
-		Alpha4 = 52,
-		Alpha5 = 53,
-		Alpha6 = 54,
-		Alpha7 = 55,
-		Alpha8 = 56,
-		Alpha9 = 57,
 		A = 97,
-		B = 98,
-		C = 99,
-		D = 100,
-		E = 101,
-		F = 102,
-		G = 103,
 		H = 104,
-		I = 105,
 		J = 106,
 		K = 107,
-		L = 108,
-		M = 109,
-		N = 110,
-		O = 111,
-		P = 112,
-		Q = 113,
-		R = 114,
-		S = 115,
-		T = 116,
-		U = 117,
-		V = 118,
-		W = 119,
-		X = 120,
-		Y = 121,
-		Z = 122,
-		Delete = 127,
-		UpArrow = 273,
-		DownArrow = 274,
-		RightArrow = 275,
-		LeftArrow = 276,
-		RightShift = 303,
-		LeftShift = 304,
-		RightControl = 305,
-		LeftControl = 306,
-		RightAlt = 307,
-		LeftAlt = 308,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325
+		L = 108
 	}
 
 	public struct Touch
@@ -243,24 +194,20 @@ namespace UnityEngine
 
 	public sealed class Screen
 	{
-		// setters of width/height/resolutions: stand-in, host sets state
+		// setter of width: stand-in, host sets state
 		public static int width { get; set; } = 1024;
-		public static int height { get; set; } = 768;
+		public static int height { get; } = 768;
 		public static bool fullScreen { get; set; }
-		public static Resolution[] resolutions { get; set; } = new Resolution[] { new Resolution { width = 1024, height = 768 } };
+		public static Resolution[] resolutions { get; } = new Resolution[1];
 
 		internal static void Clear()
 		{
 			width = 1024;
-			height = 768;
 			fullScreen = false;
-			resolutions = new Resolution[] { new Resolution { width = 1024, height = 768 } };
 		}
 	}
 
 	public struct Resolution
 	{
-		public int width { get; set; }
-		public int height { get; set; }
 	}
 }

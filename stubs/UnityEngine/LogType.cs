@@ -4,9 +4,7 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
-		Log = 3,
-		Exception = 4
+		Log = 3
 	}
 }

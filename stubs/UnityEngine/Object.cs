@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		internal string objName = "";
 		internal bool destroyed;
-		internal bool dontDestroyOnLoad;
 
 		public string name
 		{
@@ -52,7 +51,6 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			target.dontDestroyOnLoad = true;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

@@ -21,9 +21,6 @@ namespace UnityEngine
 	public enum ObstacleAvoidanceType
 	{
 		NoObstacleAvoidance = 0,
-		LowQualityObstacleAvoidance = 1,
-		MedQualityObstacleAvoidance = 2,
-		GoodQualityObstacleAvoidance = 3,
 		HighQualityObstacleAvoidance = 4
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 	public sealed class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 	}
 

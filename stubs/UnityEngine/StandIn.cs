@@ -1,7 +1,5 @@
 // Outside Unity's API: the host's part of the Unity engine stand-in, for the example and the tests.
-// It runs frames (Start, Update, coroutines, LateUpdate, OnGUI, pending Destroys), holds the scene and
-// the Resources assets, and resets all engine state between tests (Reset also calls every
-// `internal static void Clear()` of the stand-in's other classes: Input, GUI, Screen...).
+// RunFrame runs one frame; Reset clears all engine state, calling every stand-in class's `internal static void Clear()`.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -343,7 +341,6 @@ namespace UnityEngine
 				bool ready;
 				if (w is WaitForEndOfFrame) ready = endOfFrame;
 				else if (endOfFrame) ready = false;
-				else if (w is Coroutine other) ready = other.done;
 				else if (w is WaitForSeconds) ready = Time.time >= co.waitUntil;
 				else ready = Time.frameCount >= co.waitFrame;
 				if (ready) Step(co);
@@ -407,7 +404,7 @@ namespace UnityEngine
 			GameObject root = CloneTree(src, null, map);
 			root.objName = src.objName + "(Clone)";
 			root.transform.localPosition = position;
-			root.transform.localRotation = rotation;
+			root.transform.rotation = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);

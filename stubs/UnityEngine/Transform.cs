@@ -17,12 +17,6 @@ namespace UnityEngine
 			set { localPos = value; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return localRot; }
-			set { localRot = value; }
-		}
-
 		public Vector3 localScale
 		{
 			get { return scale; }

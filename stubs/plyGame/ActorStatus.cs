@@ -3,7 +3,6 @@ namespace plyGame
 {
 	public enum ActorStatus
 	{
-		Friendly,
 		Neutral,
 		Hostile
 	}

@@ -7,13 +7,11 @@ namespace plyGame
 	{
 		public bool hint_DoNotMove;
 		public Vector3 moveTarget;
-		public bool moveRun;
 		public Targetable target;
 
 		public void RequestMoveTo(Vector3 position, bool run)
 		{
 			moveTarget = position;
-			moveRun = run;
 		}
 
 		// A null object, or one that is not Targetable, clears the target.

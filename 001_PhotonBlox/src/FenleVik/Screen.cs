@@ -24,9 +24,6 @@ namespace FenleVik
 		public static ScreenHideEvent onScreenHide = new ScreenHideEvent();
 		public static UnityEvent onHideAll = new UnityEvent();
 
-		/// <summary>
-		/// Every live Screen, so that a screen can be found by its id.
-		/// </summary>
 		private static List<Screen> screens = new List<Screen>();
 
 		private UIScreen mUI;

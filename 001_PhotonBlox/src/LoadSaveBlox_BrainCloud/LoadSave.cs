@@ -10,9 +10,7 @@ namespace LoadSaveBlox_BrainCloud
 {
 	public static class LoadSave
 	{
-		/// <summary>
-		/// Same values as brainCloud's own sort order, which it is cast to.
-		/// </summary>
+		// Same values as brainCloud's sort order, which it is cast to.
 		public enum LeaderboardOrder
 		{
 			HIGH_TO_LOW = 0,

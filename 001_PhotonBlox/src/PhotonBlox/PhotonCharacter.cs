@@ -25,9 +25,6 @@ namespace PhotonBlox
 
 		public static UnityEvent onCurrentCharacter = new UnityEvent();
 		private static PhotonCharacter mCurrent = null;
-		/// <summary>
-		/// The local player's character; every assignment fires onCurrentCharacter.
-		/// </summary>
 		public static PhotonCharacter current
 		{
 			get { return mCurrent; }
@@ -41,15 +38,10 @@ namespace PhotonBlox
 		public OnUseSkillEvent onUseSkill = new OnUseSkillEvent();
 		public OnCharacterEvent onDead = new OnCharacterEvent();
 
-		/// <summary>
-		/// Skills the character can be told to use, found by their shown name.
-		/// </summary>
 		public List<Skill> skills = new List<Skill>();
 
 		public bool useCrowdManager = false;
-		/// <summary>
-		/// Set for a freshly spawned character, so the first movement it receives places it at once.
-		/// </summary>
+		// The next movement received places the character at once.
 		public bool firstUpdate = false;
 		public int spawnPointId = -1;
 
@@ -150,9 +142,7 @@ namespace PhotonBlox
 			controller.SelectTarget(null);
 		}
 
-		/// <summary>
-		/// The target is named by its PhotonObject instance id.
-		/// </summary>
+		// target is a PhotonObject instance id.
 		public virtual void SetTarget(string target)
 		{
 			PhotonObject obj = PhotonObject.FindInstanceById(target);
@@ -170,9 +160,6 @@ namespace PhotonBlox
 			actor.actorClass.HP.ConsumableValue = actor.actorClass.HP.Value;
 		}
 
-		/// <summary>
-		/// The attribute is named by its id.
-		/// </summary>
 		public virtual void AttributeChange(string name, float consumableValue, float bonusValue)
 		{
 			ActorAttribute attribute = actor.actorClass.GetAttribute(new UniqueID(name));
@@ -189,10 +176,7 @@ namespace PhotonBlox
 			gameObject.SendMessage("OnLevelChanged", level, SendMessageOptions.DontRequireReceiver);
 		}
 
-		/// <summary>
-		/// Applies a full state sent by the master once this character is initialised. Each entry
-		/// of attributes is an Attribute order payload { name, consumable, bonus }.
-		/// </summary>
+		// Each entry of attributes is an Attribute order payload { name, consumable, bonus }.
 		public virtual IEnumerator CharacterSync(bool smootMove, Vector3 position, Quaternion rotation, object[] attributes, int level, string factionData, bool isDead, float moveSpeed, float turnSpeed, string lastHpInfluence, string target)
 		{
 			while (!isInitalized)

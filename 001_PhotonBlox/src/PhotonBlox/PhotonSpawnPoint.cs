@@ -42,9 +42,7 @@ namespace PhotonBlox
 			return null;
 		}
 
-		/// <summary>
-		/// Links the NPC to this point. A uniqueId of -1 keeps the id the NPC already has.
-		/// </summary>
+		// A uniqueId of -1 keeps the NPC's id.
 		public void SetupNPC(PhotonNPC npc, int spawnPointId, int uniqueId = -1)
 		{
 			npc.spawnPoint = this;
