@@ -18,6 +18,7 @@ public class CircleAlpha : MonoBehaviour
 	
 	void OnDisable()
 	{
+		this.GetComponent<SpriteRenderer>().DOKill();
 		this.GetComponent<SpriteRenderer>().DOFade(0f, 0f);
 	}
 }

@@ -633,8 +633,8 @@ namespace cyveTra
 				int arrayIdx = 0;
 				for(int i = arrayInfo.idx; i < (arrayInfo.idx + arrayInfo.size); ++i)
 				{
-					object element = DeserializeTypeData(arrayData[i]);
-					array.SetValue(element, arrayIdx);
+					object element = arrayData[i] == null ? null : DeserializeTypeData(arrayData[i]);
+					array.SetValue(t.IsEnum ? Enum.ToObject(t, element) : element, arrayIdx);
 					++arrayIdx;
 				}
 			}

@@ -59,7 +59,14 @@ namespace brimeNix
 				tmp.y = val;
 			}
 
-			if (v.type == VariableType.Vector3) v.SetValue(new Vector3(tmp.x, tmp.y, v.vect3Value.z)); else v.SetValue(tmp);
+			if (v.type == VariableType.Vector3)
+			{
+				v.SetValue(new Vector3(tmp.x, tmp.y, v.vect3Value.z));
+			}
+			else
+			{
+				v.SetValue(tmp);
+			}
 			
 			return BlockReturn.OK;
 		}

@@ -16,7 +16,6 @@ namespace CustomBlox
     {
         public bool changeColorByFaction = false;
         public bool showOnTarget = false;
-        public bool dontUpdatePostion = false;
         public bool hideIfDead = false;
         public UnityEngine.UI.Text nameText = null;
         public UnityEngine.UI.Text levelText = null;
@@ -38,6 +37,7 @@ namespace CustomBlox
         {
             this.showOnTarget = showOnTarget;
             this.actor = actor;
+            this.target = actor.transform;
             this.dontUpdatePostion = dontUpdatePostion; 
             this.hideIfDead = hideIfDead;
             this.changeColorByFaction = changeColorByFaction;

@@ -1,11 +1,12 @@
 /*
- * A floating text display that a HUDOwner can hold. Nothing in the project drives it yet.
+ * A floating text display that a HUDOwner can hold in its textHUD field; it has no behaviour of
+ * its own.
  */
 using UnityEngine;
 
 namespace CustomBlox
 {
-	public class TextHUD : MonoBehaviour
-	{
-	}
+    public class TextHUD : MonoBehaviour
+    {
+    }
 }

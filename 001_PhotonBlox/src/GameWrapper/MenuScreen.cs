@@ -6,21 +6,21 @@ using UnityEngine;
 
 namespace GameWrapper
 {
-	public class MenuScreen : MonoBehaviour
-	{
-		protected MenuSoundsManager _menuSoundsManager;
+    public class MenuScreen : MonoBehaviour
+    {
+        protected MenuSoundsManager _menuSoundsManager;
 
-		public virtual void Awake()
-		{
-			_menuSoundsManager = new MenuSoundsManager();
-		}
+        public virtual void Awake()
+        {
+            _menuSoundsManager = new MenuSoundsManager();
+        }
 
-		public virtual void Start()
-		{
-		}
+        public virtual void Start()
+        {
+        }
 
-		public virtual void OnQuitButtonClicked()
-		{
-		}
-	}
+        public virtual void OnQuitButtonClicked()
+        {
+        }
+    }
 }

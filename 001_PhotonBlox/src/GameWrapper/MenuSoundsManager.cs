@@ -6,18 +6,18 @@ using UnityEngine;
 
 namespace GameWrapper
 {
-	public class MenuSoundsManager
-	{
-		private MenuSoundsPlayer mPlayer;
+    public class MenuSoundsManager
+    {
+        private MenuSoundsPlayer mPlayer;
 
-		public MenuSoundsPlayer MenuSoundsPlayer
-		{
-			get
-			{
-				if (mPlayer == null)
-					mPlayer = Object.FindObjectOfType(typeof(MenuSoundsPlayer)) as MenuSoundsPlayer;
-				return mPlayer;
-			}
-		}
-	}
+        public MenuSoundsPlayer MenuSoundsPlayer
+        {
+            get
+            {
+                if (mPlayer == null)
+                    mPlayer = Object.FindObjectOfType(typeof(MenuSoundsPlayer)) as MenuSoundsPlayer;
+                return mPlayer;
+            }
+        }
+    }
 }

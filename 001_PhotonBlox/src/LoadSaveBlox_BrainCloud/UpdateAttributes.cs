@@ -9,6 +9,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using BrainCloud;
+using LitJson;
 using brimeNix;
 
 namespace LoadSaveBlox_BrainCloud
@@ -50,7 +51,7 @@ namespace LoadSaveBlox_BrainCloud
 					dict= owningEvent.GetTempVarValue(fieldName) as Dictionary<string,object>;
 				else if(owningBlox.LocalVariableDefined(fieldName)) 
 					dict=owningBlox.GetLocalVarValue(fieldName) as Dictionary<string,object>;
-				BrainCloudWrapper.GetBC().PlayerStateService.UpdateAttributes(LitJson.JsonMapper.ToJson(dict), false, EventHandler.Success, EventHandler.Error, null);
+				BrainCloudWrapper.GetBC().PlayerStateService.UpdateAttributes(dict == null ? null : JsonMapper.ToJson(dict), false, EventHandler.Success, EventHandler.Error, null);
 			}
 			else
 				Log(LogType.Error, "You need to be Authenticated to BrainCloud before do this.");

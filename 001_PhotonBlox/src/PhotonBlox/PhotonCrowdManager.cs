@@ -355,6 +355,7 @@ namespace PhotonBlox
 
             GameObject go = Instantiate(prefab) as GameObject;
             go.GetComponent<PhotonObject>().id = uniqueId;
+            PhotonObject.crowd[uniqueId] = go.GetComponent<PhotonObject>();
 
             if (go.GetComponent<PhotonCharacter>())
             {
@@ -398,6 +399,7 @@ namespace PhotonBlox
             if (pobj != null)
             {
                 pobj.id = newId;
+                PhotonObject.crowd[newId] = pobj;
             }
         }
 

@@ -53,6 +53,7 @@ namespace PhotonBlox
             if (id == -1 && PhotonNetwork.isMasterClient && PhotonNetwork.inRoom)
             {
                 this.id = PhotonCrowdManager.GetNewID();
+                crowd[this.id] = this;
                 PhotonCrowdManager.Identify(this);
             }
         }

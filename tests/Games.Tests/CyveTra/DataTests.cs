@@ -31,6 +31,19 @@ namespace Games.Tests.CyveTra
 		}
 
 		[Fact]
+		public void ListRoundTripKeepsEnumArraysAndNullElements()
+		{
+			plySerializedData data = new plySerializedData();
+			data.Serialize(new List<Loot> { new Loot { kinds = new[] { LogType.Warning, LogType.Error }, parts = new[] { null, new Inner { weight = 2f } } } });
+			using (LogCapture log = new LogCapture())
+			{
+				Loot back = data.Deserialize<Loot>()[0];
+				Assert.Equal(new object[] { LogType.Warning, LogType.Error, null, 2f }, new object[] { back.kinds[0], back.kinds[1], back.parts[0], back.parts[1].weight });
+				Assert.Empty(log.Lines);
+			}
+		}
+
+		[Fact]
 		public void ByteConversion()
 		{
 			Assert.Equal(new byte[] { 1, 1, 0, 0 }, C.GetBytes(257));

@@ -65,6 +65,8 @@ namespace Games.Tests.CyveTra
 		public Inner inner;
 		public GameObject owner;
 		public Transform spot;
+		public LogType[] kinds;
+		public Inner[] parts;
 		[NonSerialized] public int cache;
 	}
 

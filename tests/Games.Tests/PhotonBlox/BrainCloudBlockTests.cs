@@ -255,6 +255,19 @@ namespace Games.Tests.PhotonBlox
 		}
 
 		[Fact]
+		public void UpdateAttributesWithoutADictionaryReachesTheErrorEvent()
+		{
+			Fresh();
+			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Attrs", SetTemp("attrs", "red"), Block<UpdateAttributes>(u => u.name = String("attrs"))));
+			Do(b, "In");
+			using (LogCapture log = new LogCapture())
+			{
+				Do(b, "Attrs");
+				Assert.Equal(new[] { "On Error:40001" }, Relayed(log));
+			}
+		}
+
+		[Fact]
 		public void LocalValidationRefusesBeforeAnyRequest()
 		{
 			Fresh();

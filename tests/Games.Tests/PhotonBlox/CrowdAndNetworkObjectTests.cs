@@ -275,6 +275,19 @@ namespace Games.Tests.PhotonBlox
 		}
 
 		[Fact]
+		public void ObjectsGivenTheirIdInARoomAreFoundById()
+		{
+			Manager();
+			Prefab("Chest", false);
+			PhotonObject crate = Obj("Crate");
+			Join();
+			PhotonCrowdManager.SpawnNew("Chest", Vector3.zero, Quaternion.identity, null);
+			Assert.Equal(new object[] { crate, 1 }, new object[] { PhotonObject.FindById(0), PhotonObject.FindById(1)?.id });
+			PhotonCrowdManager.instance.photonView.RPC("Identify", PhotonNetwork.player, 12, crate.prefabId.ToString());
+			Assert.Same(crate, PhotonObject.FindById(12));
+		}
+
+		[Fact]
 		public void NPCNetworkRoleAndRPCRelays()
 		{
 			Manager();

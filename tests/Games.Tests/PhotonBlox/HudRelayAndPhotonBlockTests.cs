@@ -64,7 +64,7 @@ namespace Games.Tests.PhotonBlox
 			return BloxScene.Block<SetTempVar_plyBlock>(b => { b.varName = "ran"; b.toValue = BloxScene.Bool(true); });
 		}
 
-		static CharacterHUD NewHUD(Actor actor, bool showOnTarget)
+		static CharacterHUD NewHUD(Actor actor, bool showOnTarget, bool stay = false)
 		{
 			plyBloxGlobal.Instance.SetVarValue("PlayerColor", Color.black);
 			plyBloxGlobal.Instance.SetVarValue("NeutralColor", Color.white);
@@ -73,9 +73,8 @@ namespace Games.Tests.PhotonBlox
 			hud.nameText = UI<Text>("Name");
 			hud.levelText = UI<Text>("Level");
 			hud.hpBar = UI<Slider>("HP");
-			hud.target = actor.transform;
 			hud.offset = new Vector3(0, 2, 0);
-			hud.Setup(actor, true, true, true, false, true, showOnTarget, false);
+			hud.Setup(actor, true, true, true, stay, true, showOnTarget, false);
 			return hud;
 		}
 
@@ -115,6 +114,17 @@ namespace Games.Tests.PhotonBlox
 			StandIn.RunFrame();
 			Assert.Equal(Vector3.zero, hud.transform.localScale);
 			Assert.Null(StandIn.lastException);
+		}
+
+		[Fact]
+		public void CharacterHUDFollowsItsActorUnlessToldToStay()
+		{
+			Actor orc = NewActor("Orc", 120f);
+			CharacterHUD follows = NewHUD(orc, false), stays = NewHUD(orc, false, true);
+			StandIn.RunFrame();
+			orc.transform.position = new Vector3(4, 0, 0);
+			StandIn.RunFrame();
+			Assert.Equal(new[] { new Vector3(4, 2, 0), Vector3.zero }, new[] { follows.transform.position, stays.transform.position });
 		}
 
 		[Fact]

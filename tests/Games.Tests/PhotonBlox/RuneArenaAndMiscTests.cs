@@ -265,6 +265,17 @@ namespace Games.Tests.PhotonBlox
 		}
 
 		[Fact]
+		public void ACircleHiddenMidFadeStaysClearAndFadesInWhenLit()
+		{
+			GameManager gm = Arena();
+			SpriteRenderer sr = gm.circles[0].GetComponent<SpriteRenderer>();
+			Assert.Equal(0f, sr.color.a);
+			gm.ApplyCurrentChoiceCircle(0, 0);
+			StandIn.RunFrame(0.5f);
+			Assert.Equal(0.5f, sr.color.a, 0.01f);
+		}
+
+		[Fact]
 		public void SetAnImagesSpriteBlock()
 		{
 			StandIn.Reset();
