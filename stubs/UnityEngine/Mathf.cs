@@ -11,6 +11,7 @@ namespace UnityEngine
 		public const float Rad2Deg = 57.29578f;
 
 		public static float Abs(float f) { return Math.Abs(f); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }

@@ -110,13 +110,16 @@ namespace Games.Tests.PhotonBlox
 			go.AddComponent<PhotonView>();
 			PhotonSpawnPoint sp = go.AddComponent<PhotonSpawnPoint>();
 			SetTempVar_plyBlock mark = BloxScene.Block<SetTempVar_plyBlock>(b => { b.varName = "cleared"; b.toValue = BloxScene.Bool(true); });
-			blox = BloxScene.Make(go, OnHandler("On Spawned NPC"), OnHandler("On Killed NPC"), OnHandler("On Spawn Point Cleared", mark));
+			blox = BloxScene.Make(go, OnHandler("On Spawning", "timeBeforeSpawn"), OnHandler("On Spawned NPC", null), OnHandler("On Spawned Group", "groupCount"),
+				OnHandler("On Killed NPC", "deaths"), OnHandler("On Killed Group", "groupCount"), OnHandler("On Spawn Point Cleared", null, mark));
 			return sp;
 		}
 
-		static plyEvent OnHandler(string ident, params plyBlock[] blocks)
+		// A handler event that logs "identifier:" and the named argument, if any.
+		static plyEvent OnHandler(string ident, string arg, params plyBlock[] blocks)
 		{
 			plyEvent e = BloxScene.Event(ident, blocks);
+			e.blocks.Add(BloxScene.Block<Debug_plyBlock>(d => { d.label = ident + ":"; d.val = arg == null ? null : BloxScene.Block<GetTempVar_plyBlock>(g => g.varName = arg); }));
 			e.handler = "PhotonBlox.PhotonSpawnPointHandler";
 			return e;
 		}
@@ -176,6 +179,37 @@ namespace Games.Tests.PhotonBlox
 			GameObject copy = (GameObject)Arg(blox, "On Spawned NPC", "npc");
 			Assert.NotSame(go, copy);
 			Assert.Equal(new object[] { 0, 4, at, host }, new object[] { copy.GetComponent<PhotonNPC>().id, copy.GetComponent<PhotonNPC>().spawnPointId, copy.transform.position, copy.GetComponent<Probe>().sender });
+		}
+
+		[Fact]
+		public void SpawnPointSpawnsItsGroupsOnlyOnTheMasterAndRelaysAllSixEvents()
+		{
+			Manager();
+			Join("host");
+			Prefab("Orc", true);
+			plyBlox blox;
+			PhotonSpawnPoint sp = SpawnPoint(out blox);
+			sp.transform.position = new Vector3(5, 0, 5);
+			sp.delay = 2f;
+			sp.groups.Add(new PhotonSpawnPoint.Group { prefabs = { "Orc", "Orc" } });
+			sp.groups.Add(new PhotonSpawnPoint.Group { prefabs = { "Orc" } });
+			PhotonNPC[] npcs;
+			using (LogCapture log = new LogCapture())
+			{
+				StandIn.RunFrame(3f);
+				Assert.True(log.Lines.Length == 0 && Sent("Spawn") == null);
+				PhotonStandIn.RemovePlayer(PhotonNetwork.masterClient);
+				StandIn.RunFrame(1f);
+				StandIn.RunFrame(1f);
+				npcs = Object.FindObjectsOfType<PhotonNPC>();
+				Assert.Equal(new[] { "0 0 0 (5.0, 0.0, 5.0)", "1 1 0 (5.0, 0.0, 5.0)", "2 2 1 (5.0, 0.0, 5.0)" }, npcs.Select(n => n.id + " " + n.spawnPointId + " " + n.npcController.spawnGroupIdx + " " + n.transform.position));
+				StandIn.RunFrame();
+				npcs[2].npcController.dataObject = "pack";
+				foreach (PhotonNPC n in npcs) n.ActorDeath();
+				Assert.Equal(new[] { "On Spawning:1", "On Spawning:0", "On Spawned NPC:", "On Spawned NPC:", "On Spawned Group:1", "On Spawned NPC:", "On Spawned Group:2",
+					"On Killed NPC:1", "On Killed NPC:2", "On Killed Group:1", "On Killed NPC:1", "On Killed Group:2", "On Spawn Point Cleared:" }, log.Lines);
+			}
+			Assert.Equal(new object[] { 3, 1, npcs[2].gameObject, "pack" }, new[] { Arg(blox, "On Spawning", "npcCount"), Arg(blox, "On Killed NPC", "groupId"), Arg(blox, "On Killed NPC", "npc"), Arg(blox, "On Killed NPC", "npcData") });
 		}
 
 		[Fact]

@@ -409,36 +409,6 @@ namespace Games.Tests.PhotonBlox
 		}
 
 		[Fact]
-		public void SpawnPointRelay()
-		{
-			const string h = "PhotonBlox.PhotonSpawnPointHandler";
-			GameObject point = new GameObject("Point");
-			point.AddComponent<PhotonView>();
-			PhotonSpawnPoint sp = point.AddComponent<PhotonSpawnPoint>();
-			plyBlox blox = BloxScene.Make(point, Handled(h, "On Spawned NPC"), Handled(h, "On Killed NPC"), Handled(h, "On Spawn Point Cleared", Mark()), Handled(h, "On Spawning"));
-			Actor wolf = NewActor("Wolf", 10f);
-			NPCController c = wolf.gameObject.AddComponent<NPCController>();
-			c.spawnGroupIdx = 2;
-			c.dataObject = "pack";
-			PhotonNPC npc = wolf.gameObject.AddComponent<PhotonNPC>();
-			StandIn.RunFrame();
-			sp.SetupNPC(npc, 4);
-			plyEvent spawned = blox.GetEvent("On Spawned NPC");
-			Assert.Same(wolf.gameObject, spawned.GetTempVarValue("npc"));
-			Assert.Equal("pack", spawned.GetTempVarValue("npcData"));
-			Assert.Same(sp, npc.spawnPoint);
-			wolf.actorClass.HP.ConsumableValue = 0f;
-			plyEvent killed = blox.GetEvent("On Killed NPC");
-			Assert.Same(wolf.gameObject, killed.GetTempVarValue("npc"));
-			Assert.Equal(2, killed.GetTempVarValue("groupId"));
-			Assert.Equal(1, killed.GetTempVarValue("deaths"));
-			Assert.Equal(true, blox.GetEvent("On Spawn Point Cleared").GetTempVarValue("ran"));
-			point.GetComponent<PhotonSpawnPointHandler>().OnSpawning(3, 5);
-			Assert.Equal(3, blox.GetEvent("On Spawning").GetTempVarValue("npcCount"));
-			Assert.Equal(5, blox.GetEvent("On Spawning").GetTempVarValue("timeBeforeSpawn"));
-		}
-
-		[Fact]
 		public void MissingHashtableOrKeyLogsAnErrorAndStops()
 		{
 			foreach (string[] c in new[] { new[] { "nope", "hp", "Error: Name for Hashtable is undefined on Blox (brimeNix.plyBlox)" }, new[] { "props", "mp", "Error: Could not found the key: mp in Hashtable: props." } })
