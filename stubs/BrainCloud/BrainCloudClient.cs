@@ -1,6 +1,6 @@
 // Stand-in for the brainCloud client library's client (not rebuilt): holds the services, the
 // initialized/authenticated flags and the replies of the in-process BrainCloudServer. Replies are
-// delivered as the real client does, on its next Update, which the host calls once per frame.
+// delivered as the real client does, on its next Update, which BrainCloudWrapper's object calls each frame.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -33,7 +33,7 @@ namespace BrainCloud {
 			return authenticated;
 		}
 
-		// stand-in host entry: delivers the replies queued before this call (the real client does it each frame)
+		// delivers the replies queued before this call
 		public void Update() {
 			for (int n = replies.Count; n > 0; n--) replies.Dequeue()();
 		}

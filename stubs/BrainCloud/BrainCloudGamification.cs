@@ -11,7 +11,8 @@ namespace BrainCloud {
 		}
 
 		public void ReadAchievements(bool includeMetaData, SuccessCallback success, FailureCallback failure, object cbObject) {
-			if (client.Session(failure, cbObject) == null) return;
+			BrainCloudServer.Account player = client.Session(failure, cbObject);
+			if (player == null) return;
 			JsonData list = BrainCloudServer.EmptyArray();
 			foreach (BrainCloudServer.AchievementDef a in BrainCloudServer.achievements) {
 				JsonData e = new JsonData();
@@ -19,7 +20,7 @@ namespace BrainCloud {
 				e["title"] = a.title;
 				e["description"] = a.description;
 				e["imageUrl"] = a.imageUrl;
-				e["status"] = a.status;
+				e["status"] = player.awarded.Contains(a.id) ? "AWARDED" : "NOT_AWARDED";
 				list.Add(e);
 			}
 			JsonData d = new JsonData();

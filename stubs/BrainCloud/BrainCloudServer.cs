@@ -16,6 +16,7 @@ namespace BrainCloud {
 			public int experiencePoints;
 			public Dictionary<string, object> statistics = new Dictionary<string, object>();
 			public JsonData attributes = EmptyObject();
+			public List<string> awarded = new List<string>();
 		}
 
 		public class XpLevel {
@@ -24,7 +25,7 @@ namespace BrainCloud {
 		}
 
 		public class AchievementDef {
-			public string id, title, description, imageUrl, status;
+			public string id, title, description, imageUrl;
 		}
 
 		public class Score {
@@ -43,23 +44,13 @@ namespace BrainCloud {
 			Reset();
 		}
 
-		// stand-in host entry: empties the store, restores the default XP levels and achievements, and resets the client
+		// stand-in host entry: empties the store, XP levels and achievements included (whoever configures the service stores them), and resets the client
 		public static void Reset() {
 			accounts = new Dictionary<string, Account>();
 			session = null;
 			leaderboards = new Dictionary<string, List<Score>>();
-			xpLevels = new List<XpLevel> {
-				new XpLevel { level = 0, experience = 0, statusTitle = "Novice" },
-				new XpLevel { level = 1, experience = 100, statusTitle = "Apprentice" },
-				new XpLevel { level = 2, experience = 300, statusTitle = "Adept" },
-				new XpLevel { level = 3, experience = 600, statusTitle = "Veteran" },
-				new XpLevel { level = 4, experience = 1000, statusTitle = "Master" },
-			};
-			achievements = new List<AchievementDef> {
-				new AchievementDef { id = "FIRST_LOGIN", title = "Welcome", description = "Sign in for the first time.", imageUrl = "", status = "AWARDED" },
-				new AchievementDef { id = "FIRST_WIN", title = "First Win", description = "Win a match.", imageUrl = "", status = "NOT_AWARDED" },
-				new AchievementDef { id = "MASTER", title = "Master", description = "Reach the last level.", imageUrl = "", status = "NOT_AWARDED" },
-			};
+			xpLevels = new List<XpLevel>();
+			achievements = new List<AchievementDef>();
 			BrainCloudWrapper.GetBC().Reset();
 		}
 

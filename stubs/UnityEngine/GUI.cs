@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's immediate-mode GUI, GUILayout, Event and Gizmos (host program, not rebuilt): state is stored, drawing does nothing.
+// Stand-in for the Unity engine's immediate-mode GUI, GUILayout, Event and Gizmos (host program, not rebuilt): state is stored; the Repaint pass's text goes to StandIn.drawnText.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,6 +25,12 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
+			Draw(text);
+		}
+
+		internal static void Draw(string text)
+		{
+			if (Event.current.type == EventType.Repaint) StandIn.drawnText.Add(text);
 		}
 
 		internal static void Clear()
@@ -42,12 +48,18 @@ namespace UnityEngine
 
 	public class GUILayout
 	{
-		// stand-in: host sets state; Button/RepeatButton return true for content whose text is in this set
+		// stand-in: host sets state for one frame; Button/RepeatButton return true in its Repaint pass for content whose text is in this set
 		public static readonly HashSet<string> pressedButtons = new HashSet<string>();
 
 		static bool Pressed(GUIContent content)
 		{
-			return content != null && content.text != null && pressedButtons.Contains(content.text);
+			Draw(content);
+			return Event.current.type == EventType.Repaint && content != null && content.text != null && pressedButtons.Contains(content.text);
+		}
+
+		static void Draw(GUIContent content)
+		{
+			if (content != null) GUI.Draw(content.text);
 		}
 
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return Pressed(content); }
@@ -67,10 +79,10 @@ namespace UnityEngine
 		public static void BeginVertical(params GUILayoutOption[] options) { }
 		public static void EndVertical() { }
 		public static void FlexibleSpace() { }
-		public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { }
-		public static void Label(GUIContent content, params GUILayoutOption[] options) { }
-		public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { }
-		public static void Box(GUIContent content, params GUILayoutOption[] options) { }
+		public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { Draw(content); }
+		public static void Label(GUIContent content, params GUILayoutOption[] options) { Draw(content); }
+		public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { Draw(content); }
+		public static void Box(GUIContent content, params GUILayoutOption[] options) { Draw(content); }
 
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
@@ -120,7 +132,7 @@ namespace UnityEngine
 	{
 		public static Event current { get; } = new Event();
 
-		public EventType type { get; } = EventType.Layout;
+		public EventType type { get; internal set; } = EventType.Layout;
 	}
 
 	public enum EventType

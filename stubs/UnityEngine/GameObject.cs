@@ -9,6 +9,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true;
 		internal bool isAsset;
+		internal bool keptOnLoad;
 		string tagValue = "Untagged";
 
 		public GameObject(string name)
@@ -91,6 +92,11 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			if (componentType == null || !typeof(Component).IsAssignableFrom(componentType))
+			{
+				Debug.LogError("AddComponent asking for invalid type");
+				return null;
+			}
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
 				if (GetComponent(rc.m_Type0) == null && !rc.m_Type0.IsAbstract) AddComponent(rc.m_Type0);
@@ -183,6 +189,7 @@ namespace UnityEngine
 
 		bool Deliver(string methodName, object value)
 		{
+			if (!activeInHierarchy) return false;
 			bool received = false;
 			foreach (Component c in components.ToArray())
 			{

@@ -49,6 +49,15 @@ namespace UnityEngine
 			accelerationEvents = events;
 		}
 
+		// stand-in: at the end of a frame, what went down or up and the typed text are gone; what is held stays held
+		internal static void EndFrame()
+		{
+			foreach (bool[] s in buttons.Values) s[1] = s[2] = false;
+			foreach (bool[] s in keys.Values) s[1] = s[2] = false;
+			foreach (bool[] s in mouseButtons.Values) s[1] = s[2] = false;
+			inputString = "";
+		}
+
 		// stand-in: clears all input state
 		internal static void Clear()
 		{
@@ -194,16 +203,18 @@ namespace UnityEngine
 
 	public sealed class Screen
 	{
-		// setter of width: stand-in, host sets state
+		// setters of width, height and resolutions: stand-in, host sets state
 		public static int width { get; set; } = 1024;
-		public static int height { get; } = 768;
+		public static int height { get; set; } = 768;
 		public static bool fullScreen { get; set; }
-		public static Resolution[] resolutions { get; } = new Resolution[1];
+		public static Resolution[] resolutions { get; set; } = new Resolution[1];
 
 		internal static void Clear()
 		{
 			width = 1024;
+			height = 768;
 			fullScreen = false;
+			resolutions = new Resolution[1];
 		}
 	}
 

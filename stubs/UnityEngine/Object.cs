@@ -51,6 +51,8 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
+			GameObject g = target as GameObject ?? (target as Component)?.gameObject;
+			if (g != null) g.keptOnLoad = true;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

@@ -14,6 +14,11 @@ namespace UnityEngine
 		public static string loadedScene { get; internal set; }
 		public static bool quitRequested { get; internal set; }
 		public static Exception lastException { get; private set; }
+		// outside Unity's API: the build's scene list, which the host gives (a scene's index there is its build index)
+		public static string[] buildScenes = new string[0];
+		// outside Unity's API: the text drawn in the last frame's Repaint pass (the stand-in's screen)
+		public static readonly List<string> drawnText = new List<string>();
+		internal static string pendingScene;
 
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -28,6 +33,7 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			Time.fixedTime = Time.time;
 			Time.frameCount++;
+			drawnText.Clear();
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{
 				if (!Live(mb) || mb.started) continue;
@@ -37,6 +43,9 @@ namespace UnityEngine
 			Pass("Update");
 			StepRoutines(false);
 			Pass("LateUpdate");
+			Event.current.type = EventType.Layout;
+			Pass("OnGUI");
+			Event.current.type = EventType.Repaint;
 			Pass("OnGUI");
 			StepRoutines(true);
 			while (true)
@@ -46,6 +55,24 @@ namespace UnityEngine
 				Object o = pendingDestroys[i].Key;
 				pendingDestroys.RemoveAt(i);
 				DestroyNow(o);
+			}
+			Input.EndFrame();
+			GUILayout.pressedButtons.Clear();
+			if (pendingScene != null) LoadScene();
+		}
+
+		// The load of the frame's requested scene: the objects not kept are destroyed, then the live scripts hear of it.
+		static void LoadScene()
+		{
+			loadedScene = pendingScene;
+			pendingScene = null;
+			foreach (GameObject g in scene.ToArray())
+			{
+				if (!g.destroyed && !g.keptOnLoad && g.transform.parentValue == null) DestroyNow(g);
+			}
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+			{
+				if (Live(mb)) SendWith(mb, "OnLevelWasLoaded", Array.IndexOf(buildScenes, loadedScene));
 			}
 		}
 
@@ -85,6 +112,9 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Random.seed = 0;
 			loadedScene = null;
+			pendingScene = null;
+			buildScenes = new string[0];
+			drawnText.Clear();
 			quitRequested = false;
 			lastException = null;
 			isPlaying = true;

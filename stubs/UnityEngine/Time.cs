@@ -7,6 +7,6 @@ namespace UnityEngine
 		public static float time { get; set; }
 		public static float fixedTime { get; set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		internal static int frameCount;
+		public static int frameCount { get; internal set; }
 	}
 }

@@ -1,8 +1,16 @@
-// Stand-in for plyGame's plyInput (outside library, small working replacement): whether the UI already took this frame's pointer input.
+// Stand-in for plyGame's plyInput (outside library, small working replacement): whether the UI already took this frame's pointer input; each frame starts with it false.
+using UnityEngine;
+
 namespace plyGame
 {
 	public static class plyInput
 	{
-		public static bool MouseInputHandled;
+		static int handledFrame = -1;
+
+		public static bool MouseInputHandled
+		{
+			get { return handledFrame == Time.frameCount; }
+			set { handledFrame = value ? Time.frameCount : -1; }
+		}
 	}
 }

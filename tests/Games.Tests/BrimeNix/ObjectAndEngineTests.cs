@@ -69,10 +69,11 @@ namespace Games.Tests.BrimeNix
 		public void Messaging()
 		{
 			StandIn.Reset();
-			GameObject top = new GameObject("Top"), mid = new GameObject("Mid"), low = new GameObject("Low");
+			GameObject top = new GameObject("Top"), mid = new GameObject("Mid"), low = new GameObject("Low"), off = new GameObject("Off");
 			mid.transform.SetParent(top.transform, false);
 			low.transform.SetParent(mid.transform, false);
-			MessageReceiver rt = top.AddComponent<MessageReceiver>(), rm = mid.AddComponent<MessageReceiver>(), rl = low.AddComponent<MessageReceiver>();
+			MessageReceiver rt = top.AddComponent<MessageReceiver>(), rm = mid.AddComponent<MessageReceiver>(), rl = low.AddComponent<MessageReceiver>(), ro = off.AddComponent<MessageReceiver>();
+			off.SetActive(false);
 			using (LogCapture log = new LogCapture())
 			{
 				Run(mid,
@@ -80,12 +81,14 @@ namespace Games.Tests.BrimeNix
 					B<SendMessageUp_plyBlock>(b => { b.method = "Hit"; b.val = X.Int(2); }),
 					B<BroadcastMessage_plyBlock>(b => b.method = "Hit"),
 					B<SendMessage_plyBlock>(b => { b.method = "Hit"; b.target = X.Object(low); b.val = X.String("c"); }),
+					B<SendMessage_plyBlock>(b => { b.method = "Hit"; b.target = X.Object(off); }),
 					B<SendMessage_plyBlock>(b => b.method = "NoSuchMethod"));
 				Assert.Empty(log.Lines);
 			}
 			Assert.Equal(new[] { "a", "2", "-" }, rm.got);
 			Assert.Equal(new[] { "2" }, rt.got);
 			Assert.Equal(new[] { "-", "c" }, rl.got);
+			Assert.Empty(ro.got);
 		}
 
 		[Fact]
@@ -118,6 +121,11 @@ namespace Games.Tests.BrimeNix
 			Assert.True(later != null);
 			StandIn.RunFrame(1f);
 			Assert.True(later == null);
+			using (LogCapture log = new LogCapture())
+			{
+				Run(new GameObject("Odd"), B<AddComponent_plyBlock>(b => b.typeName = "NoSuchType"));
+				Assert.Equal(new[] { "Error: AddComponent asking for invalid type", "Error: [Odd] [Go] [AddComponent_plyBlock] Could not add the component type." }, log.Lines);
+			}
 		}
 
 		[Fact]
@@ -292,6 +300,9 @@ namespace Games.Tests.BrimeNix
 				B<UnityInput_anyKeyDown_plyBlock>(),
 				B<UnityInput_anyKey_plyBlock>());
 			Assert.Equal(new object[] { true, true, true, false, true, true, true, 0.5f, 1f, true, true, true, new Vector3(10, 20, 0), 20f, "ab", true, true }, v);
+			StandIn.RunFrame();
+			v = Values(new GameObject("Pad"), B<UnityInput_GetKeyDown_plyBlock>(b => b.key.code = KeyCode.Space), B<UnityInput_GetKey_plyBlock>(b => b.key.code = KeyCode.Space), B<UnityInput_inputString_plyBlock>());
+			Assert.Equal(new object[] { false, true, "" }, v);
 		}
 
 		[Fact]
@@ -324,7 +335,7 @@ namespace Games.Tests.BrimeNix
 			StandIn.Reset();
 			GUILayout.pressedButtons.Add("OK");
 			GUI_Button_plyBlock ok = B<GUI_Button_plyBlock>(b => b.contentVal = Content("OK"));
-			ok.children.Add(T("clicked", X.Bool(true)));
+			ok.children.Add(B<OnGUI_Label_plyBlock>(b => b.contentVal = Content("Thanks")));
 			GUI_RepeatButton_plyBlock cancel = B<GUI_RepeatButton_plyBlock>(b => b.contentVal = Content("Cancel"));
 			cancel.children.Add(T("cancelled", X.Bool(true)));
 			GUI_Vertical_plyBlock column = B<GUI_Vertical_plyBlock>();
@@ -357,11 +368,13 @@ namespace Games.Tests.BrimeNix
 			blox.SetLocalVarValue("pw", "secret");
 			StandIn.RunFrame();
 			plyEvent ev = blox.GetEvent("OnGUI");
-			Assert.Equal(true, ev.GetTempVarValue("clicked"));
+			Assert.Equal(new[] { "Volume", "Box", "OK", "Thanks", "Cancel" }, StandIn.drawnText);
 			Assert.Null(ev.GetTempVarValue("cancelled"));
 			Assert.Equal(new object[] { 4.5f, 0f, "secret" }, new[] { blox.GetLocalVarValue("vol"), blox.GetLocalVarValue("fresh"), blox.GetLocalVarValue("pw") });
-			Assert.Equal(new object[] { true, false, Red, Color.grey, Color.black, 2, false, true },
+			Assert.Equal(new object[] { false, true, Red, Color.grey, Color.black, 2, false, true },
 				new[] { "layout", "repaint", "color", "back", "content", "depth", "enabled", "changed" }.Select(ev.GetTempVarValue));
+			StandIn.RunFrame();
+			Assert.Equal(new[] { "Volume", "Box", "OK", "Cancel" }, StandIn.drawnText);
 		}
 
 		[Fact]
@@ -395,6 +408,8 @@ namespace Games.Tests.BrimeNix
 			StandIn.RunFrame(0.5f);
 			StandIn.RunFrame(0.25f);
 			Screen.width = 800;
+			Screen.height = 600;
+			Screen.resolutions = new Resolution[3];
 			Comment_plyBlock comment = B<Comment_plyBlock>();
 			comment.children.Add(B<Debug_plyBlock>(b => b.label = "inside"));
 			using (LogCapture log = new LogCapture())
@@ -410,7 +425,7 @@ namespace Games.Tests.BrimeNix
 				Assert.Equal(new[] { "hp=5", "-null-", "inside" }, log.Lines);
 				object[] v = Values(go, B<DeltaTime_plyBlock>(), B<Time_plyBlock>(), B<FixedTime_plyBlock>(), B<FixedDeltaTime_plyBlock>(),
 					B<Screen_width_plyBlock>(), B<Screen_height_plyBlock>(), B<Screen_resCount_plyBlock>(), B<Screen_isFullscreen_plyBlock>(), B<IsLoadingScene_plyBlock>());
-				Assert.Equal(new object[] { 0.25f, 0.75f, 0.75f, 0.02f, 800, 768, 1, true, false }, v);
+				Assert.Equal(new object[] { 0.25f, 0.75f, 0.75f, 0.02f, 800, 600, 3, true, false }, v);
 			}
 			Assert.Equal("French", cyveTra.Languages.Instance.activeLanguage);
 		}

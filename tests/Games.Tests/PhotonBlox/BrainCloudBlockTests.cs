@@ -36,7 +36,13 @@ namespace Games.Tests.PhotonBlox
 
 		static void Frame()
 		{
-			BrainCloudWrapper.GetBC().Update();
+			UnityEngine.StandIn.RunFrame();
+		}
+
+		// The game's XP levels as its back-office stores them: level i needs 50·i·(i+1) points.
+		internal static void Levels(params string[] titles)
+		{
+			for (int i = 0; i < titles.Length; i++) BrainCloudServer.xpLevels.Add(new BrainCloudServer.XpLevel { level = i, experience = 50 * i * (i + 1), statusTitle = titles[i] });
 		}
 
 		static void Do(plyBlox b, string ev)
@@ -133,6 +139,7 @@ namespace Games.Tests.PhotonBlox
 		public void PlayerStatistics()
 		{
 			Fresh();
+			Levels("Novice", "Apprentice");
 			Dictionary<string, object> gains = new Dictionary<string, object> { { "wood", 5 }, { "iron", 2 } };
 			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)),
 				Event("Inc", SetTemp("gains", gains), Block<IncrementStats>(i => i.name = String("gains"))),
@@ -161,6 +168,7 @@ namespace Games.Tests.PhotonBlox
 		public void Experience()
 		{
 			Fresh();
+			Levels("Novice", "Apprentice", "Adept", "Veteran", "Master");
 			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Xp", XP(350)), Event("Levels", Block<ReadXPLevelsMetaData>()));
 			using (LogCapture log = new LogCapture())
 			{
@@ -182,16 +190,19 @@ namespace Games.Tests.PhotonBlox
 		public void Achievements()
 		{
 			Fresh();
+			BrainCloudServer.achievements.Add(new BrainCloudServer.AchievementDef { id = "FIRST_LOGIN", title = "Welcome" });
+			BrainCloudServer.achievements.Add(new BrainCloudServer.AchievementDef { id = "MASTER", title = "Master", description = "Reach the last level.", imageUrl = "" });
 			LoopWithAchievements loop = Block<LoopWithAchievements>(l => l.children.AddRange(new plyBlock[] {
 				Block<Debug_plyBlock>(d => d.val = Temp("id")), Block<Debug_plyBlock>(d => d.val = Temp("awarded")) }));
 			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Read", Block<ReadAchievements>()), Event("Loop", loop));
 			using (LogCapture log = new LogCapture())
 			{
 				Do(b, "In");
+				BrainCloudServer.session.awarded.Add("FIRST_LOGIN");
 				Do(b, "Read");
-				Assert.Equal(new[] { "FIRST_LOGIN", "FIRST_WIN", "MASTER" }, LoadSave.achievements.Select(a => a.id));
+				Assert.Equal(new[] { "FIRST_LOGIN", "MASTER" }, LoadSave.achievements.Select(a => a.id));
 				b.RunEvent("Loop");
-				Assert.Equal(new[] { "On Auth Success:", "On Read Achievements:", "FIRST_LOGIN", "True", "FIRST_WIN", "False", "MASTER", "False" }, log.Lines);
+				Assert.Equal(new[] { "On Auth Success:", "On Read Achievements:", "FIRST_LOGIN", "True", "MASTER", "False" }, log.Lines);
 			}
 			plyEvent ev = b.GetEvent("Loop");
 			Assert.Equal("Master", ev.GetTempVarValue("title"));
@@ -257,7 +268,6 @@ namespace Games.Tests.PhotonBlox
 		[Fact]
 		public void LocalValidationRefusesBeforeAnyRequest()
 		{
-			Fresh();
 			(plyEvent pre, plyBlock block, string outcome, int reason)[] cases = {
 				(null, Email("", "pw", true), "On Auth Error", 0),
 				(null, Email("ann.x.org", "pw", true), "On Auth Error", 1),
@@ -265,7 +275,7 @@ namespace Games.Tests.PhotonBlox
 				(Event("In", Universal("cy", "pw", true)), Block<UpdatePlayerName>(n => n.name = String("Bo")), "On Error", 1) };
 			foreach (var c in cases)
 			{
-				UnityEngine.StandIn.Reset();
+				Fresh();
 				plyEvent go = Event("Go", c.block, Keep("after", Int(1)));
 				plyBlox b = c.pre == null ? Scene(go) : Scene(c.pre, go);
 				if (c.pre != null) Do(b, "In");

@@ -8,6 +8,7 @@ using Games.Tests.CyveTra;
 using plyGame;
 using PhotonBlox;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -219,14 +220,23 @@ namespace Games.Tests.PhotonBlox
 		[Fact]
 		public void OnLevelWasLoadedEvents()
 		{
-			plyBlox blox = BloxScene.Make(Handled("CustomBlox.MonoHandler", "On Level Was Loaded", Mark()));
-			blox.gameObject.SendMessage("OnLevelWasLoaded", 3, Quiet);
+			StandIn.buildScenes = new[] { "MainMenu", "Help", "Options", "Arena" };
+			plyBlox blox = BloxScene.Make(Handled("CustomBlox.MonoHandler", "On Level Was Loaded", Mark()), BloxScene.Event("Keep", BloxScene.Block<DontDestroyOnLoadObject_plyBlock>()));
+			blox.RunEvent("Keep");
+			plyBlox other = BloxScene.Make(Handled("CustomBlox.MonoHandler", "On Something Else"));
+			Assert.False(other.GetComponent<MonoHandler>().enabled);
+			using (LogCapture log = new LogCapture())
+			{
+				SceneManager.LoadScene("Nowhere");
+				Assert.Equal(new[] { "Error: Scene 'Nowhere' couldn't be loaded because it has not been added to the build settings" }, log.Lines);
+			}
+			SceneManager.LoadScene("Arena");
+			StandIn.RunFrame();
 			plyEvent ev = blox.GetEvent("On Level Was Loaded");
 			Assert.Equal(3, ev.GetTempVarValue("level"));
 			Assert.Equal(true, ev.GetTempVarValue("ran"));
 			Assert.True(blox.GetComponent<MonoHandler>().enabled);
-			plyBlox other = BloxScene.Make(Handled("CustomBlox.MonoHandler", "On Something Else"));
-			Assert.False(other.GetComponent<MonoHandler>().enabled);
+			Assert.True(blox != null && other == null);
 		}
 
 		[Fact]

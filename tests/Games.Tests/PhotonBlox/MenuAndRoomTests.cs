@@ -42,18 +42,21 @@ namespace Games.Tests.PhotonBlox
 			Assert.Same(p.SelectionSound, p.SfxPlayer.lastOneShot);
 			Assert.Equal(0.4f, p.SfxPlayer.lastOneShotVolume, 4);
 			Assert.False(music.isPlaying);
+			StandIn.RunFrame();
 			Assert.Equal("Arena", StandIn.loadedScene);
-			Action[] clicks = { menu.OnHelpButtonClicked, menu.OnOptionsButtonClicked, menu.OnCreditsButtonClicked };
+			Assert.True(menu == null && p != null);
+			Action<GameWrapper.MainMenu>[] clicks = { m => m.OnHelpButtonClicked(), m => m.OnOptionsButtonClicked(), m => m.OnCreditsButtonClicked() };
 			string[] scenes = { "Help", "Options", "Credits" };
 			for (int i = 0; i < clicks.Length; i++)
 			{
 				p.SfxPlayer.lastOneShot = null;
-				clicks[i]();
+				clicks[i](new GameObject("Menu").AddComponent<GameWrapper.MainMenu>());
+				StandIn.RunFrame();
 				Assert.Same(p.SelectionSound, p.SfxPlayer.lastOneShot);
 				Assert.Equal(scenes[i], StandIn.loadedScene);
 			}
 			Assert.False(StandIn.quitRequested);
-			menu.OnQuitButtonClicked();
+			new GameObject("Menu").AddComponent<GameWrapper.MainMenu>().OnQuitButtonClicked();
 			Assert.True(StandIn.quitRequested);
 		}
 
@@ -109,6 +112,7 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("SfxVolume", 1f));
 			Assert.Equal(0.25f, PlayerPrefs.GetFloat("SpeechVolume", 1f));
 			Assert.Equal(0, PlayerPrefs.GetInt("HelpEnabled", 1));
+			StandIn.RunFrame();
 			Assert.Equal("MainMenu", StandIn.loadedScene);
 		}
 
@@ -131,7 +135,8 @@ namespace Games.Tests.PhotonBlox
 			Frames(0.4f);
 			Assert.Equal("00-bootstrap", StandIn.loadedScene);
 			Assert.Null(p.SfxPlayer.lastOneShot);
-			s.CallMenu();
+			new GameObject("Splash").AddComponent<Splash>().CallMenu();
+			StandIn.RunFrame();
 			Assert.Equal("MainMenu", StandIn.loadedScene);
 		}
 
@@ -176,10 +181,12 @@ namespace Games.Tests.PhotonBlox
 			Fresh();
 			GameConfig.Instance.HelpEnabled = true;
 			new GameObject("Hints").AddComponent<StoryStillsHelpText>();
-			Assert.Equal(0, GUI.depth);
 			StandIn.RunFrame();
 			Assert.Equal(-1, GUI.depth);
-			Assert.Null(StandIn.lastException);
+			Assert.Equal(new[] { "Enter:  Next", "Escape: Skip" }, StandIn.drawnText);
+			GameConfig.Instance.HelpEnabled = false;
+			StandIn.RunFrame();
+			Assert.Empty(StandIn.drawnText);
 		}
 
 		static ActorFaction Faction(string id, string title, Color color)
@@ -223,10 +230,12 @@ namespace Games.Tests.PhotonBlox
 		{
 			Fresh();
 			BrainCloudServer.Reset();
+			BrainCloudBlockTests.Levels("Novice", "Apprentice", "Adept");
+			brimeNix.plyBlox levels = BloxScene.Make(BloxScene.Event("Levels", BloxScene.Block<ReadXPLevelsMetaData>()));
 			BrainCloudWrapper.GetBC().AuthenticationService.AuthenticateUniversal("me", "pw", true, null, null, null);
-			BrainCloudWrapper.GetBC().Update();
-			BloxScene.Make(BloxScene.Event("Levels", BloxScene.Block<ReadXPLevelsMetaData>())).RunEvent("Levels");
-			BrainCloudWrapper.GetBC().Update();
+			StandIn.RunFrame();
+			levels.RunEvent("Levels");
+			StandIn.RunFrame();
 			Color red = new Color(1f, 0f, 0f, 1f), blue = new Color(0f, 0f, 1f, 1f);
 			ActorFactionManager.Instance.factions = new List<ActorFaction> { Faction("Red", "Red Team", red), Faction("Blue", "Blue Team", blue) };
 			PhotonStandIn.JoinRoom("Room", "Me", "Ann", "Bob", "Cid");
@@ -281,7 +290,6 @@ namespace Games.Tests.PhotonBlox
 			es.pointerOverGameObject = true;
 			StandIn.RunFrame();
 			Assert.True(plyInput.MouseInputHandled);
-			plyInput.MouseInputHandled = false;
 			Input.touches = new[] { new Touch { phase = TouchPhase.Began } };
 			using (LogCapture log = new LogCapture())
 			{
@@ -289,6 +297,9 @@ namespace Games.Tests.PhotonBlox
 				Assert.Equal(new[] { "plyInput" }, log.Lines);
 			}
 			Assert.True(plyInput.MouseInputHandled);
+			es.pointerOverGameObject = false;
+			StandIn.RunFrame();
+			Assert.False(plyInput.MouseInputHandled);
 		}
 	}
 }

@@ -16,6 +16,7 @@ namespace Games.Tests.PhotonBlox
 		internal static void Fresh()
 		{
 			StandIn.Reset();
+			StandIn.buildScenes = new[] { "00-bootstrap", "MainMenu", "Arena", "Help", "Options", "Credits" };
 			PhotonStandIn.Reset();
 			ClearStatics(typeof(UIScreen), "activeScreens", "history", "mCanvas");
 			ClearStatics(typeof(FenleVik.Screen), "screens");
