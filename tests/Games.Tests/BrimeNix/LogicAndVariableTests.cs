@@ -5,6 +5,7 @@ using cyveTra;
 using Games.Tests.CyveTra;
 using UnityEngine;
 using Xunit;
+using static Games.Tests.BloxScene;
 
 namespace Games.Tests.BrimeNix
 {
@@ -14,26 +15,26 @@ namespace Games.Tests.BrimeNix
 		public void ComparisonsAndBooleanLogic()
 		{
 			StandIn.Reset();
-			Assert.Equal(false, Two<ANDComparison_plyBlock>(BloxScene.Bool(true), BloxScene.Bool(false)));
-			Assert.Equal(true, Two<ANDComparison_plyBlock>(BloxScene.Bool(true), BloxScene.Bool(true)));
-			Assert.Equal(true, Two<Color_IsEqualComparison_plyBlock>(BloxScene.Color(new Color(1, 0, 0, 1)), BloxScene.Color(new Color(1, 0, 0, 1))));
+			Assert.Equal(false, Two<ANDComparison_plyBlock>(Bool(true), Bool(false)));
+			Assert.Equal(true, Two<ANDComparison_plyBlock>(Bool(true), Bool(true)));
+			Assert.Equal(true, Two<Color_IsEqualComparison_plyBlock>(Color(new Color(1, 0, 0, 1)), Color(new Color(1, 0, 0, 1))));
 			Assert.Equal(false, Two<Rect_IsEqualComparison_plyBlock>(R(0, 0, 2, 2), R(0, 0, 2, 3)));
-			Assert.Equal(true, Two<String_IsEqualComparison_plyBlock>(BloxScene.String("a"), BloxScene.String("a")));
-			Assert.Equal(true, Two<Vector2_IsEqualComparison_plyBlock>(BloxScene.V2(1, 2), BloxScene.V2(1, 2)));
-			Assert.Equal(false, Two<Vector3_IsEqualComparison_plyBlock>(BloxScene.V3(1, 2, 3), BloxScene.V3(1, 2, 4)));
-			Assert.Equal(true, Two<Int_IsEqualComparison_plyBlock>(BloxScene.Int(3), BloxScene.Int(3)));
-			Assert.Equal(false, Two<Float_IsEqualComparison_plyBlock>(BloxScene.Float(0.5f), BloxScene.Float(0.25f)));
-			Assert.Equal(true, Two<Approximately_plyBlock>(BloxScene.Float(1f), BloxScene.Float(1.0000001f)));
-			Assert.Equal(true, Two<IsSmallerComparison_plyBlock>(BloxScene.Int(2), BloxScene.Float(3.5f)));
-			Assert.Equal(true, Two<IsSmallerEqualComparison_plyBlock>(BloxScene.String("apple"), BloxScene.String("banana")));
-			Assert.Equal(true, Two<IsBiggerComparison_plyBlock>(BloxScene.Float(2.5f), BloxScene.Int(2)));
+			Assert.Equal(true, Two<String_IsEqualComparison_plyBlock>(String("a"), String("a")));
+			Assert.Equal(true, Two<Vector2_IsEqualComparison_plyBlock>(V2(1, 2), V2(1, 2)));
+			Assert.Equal(false, Two<Vector3_IsEqualComparison_plyBlock>(V3(1, 2, 3), V3(1, 2, 4)));
+			Assert.Equal(true, Two<Int_IsEqualComparison_plyBlock>(Int(3), Int(3)));
+			Assert.Equal(false, Two<Float_IsEqualComparison_plyBlock>(Float(0.5f), Float(0.25f)));
+			Assert.Equal(true, Two<Approximately_plyBlock>(Float(1f), Float(1.0000001f)));
+			Assert.Equal(true, Two<IsSmallerComparison_plyBlock>(Int(2), Float(3.5f)));
+			Assert.Equal(true, Two<IsSmallerEqualComparison_plyBlock>(String("apple"), String("banana")));
+			Assert.Equal(true, Two<IsBiggerComparison_plyBlock>(Float(2.5f), Int(2)));
 			// a string on either side compares as text: "2" >= "10"
-			Assert.Equal(true, Two<IsBiggerEqualComparison_plyBlock>(BloxScene.Int(2), BloxScene.String("10")));
-			Assert.Equal(true, Two<Rect_Contains_plyBlock>(R(0, 0, 10, 10), BloxScene.V2(5, 5)));
-			Assert.Equal(false, BloxScene.Eval(B<IsVariableValueNotNull_plyBlock>(b => b.v = B<LocalVar_plyBlock>(v => v.varName = "none"))));
+			Assert.Equal(true, Two<IsBiggerEqualComparison_plyBlock>(Int(2), String("10")));
+			Assert.Equal(true, Two<Rect_Contains_plyBlock>(R(0, 0, 10, 10), V2(5, 5)));
+			Assert.Equal(false, Eval(Block<IsVariableValueNotNull_plyBlock>(b => b.v = Local("none"))));
 
-			IsSmallerComparison_plyBlock bad = B<IsSmallerComparison_plyBlock>(b => { b.var1 = BloxScene.V2(1, 1); b.var2 = BloxScene.V2(2, 2); });
-			plyBlox blox = BloxScene.Make(BloxScene.Event("Cmp", bad, SetTemp("after", BloxScene.Int(1))));
+			IsSmallerComparison_plyBlock bad = Block<IsSmallerComparison_plyBlock>(b => { b.var1 = V2(1, 1); b.var2 = V2(2, 2); });
+			plyBlox blox = Make(Event("Cmp", bad, SetTemp("after", Int(1))));
 			using (LogCapture log = new LogCapture())
 			{
 				blox.RunEvent("Cmp");
@@ -47,20 +48,20 @@ namespace Games.Tests.BrimeNix
 		{
 			StandIn.Reset();
 			GameObject go = new GameObject("Blox");
-			plyBlox blox = BloxScene.Make(go, BloxScene.Event("Globals",
-				B<SetGlobalVar_plyBlock>(b => { b.varName = "gScore"; b.toValue = BloxScene.Int(5); b.persist = true; }),
-				B<SetGlobalVar_plyBlock>(b => { b.varName = "gSelf"; b.toValue = BloxScene.Object(go); }),
-				SetTemp("defined", B<GlobalVarDefined_plyBlock>(b => b.varName = "gScore")),
-				SetTemp("int", B<GetGlobalVar_asInt_plyBlock>(b => b.varName = "gScore")),
-				SetTemp("float", B<GetGlobalVar_asFloat_plyBlock>(b => b.varName = "gScore")),
-				SetTemp("string", B<GetGlobalVar_asString_plyBlock>(b => b.varName = "gScore")),
-				SetTemp("bool", B<GetGlobalVar_asBool_plyBlock>(b => b.varName = "gScore")),
-				SetTemp("object", B<GetGlobalVar_asSystemObject_plyBlock>(b => b.varName = "gScore")),
-				SetTemp("blox", B<GetGlobalVar_asBlox_plyBlock>(b => b.varName = "gSelf")),
-				SetTemp("made", B<GlobalVar_plyBlock>(b => b.varName = "gMade")),
-				SetTemp("rect", B<GetGlobalVar_asRect_plyBlock>(b => b.varName = "gScore")),
-				B<GetGlobalVar_asVector2_plyBlock>(b => { b.varName = "gNone"; b.stopAllOnError = false; }),
-				SetTemp("after", BloxScene.Int(1))));
+			plyBlox blox = Make(go, Event("Globals",
+				Block<SetGlobalVar_plyBlock>(b => { b.varName = "gScore"; b.toValue = Int(5); b.persist = true; }),
+				Block<SetGlobalVar_plyBlock>(b => { b.varName = "gSelf"; b.toValue = Object(go); }),
+				SetTemp("defined", Block<GlobalVarDefined_plyBlock>(b => b.varName = "gScore")),
+				SetTemp("int", Block<GetGlobalVar_asInt_plyBlock>(b => b.varName = "gScore")),
+				SetTemp("float", Block<GetGlobalVar_asFloat_plyBlock>(b => b.varName = "gScore")),
+				SetTemp("string", Block<GetGlobalVar_asString_plyBlock>(b => b.varName = "gScore")),
+				SetTemp("bool", Block<GetGlobalVar_asBool_plyBlock>(b => b.varName = "gScore")),
+				SetTemp("object", Block<GetGlobalVar_asSystemObject_plyBlock>(b => b.varName = "gScore")),
+				SetTemp("blox", Block<GetGlobalVar_asBlox_plyBlock>(b => b.varName = "gSelf")),
+				SetTemp("made", Block<GlobalVar_plyBlock>(b => b.varName = "gMade")),
+				SetTemp("rect", Block<GetGlobalVar_asRect_plyBlock>(b => b.varName = "gScore")),
+				Block<GetGlobalVar_asVector2_plyBlock>(b => { b.varName = "gNone"; b.stopAllOnError = false; }),
+				SetTemp("after", Int(1))));
 			using (LogCapture log = new LogCapture())
 			{
 				blox.RunEvent("Globals");
@@ -85,21 +86,21 @@ namespace Games.Tests.BrimeNix
 		{
 			StandIn.Reset();
 			GameObject go = new GameObject("Self");
-			plyBlox other = BloxScene.Make(new GameObject("Other"));
-			plyBlox self = BloxScene.Make(go, BloxScene.Event("Start",
-				SetLocal("pos", BloxScene.V3(1, 2, 3)),
-				SetLocal("me", BloxScene.Object(go)),
-				B<SetLocalVar_plyBlock>(b => { b.varName = "hp"; b.toValue = BloxScene.Int(9); b.target = Blox(other); b.persist = true; }),
-				SetTemp("pos", B<GetLocalVar_asVector3_plyBlock>(b => b.varName = "pos")),
-				SetTemp("xy", B<GetLocalVar_asVector2_plyBlock>(b => b.varName = "pos")),
-				SetTemp("hp", B<GetLocalVar_asInt_plyBlock>(b => { b.varName = "hp"; b.target = Blox(other); })),
-				SetTemp("otherHas", B<LocalVarDefined_plyBlock>(b => { b.varName = "hp"; b.target = Blox(other); })),
-				SetTemp("selfHas", B<LocalVarDefined_plyBlock>(b => b.varName = "hp")),
-				SetTemp("go", B<GetLocalVar_asGameObject_plyBlock>(b => b.varName = "me")),
-				SetTemp("blox", B<GetLocalVar_asBlox_plyBlock>(b => b.varName = "me")),
-				SetTemp("object", B<GetLocalVar_asUnityObject_plyBlock>(b => b.varName = "me")),
-				SetTemp("text", B<GetLocalVar_asString_plyBlock>(b => { b.varName = "hp"; b.target = Blox(other); })),
-				SetTemp("made", B<LocalVar_plyBlock>(b => b.varName = "made"))));
+			plyBlox other = Make(new GameObject("Other"));
+			plyBlox self = Make(go, Event("Start",
+				SetLocal("pos", V3(1, 2, 3)),
+				SetLocal("me", Object(go)),
+				Block<SetLocalVar_plyBlock>(b => { b.varName = "hp"; b.toValue = Int(9); b.target = Blox(other); b.persist = true; }),
+				SetTemp("pos", Block<GetLocalVar_asVector3_plyBlock>(b => b.varName = "pos")),
+				SetTemp("xy", Block<GetLocalVar_asVector2_plyBlock>(b => b.varName = "pos")),
+				SetTemp("hp", Block<GetLocalVar_asInt_plyBlock>(b => { b.varName = "hp"; b.target = Blox(other); })),
+				SetTemp("otherHas", Block<LocalVarDefined_plyBlock>(b => { b.varName = "hp"; b.target = Blox(other); })),
+				SetTemp("selfHas", Block<LocalVarDefined_plyBlock>(b => b.varName = "hp")),
+				SetTemp("go", Block<GetLocalVar_asGameObject_plyBlock>(b => b.varName = "me")),
+				SetTemp("blox", Block<GetLocalVar_asBlox_plyBlock>(b => b.varName = "me")),
+				SetTemp("object", Block<GetLocalVar_asUnityObject_plyBlock>(b => b.varName = "me")),
+				SetTemp("text", Block<GetLocalVar_asString_plyBlock>(b => { b.varName = "hp"; b.target = Blox(other); })),
+				SetTemp("made", Local("made"))));
 			StandIn.RunFrame();
 			Assert.Null(StandIn.lastException);
 			Assert.Equal(new object[] { new Vector3(1, 2, 3), new Vector2(1, 2), 9, true, false, go, self, go, "9", null },
@@ -109,7 +110,7 @@ namespace Games.Tests.BrimeNix
 			Assert.True(self.LocalVariableDefined("made"));
 			using (LogCapture log = new LogCapture())
 			{
-				Assert.Equal(0f, BloxScene.Eval(B<GetLocalVar_asFloat_plyBlock>(b => b.varName = "nope")));
+				Assert.Equal(0f, Eval(Block<GetLocalVar_asFloat_plyBlock>(b => b.varName = "nope")));
 				Assert.Equal(new[] { "Error: [Blox] [Eval] [GetLocalVar_asFloat_plyBlock] The variable could not be found [nope]" }, log.Lines);
 			}
 		}
@@ -118,21 +119,21 @@ namespace Games.Tests.BrimeNix
 		public void TempVariablesAndEventReturnValue()
 		{
 			StandIn.Reset();
-			plyBlox blox = BloxScene.Make(
-				BloxScene.Event("Calc",
-					SetTemp("n", BloxScene.Int(4)),
-					SetTemp("s", BloxScene.String("7")),
-					SetTemp("v", BloxScene.V2(1, 2)),
-					SetTemp("f", B<GetTempVar_asFloat_plyBlock>(b => b.varName = "n")),
+			plyBlox blox = Make(
+				Event("Calc",
+					SetTemp("n", Int(4)),
+					SetTemp("s", String("7")),
+					SetTemp("v", V2(1, 2)),
+					SetTemp("f", Block<GetTempVar_asFloat_plyBlock>(b => b.varName = "n")),
 					SetTemp("i", TempInt("s")),
-					SetTemp("v3", B<GetTempVar_asVector3_plyBlock>(b => b.varName = "v")),
-					SetTemp("copy", B<GetTempVar_plyBlock>(b => b.varName = "n")),
-					SetTemp("ref", B<TempVar_plyBlock>(b => b.varName = "fresh")),
-					B<EventReturnSet_plyBlock>(b => b.val = TempInt("n"))),
-				BloxScene.Event("Read",
-					SetTemp("calc", B<EventReturnGet_plyBlock>(b => b.eventName = BloxScene.String("Calc"))),
-					B<EventReturnSet_plyBlock>(b => b.val = BloxScene.String("done")),
-					SetTemp("own", B<EventReturnGet_plyBlock>())));
+					SetTemp("v3", Block<GetTempVar_asVector3_plyBlock>(b => b.varName = "v")),
+					SetTemp("copy", Block<GetTempVar_plyBlock>(b => b.varName = "n")),
+					SetTemp("ref", Temp("fresh")),
+					Block<EventReturnSet_plyBlock>(b => b.val = TempInt("n"))),
+				Event("Read",
+					SetTemp("calc", Block<EventReturnGet_plyBlock>(b => b.eventName = String("Calc"))),
+					Block<EventReturnSet_plyBlock>(b => b.val = String("done")),
+					SetTemp("own", Block<EventReturnGet_plyBlock>())));
 			blox.RunEvent("Calc");
 			blox.RunEvent("Read");
 			plyEvent calc = blox.GetEvent("Calc"), read = blox.GetEvent("Read");
@@ -156,23 +157,23 @@ namespace Games.Tests.BrimeNix
 			g.SetMetaDataValue("tint", new Color(1, 0, 0, 1));
 			g.SetMetaDataValue("mgr", m);
 			g.startNode.SetMetaDataValue("speed", 2.5f);
-			Assert.Equal(true, BloxScene.Eval(Meta<MetaDefined_plyBlock>(g, "hp")));
-			Assert.Equal(false, BloxScene.Eval(Meta<MetaDefined_plyBlock>(g, "nope")));
-			Assert.Equal(7, BloxScene.Eval(Meta<GetMeta_asInt_plyBlock>(g, "hp")));
-			Assert.Equal(7f, BloxScene.Eval(Meta<GetMeta_asFloat_plyBlock>(g, "hp")));
-			Assert.Equal(true, BloxScene.Eval(Meta<GetMeta_asBool_plyBlock>(g, "hp")));
-			Assert.Equal(7, BloxScene.Eval(Meta<GetMeta_asSystemObject_plyBlock>(g, "hp")));
-			Assert.Equal("orc", BloxScene.Eval(Meta<GetMeta_asString_plyBlock>(g, "tag")));
-			Assert.Equal(new Color(1, 0, 0, 1), BloxScene.Eval(Meta<GetMeta_asColor_plyBlock>(g, "tint")));
-			Assert.Same(m, BloxScene.Eval(Meta<GetMeta_asComponent_plyBlock>(g, "mgr")));
-			Assert.Same(m, BloxScene.Eval(Meta<GetMeta_asUnityObject_plyBlock>(g, "mgr")));
-			Assert.Same(m.gameObject, BloxScene.Eval(Meta<GetMeta_asGameObject_plyBlock>(g, "mgr")));
-			Assert.Equal(2, BloxScene.Eval(Meta<GetMeta_asInt_plyBlock>(g.startNode, "speed")));
+			Assert.Equal(true, Eval(Meta<MetaDefined_plyBlock>(g, "hp")));
+			Assert.Equal(false, Eval(Meta<MetaDefined_plyBlock>(g, "nope")));
+			Assert.Equal(7, Eval(Meta<GetMeta_asInt_plyBlock>(g, "hp")));
+			Assert.Equal(7f, Eval(Meta<GetMeta_asFloat_plyBlock>(g, "hp")));
+			Assert.Equal(true, Eval(Meta<GetMeta_asBool_plyBlock>(g, "hp")));
+			Assert.Equal(7, Eval(Meta<GetMeta_asSystemObject_plyBlock>(g, "hp")));
+			Assert.Equal("orc", Eval(Meta<GetMeta_asString_plyBlock>(g, "tag")));
+			Assert.Equal(new Color(1, 0, 0, 1), Eval(Meta<GetMeta_asColor_plyBlock>(g, "tint")));
+			Assert.Same(m, Eval(Meta<GetMeta_asComponent_plyBlock>(g, "mgr")));
+			Assert.Same(m, Eval(Meta<GetMeta_asUnityObject_plyBlock>(g, "mgr")));
+			Assert.Same(m.gameObject, Eval(Meta<GetMeta_asGameObject_plyBlock>(g, "mgr")));
+			Assert.Equal(2, Eval(Meta<GetMeta_asInt_plyBlock>(g.startNode, "speed")));
 			using (LogCapture log = new LogCapture())
 			{
-				Assert.Equal(new Rect(), BloxScene.Eval(Meta<GetMeta_asRect_plyBlock>(g, "tag")));
-				Assert.Equal(0, BloxScene.Eval(Meta<GetMeta_asInt_plyBlock>(g, "nope")));
-				Assert.Equal(false, BloxScene.Eval(Meta<MetaDefined_plyBlock>("not a graph", "hp")));
+				Assert.Equal(new Rect(), Eval(Meta<GetMeta_asRect_plyBlock>(g, "tag")));
+				Assert.Equal(0, Eval(Meta<GetMeta_asInt_plyBlock>(g, "nope")));
+				Assert.Equal(false, Eval(Meta<MetaDefined_plyBlock>("not a graph", "hp")));
 				Assert.Equal(new[]
 				{
 					"Error: [Blox] [Eval] [GetMeta_asRect_plyBlock] The variable value can't be converted [tag] [String]",
@@ -186,21 +187,21 @@ namespace Games.Tests.BrimeNix
 		public void NamedListsOnABlox()
 		{
 			StandIn.Reset();
-			plyBlox other = BloxScene.Make(new GameObject("Other"));
-			List_Len_plyBlock missing = B<List_Len_plyBlock>(b => { b.name = BloxScene.String("none"); b.stopAllOnError = false; });
-			plyBlox blox = BloxScene.Make(BloxScene.Event("Lists",
-				B<List_Create_plyBlock>(b => { b.name = BloxScene.String("bag"); b.saveIn = B<LocalVar_plyBlock>(v => v.varName = "bagRef"); }),
-				Add("bag", BloxScene.Int(1)), Add("bag", BloxScene.Int(2)), Add("bag", BloxScene.String("x")), Add("bag", BloxScene.Int(2)),
-				B<List_RemoveVal_plyBlock>(b => { b.name = BloxScene.String("bag"); b.val = BloxScene.Int(2); }),
-				B<List_RemoveAt_plyBlock>(b => { b.name = BloxScene.String("bag"); b.idx = BloxScene.Int(0); }),
+			plyBlox other = Make(new GameObject("Other"));
+			List_Len_plyBlock missing = Block<List_Len_plyBlock>(b => { b.name = String("none"); b.stopAllOnError = false; });
+			plyBlox blox = Make(Event("Lists",
+				Block<List_Create_plyBlock>(b => { b.name = String("bag"); b.saveIn = Local("bagRef"); }),
+				Add("bag", Int(1)), Add("bag", Int(2)), Add("bag", String("x")), Add("bag", Int(2)),
+				Block<List_RemoveVal_plyBlock>(b => { b.name = String("bag"); b.val = Int(2); }),
+				Block<List_RemoveAt_plyBlock>(b => { b.name = String("bag"); b.idx = Int(0); }),
 				SetTemp("len", Len("bag")),
-				SetTemp("at1", B<List_GetVal_plyBlock>(b => { b.name = BloxScene.String("bag"); b.idx = BloxScene.Int(1); })),
-				SetTemp("list", B<List_Get_plyBlock>(b => b.name = BloxScene.String("bag"))),
-				B<List_Copy_plyBlock>(b => { b.name1 = BloxScene.String("bag"); b.name2 = BloxScene.String("copy"); b.target = Blox(other); }),
-				B<List_Clear_plyBlock>(b => b.name = BloxScene.String("bag")),
+				SetTemp("at1", Block<List_GetVal_plyBlock>(b => { b.name = String("bag"); b.idx = Int(1); })),
+				SetTemp("list", Block<List_Get_plyBlock>(b => b.name = String("bag"))),
+				Block<List_Copy_plyBlock>(b => { b.name1 = String("bag"); b.name2 = String("copy"); b.target = Blox(other); }),
+				Block<List_Clear_plyBlock>(b => b.name = String("bag")),
 				SetTemp("cleared", Len("bag")),
 				missing,
-				SetTemp("after", BloxScene.Int(1))));
+				SetTemp("after", Int(1))));
 			using (LogCapture log = new LogCapture())
 			{
 				blox.RunEvent("Lists");
@@ -219,9 +220,9 @@ namespace Games.Tests.BrimeNix
 		public void Conditionals()
 		{
 			StandIn.Reset();
-			plyBlox blox = BloxScene.Make(BloxScene.Event("Check",
-				With(B<IfCondition_plyBlock>(b => b.val = TempBool("c")), SetTemp("r", BloxScene.String("if"))),
-				With(B<ElseCondition_plyBlock>(), SetTemp("r", BloxScene.String("else")))));
+			plyBlox blox = Make(Event("Check",
+				With(Block<IfCondition_plyBlock>(b => b.val = TempBool("c")), SetTemp("r", String("if"))),
+				With(Block<ElseCondition_plyBlock>(), SetTemp("r", String("else")))));
 			blox.RunEvent("Check", new plyEventArg("c", true));
 			Assert.Equal("if", blox.GetEvent("Check").GetTempVarValue("r"));
 			blox.RunEvent("Check", new plyEventArg("c", false));
@@ -232,15 +233,15 @@ namespace Games.Tests.BrimeNix
 		public void LoopsAndStop()
 		{
 			StandIn.Reset();
-			plyBlox blox = BloxScene.Make(BloxScene.Event("Update",
-				B<List_Create_plyBlock>(b => b.name = BloxScene.String("seen")),
-				With(B<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = BloxScene.Int(3); }), Add("seen", TempInt("i"))),
-				With(B<LoopWith_plyBlock>(b => { b.counterName = "j"; b.startCount = BloxScene.Int(5); b.endCount = BloxScene.Int(7); }), Add("seen", TempInt("j"))),
-				With(B<LoopWith_plyBlock>(b => { b.counterName = "k"; b.startCount = BloxScene.Int(0); b.endCount = BloxScene.Int(2); b.oneLess = true; }), Add("seen", TempInt("k"))),
-				SetTemp("n", BloxScene.Int(0)),
-				With(B<WhileLoop_plyBlock>(b => b.val = Lt(TempInt("n"), BloxScene.Int(4))), SetTemp("n", Plus(TempInt("n"), BloxScene.Int(1)))),
-				B<Exit_plyBlock>(),
-				SetTemp("after", BloxScene.Int(1))));
+			plyBlox blox = Make(Event("Update",
+				Block<List_Create_plyBlock>(b => b.name = String("seen")),
+				With(Block<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = Int(3); }), Add("seen", TempInt("i"))),
+				With(Block<LoopWith_plyBlock>(b => { b.counterName = "j"; b.startCount = Int(5); b.endCount = Int(7); }), Add("seen", TempInt("j"))),
+				With(Block<LoopWith_plyBlock>(b => { b.counterName = "k"; b.startCount = Int(0); b.endCount = Int(2); b.oneLess = true; }), Add("seen", TempInt("k"))),
+				SetTemp("n", Int(0)),
+				With(Block<WhileLoop_plyBlock>(b => b.val = Lt(TempInt("n"), Int(4))), SetTemp("n", Plus(TempInt("n"), Int(1)))),
+				Block<Exit_plyBlock>(),
+				SetTemp("after", Int(1))));
 			StandIn.RunFrame();
 			plyEvent ev = blox.GetEvent("Update");
 			Assert.Equal(new List<object> { 0, 1, 2, 5, 6, 7, 0, 1 }, blox.GetList("seen"));
@@ -255,15 +256,15 @@ namespace Games.Tests.BrimeNix
 			plyBlox blox;
 			using (LogCapture log = new LogCapture())
 			{
-				blox = BloxScene.Make(
-					BloxScene.Event("Pick",
-						With(B<IfCondition_plyBlock>(b => b.val = TempBool("c")), Add("ran", BloxScene.String("if"))),
-						With(B<ElseIfCondition_plyBlock>(b => b.val = TempBool("d")), Add("ran", BloxScene.String("elseif"))),
-						With(B<ElseCondition_plyBlock>(), Add("ran", BloxScene.String("else")))),
-					BloxScene.Event("Loose",
-						SetTemp("c", BloxScene.Bool(false)),
-						With(B<ElseCondition_plyBlock>(), Add("ran", BloxScene.String("loose"))),
-						Add("ran", BloxScene.String("next"))));
+				blox = Make(
+					Event("Pick",
+						With(Block<IfCondition_plyBlock>(b => b.val = TempBool("c")), Add("ran", String("if"))),
+						With(Block<ElseIfCondition_plyBlock>(b => b.val = TempBool("d")), Add("ran", String("elseif"))),
+						With(Block<ElseCondition_plyBlock>(), Add("ran", String("else")))),
+					Event("Loose",
+						SetTemp("c", Bool(false)),
+						With(Block<ElseCondition_plyBlock>(), Add("ran", String("loose"))),
+						Add("ran", String("next"))));
 				Assert.Equal(new[] { "Error: [Blox] [Loose] [ElseCondition_plyBlock] The Else Condition must follow an If or ElseIf Condition." }, log.Lines);
 			}
 			blox.CreateList("ran");
@@ -283,17 +284,17 @@ namespace Games.Tests.BrimeNix
 		public void ExitAndBreakThroughContainersAndLoops()
 		{
 			StandIn.Reset();
-			plyBlox blox = BloxScene.Make(
-				BloxScene.Event("ExitLoop",
-					With(B<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = BloxScene.Int(5); }),
+			plyBlox blox = Make(
+				Event("ExitLoop",
+					With(Block<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = Int(5); }),
 						Add("ran", TempInt("i")),
-						With(B<IfCondition_plyBlock>(b => b.val = Pair<Int_IsEqualComparison_plyBlock>(TempInt("i"), BloxScene.Int(1))), B<Exit_plyBlock>())),
-					SetTemp("after", BloxScene.Int(1))),
-				BloxScene.Event("BreakLoop",
-					With(B<RepeatCountLoop_plyBlock>(b => { b.counterName = "o"; b.count = BloxScene.Int(2); }),
-						With(B<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = BloxScene.Int(3); }), Add("ran", TempInt("i")), B<BreakBlock>()),
-						Add("ran", BloxScene.String("o"))),
-					SetTemp("after", BloxScene.Int(1))));
+						With(Block<IfCondition_plyBlock>(b => b.val = Pair<Int_IsEqualComparison_plyBlock>(TempInt("i"), Int(1))), Block<Exit_plyBlock>())),
+					SetTemp("after", Int(1))),
+				Event("BreakLoop",
+					With(Block<RepeatCountLoop_plyBlock>(b => { b.counterName = "o"; b.count = Int(2); }),
+						With(Block<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = Int(3); }), Add("ran", TempInt("i")), Block<BreakBlock>()),
+						Add("ran", String("o"))),
+					SetTemp("after", Int(1))));
 			blox.CreateList("ran");
 			blox.RunEvent("ExitLoop");
 			Assert.Equal(new List<object> { 0, 1 }, blox.GetList("ran"));
@@ -322,34 +323,39 @@ namespace Games.Tests.BrimeNix
 			Assert.False(halting.GetEvent("Later").TempVariableDefined("x"));
 			Assert.True(going.GetEvent("Later").TempVariableDefined("x"));
 
-			plyBlox loop = BloxScene.Make(BloxScene.Event("Loop",
-				SetTemp("n", BloxScene.Int(0)),
-				With(B<WhileLoop_plyBlock>(b => b.val = BloxScene.Bool(true)), SetTemp("n", Plus(TempInt("n"), BloxScene.Int(1)))),
-				SetTemp("after", BloxScene.Int(1))));
+			plyBlox loop = Make(Event("Loop",
+				SetTemp("n", Int(0)),
+				With(Block<WhileLoop_plyBlock>(b => b.val = Bool(true)), SetTemp("n", Plus(TempInt("n"), Int(1)))),
+				SetTemp("after", Int(1))),
+				Event("Damp", SetTemp("vel", String("fast")), Mk<Mathf_SmoothDamp_plyBlock>(Float(0), Float(1), Temp("vel"), Float(1), Float(1)), SetTemp("after", Int(1))));
 			using (LogCapture log = new LogCapture())
 			{
 				loop.RunEvent("Loop");
-				Assert.Equal(new[] { "Error: [Blox] [Loop] [WhileLoop_plyBlock] Possible dead loop detected. It has repeated more than 1000 times." }, log.Lines);
+				loop.RunEvent("Damp");
+				Assert.Equal(2, log.Lines.Length);
+				Assert.Equal("Error: [Blox] [Loop] [WhileLoop_plyBlock] Possible dead loop detected. It has repeated more than 1000 times.", log.Lines[0]);
+				Assert.StartsWith("Error: [Blox] [Damp] [Mathf_SmoothDamp_plyBlock] Unable to cast", log.Lines[1]);
 			}
 			Assert.Equal(new object[] { 1000, 1 }, Temps(loop.GetEvent("Loop"), "n", "after"));
+			Assert.False(loop.GetEvent("Damp").TempVariableDefined("after"));
 		}
 
 		[Fact]
 		public void VariablesKeepTheirTypeAcrossScopes()
 		{
 			StandIn.Reset();
-			plyBlox blox = BloxScene.Make(BloxScene.Event("Types",
-				SetLocal("v", BloxScene.Int(3)),
-				SetTemp("local", B<GetLocalVar_asSystemObject_plyBlock>(b => b.varName = "v")),
-				SetLocal("v", BloxScene.String("hi")),
-				B<SetGlobalVar_plyBlock>(b => { b.varName = "gf"; b.toValue = BloxScene.Float(2.7f); }),
-				SetTemp("gInt", B<GetGlobalVar_asInt_plyBlock>(b => b.varName = "gf")),
-				SetTemp("gBool", B<GetGlobalVar_asBool_plyBlock>(b => b.varName = "gf")),
-				SetTemp("s", BloxScene.String("12")),
+			plyBlox blox = Make(Event("Types",
+				SetLocal("v", Int(3)),
+				SetTemp("local", Block<GetLocalVar_asSystemObject_plyBlock>(b => b.varName = "v")),
+				SetLocal("v", String("hi")),
+				Block<SetGlobalVar_plyBlock>(b => { b.varName = "gf"; b.toValue = Float(2.7f); }),
+				SetTemp("gInt", Block<GetGlobalVar_asInt_plyBlock>(b => b.varName = "gf")),
+				SetTemp("gBool", Block<GetGlobalVar_asBool_plyBlock>(b => b.varName = "gf")),
+				SetTemp("s", String("12")),
 				SetTemp("sInt", TempInt("s")),
-				SetTemp("sum", Plus(BloxScene.Int(2), BloxScene.Float(1.5f))),
-				SetTemp("w", BloxScene.String("abc")),
-				SetTemp("wFloat", B<GetTempVar_asFloat_plyBlock>(b => b.varName = "w"))));
+				SetTemp("sum", Plus(Int(2), Float(1.5f))),
+				SetTemp("w", String("abc")),
+				SetTemp("wFloat", Block<GetTempVar_asFloat_plyBlock>(b => b.varName = "w"))));
 			using (LogCapture log = new LogCapture())
 			{
 				blox.RunEvent("Types");
@@ -364,36 +370,6 @@ namespace Games.Tests.BrimeNix
 			Assert.IsType<int>(ev.GetTempVarValue("sum"));
 		}
 
-		[Fact]
-		public void RunEventsHandsItsArgumentsToTheEventAsTempVariables()
-		{
-			StandIn.Reset();
-			GameObject go = new GameObject("Blox");
-			plyEvent ping = BloxScene.Event("OnPing",
-				SetTemp("sum", Plus(TempInt("a"), TempInt("b"))),
-				SetLocal("who", B<GetTempVar_plyBlock>(b => b.varName = "who")));
-			ping.handler = typeof(PingHandler).FullName;
-			plyBlox blox = BloxScene.Make(go, ping);
-			go.GetComponent<PingHandler>().Ping(new plyEventArg("a", 2), new plyEventArg("b", 3), new plyEventArg("who", go));
-			Assert.Equal(new object[] { 2, 3, 5 }, Temps(ping, "a", "b", "sum"));
-			Assert.Same(go, blox.GetLocalVarValue("who"));
-		}
-
-		public class PingHandler : plyEventHandler
-		{
-			readonly List<plyEvent> pings = new List<plyEvent>();
-
-			public override void AddEvent(plyEvent e)
-			{
-				pings.Add(e);
-			}
-
-			public void Ping(params plyEventArg[] args)
-			{
-				RunEvents(pings, args);
-			}
-		}
-
 		public class BreakBlock : plyBlock
 		{
 			public override BlockReturn Run(BlockReturn param)
@@ -404,12 +380,12 @@ namespace Games.Tests.BrimeNix
 
 		static plyBlox ErrorBlox(bool stopAll)
 		{
-			plyBlox blox = BloxScene.Make(
-				BloxScene.Event("Fail",
-					With(B<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = BloxScene.Int(3); }),
-						Add("ran", TempInt("i")), B<List_AddVal_plyBlock>(b => { b.name = BloxScene.String("missing"); b.stopAllOnError = stopAll; })),
-					SetTemp("after", BloxScene.Int(1))),
-				BloxScene.Event("Later", SetTemp("x", BloxScene.Int(1))));
+			plyBlox blox = Make(
+				Event("Fail",
+					With(Block<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = Int(3); }),
+						Add("ran", TempInt("i")), Block<List_AddVal_plyBlock>(b => { b.name = String("missing"); b.stopAllOnError = stopAll; })),
+					SetTemp("after", Int(1))),
+				Event("Later", SetTemp("x", Int(1))));
 			blox.CreateList("ran");
 			return blox;
 		}
@@ -421,19 +397,14 @@ namespace Games.Tests.BrimeNix
 			return string.Join(",", blox.GetList("ran"));
 		}
 
-		static object[] Temps(plyEvent ev, params string[] names)
-		{
-			return Array.ConvertAll(names, n => ev.GetTempVarValue(n));
-		}
-
 		static object Two<T>(plyValue_Block a, plyValue_Block b) where T : plyValue_Block
 		{
-			return BloxScene.Eval(Pair<T>(a, b));
+			return Eval(Pair<T>(a, b));
 		}
 
 		static T Pair<T>(plyValue_Block a, plyValue_Block b) where T : plyValue_Block
 		{
-			T blk = BloxScene.Block<T>();
+			T blk = Block<T>();
 			typeof(T).GetField("var1").SetValue(blk, a);
 			typeof(T).GetField("var2").SetValue(blk, b);
 			return blk;
@@ -441,66 +412,40 @@ namespace Games.Tests.BrimeNix
 
 		static T Meta<T>(object target, string name) where T : plyValue_Block
 		{
-			T blk = BloxScene.Block<T>();
+			T blk = Block<T>();
 			typeof(T).GetField("varName").SetValue(blk, name);
-			typeof(T).GetField("target").SetValue(blk, BloxScene.Any(target));
+			typeof(T).GetField("target").SetValue(blk, Any(target));
 			return blk;
-		}
-
-		static T B<T>(Action<T> set = null) where T : plyBlock
-		{
-			return BloxScene.Block(set);
-		}
-
-		static T With<T>(T container, params plyBlock[] children) where T : plyBlock
-		{
-			container.children.AddRange(children);
-			return container;
-		}
-
-		static Rect_Value R(float x, float y, float w, float h)
-		{
-			return B<Rect_Value>(b => b.value = new Rect(x, y, w, h));
 		}
 
 		static plyBlox_Value Blox(plyBlox blox)
 		{
-			return B<plyBlox_Value>(b => b.value = blox);
-		}
-
-		static SetTempVar_plyBlock SetTemp(string name, plyValue_Block value)
-		{
-			return B<SetTempVar_plyBlock>(b => { b.varName = name; b.toValue = value; });
-		}
-
-		static SetLocalVar_plyBlock SetLocal(string name, plyValue_Block value)
-		{
-			return B<SetLocalVar_plyBlock>(b => { b.varName = name; b.toValue = value; });
+			return Block<plyBlox_Value>(b => b.value = blox);
 		}
 
 		static GetTempVar_asInt_plyBlock TempInt(string name)
 		{
-			return B<GetTempVar_asInt_plyBlock>(b => b.varName = name);
+			return Block<GetTempVar_asInt_plyBlock>(b => b.varName = name);
 		}
 
 		static GetTempVar_asBool_plyBlock TempBool(string name)
 		{
-			return B<GetTempVar_asBool_plyBlock>(b => b.varName = name);
+			return Block<GetTempVar_asBool_plyBlock>(b => b.varName = name);
 		}
 
 		static List_AddVal_plyBlock Add(string list, plyValue_Block value)
 		{
-			return B<List_AddVal_plyBlock>(b => { b.name = BloxScene.String(list); b.val = value; });
+			return Block<List_AddVal_plyBlock>(b => { b.name = String(list); b.val = value; });
 		}
 
 		static List_Len_plyBlock Len(string list)
 		{
-			return B<List_Len_plyBlock>(b => b.name = BloxScene.String(list));
+			return Block<List_Len_plyBlock>(b => b.name = String(list));
 		}
 
 		static Int_A_plus_B_plyBlock Plus(plyValue_Block a, plyValue_Block b)
 		{
-			return B<Int_A_plus_B_plyBlock>(x => { x.a = a; x.b = b; });
+			return Block<Int_A_plus_B_plyBlock>(x => { x.a = a; x.b = b; });
 		}
 
 		static IsSmallerComparison_plyBlock Lt(plyValue_Block a, plyValue_Block b)

@@ -20,9 +20,7 @@ namespace Games.Tests.PhotonBlox
 			List<plyEvent> all = new List<plyEvent>(events);
 			foreach (string o in outcomes)
 			{
-				plyEvent e = Event(o, Block<Debug_plyBlock>(d => { d.label = o + ":"; d.val = Temp("reasonCode"); }), Keep(o, Temp("response")));
-				e.handler = "LoadSaveBlox_BrainCloud.EventHandler";
-				all.Add(e);
+				all.Add(Handled("LoadSaveBlox_BrainCloud.EventHandler", o, Block<Debug_plyBlock>(d => { d.label = o + ":"; d.val = Temp("reasonCode"); }), SetLocal(o, Temp("response"))));
 			}
 			return Make(all.ToArray());
 		}
@@ -61,9 +59,6 @@ namespace Games.Tests.PhotonBlox
 			return JsonMapper.ToObject((string)b.GetLocalVarValue(outcome));
 		}
 
-		static GetTempVar_plyBlock Temp(string name) { return Block<GetTempVar_plyBlock>(g => g.varName = name); }
-		static SetLocalVar_plyBlock Keep(string name, plyValue_Block v) { return Block<SetLocalVar_plyBlock>(s => { s.varName = name; s.toValue = v; }); }
-		static SetTempVar_plyBlock SetTemp(string name, object v) { return Block<SetTempVar_plyBlock>(s => { s.varName = name; s.toValue = Any(v); }); }
 		static IncrementXP XP(int n) { return Block<IncrementXP>(x => x.amount = Int(n)); }
 		static Logout Out() { return Block<Logout>(); }
 		static ResetEmailPassword Reset(string email) { return Block<ResetEmailPassword>(r => r.name = String(email)); }
@@ -142,7 +137,7 @@ namespace Games.Tests.PhotonBlox
 			Levels("Novice", "Apprentice");
 			Dictionary<string, object> gains = new Dictionary<string, object> { { "wood", 5 }, { "iron", 2 } };
 			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)),
-				Event("Inc", SetTemp("gains", gains), Block<IncrementStats>(i => i.name = String("gains"))),
+				Event("Inc", SetTemp("gains", Any(gains)), Block<IncrementStats>(i => i.name = String("gains"))),
 				Event("Read", Block<ReadAllPlayerStats>(), XP(150)), Event("Reset", Block<ResetPlayerStats>()));
 			using (LogCapture log = new LogCapture())
 			{
@@ -192,8 +187,7 @@ namespace Games.Tests.PhotonBlox
 			Fresh();
 			BrainCloudServer.achievements.Add(new BrainCloudServer.AchievementDef { id = "FIRST_LOGIN", title = "Welcome" });
 			BrainCloudServer.achievements.Add(new BrainCloudServer.AchievementDef { id = "MASTER", title = "Master", description = "Reach the last level.", imageUrl = "" });
-			LoopWithAchievements loop = Block<LoopWithAchievements>(l => l.children.AddRange(new plyBlock[] {
-				Block<Debug_plyBlock>(d => d.val = Temp("id")), Block<Debug_plyBlock>(d => d.val = Temp("awarded")) }));
+			LoopWithAchievements loop = With(Block<LoopWithAchievements>(), Block<Debug_plyBlock>(d => d.val = Temp("id")), Block<Debug_plyBlock>(d => d.val = Temp("awarded")));
 			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Read", Block<ReadAchievements>()), Event("Loop", loop));
 			using (LogCapture log = new LogCapture())
 			{
@@ -247,7 +241,7 @@ namespace Games.Tests.PhotonBlox
 			Fresh();
 			Dictionary<string, object> attrs = new Dictionary<string, object> { { "hat", "red" }, { "size", 3 } };
 			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Name", Block<UpdatePlayerName>(n => n.name = String("Annie"))),
-				Event("Attrs", SetTemp("attrs", attrs), Block<UpdateAttributes>(u => u.name = String("attrs"))),
+				Event("Attrs", SetTemp("attrs", Any(attrs)), Block<UpdateAttributes>(u => u.name = String("attrs"))),
 				Event("State", Block<ReadPlayerState>()));
 			using (LogCapture log = new LogCapture())
 			{
@@ -269,7 +263,7 @@ namespace Games.Tests.PhotonBlox
 		public void UpdateAttributesWithoutADictionaryReachesTheErrorEvent()
 		{
 			Fresh();
-			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Attrs", SetTemp("attrs", "red"), Block<UpdateAttributes>(u => u.name = String("attrs"))));
+			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Attrs", SetTemp("attrs", Any("red")), Block<UpdateAttributes>(u => u.name = String("attrs"))));
 			Do(b, "In");
 			using (LogCapture log = new LogCapture())
 			{
@@ -289,7 +283,7 @@ namespace Games.Tests.PhotonBlox
 			foreach (var c in cases)
 			{
 				Fresh();
-				plyEvent go = Event("Go", c.block, Keep("after", Int(1)));
+				plyEvent go = Event("Go", c.block, SetLocal("after", Int(1)));
 				plyBlox b = c.pre == null ? Scene(go) : Scene(c.pre, go);
 				if (c.pre != null) Do(b, "In");
 				using (LogCapture log = new LogCapture())
@@ -312,7 +306,7 @@ namespace Games.Tests.PhotonBlox
 			Fresh();
 			plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Out", Out()),
 				Event("Page", Block<GetLeaderboardPage>(g => g.from = String("none"))),
-				Event("Inc", SetTemp("bad", new Dictionary<string, object> { { "wood", "lots" } }), Block<IncrementStats>(i => i.name = String("bad"))),
+				Event("Inc", SetTemp("bad", Any(new Dictionary<string, object> { { "wood", "lots" } })), Block<IncrementStats>(i => i.name = String("bad"))),
 				Event("Reset", Reset("nobody@x.org")));
 			Do(b, "In");
 			using (LogCapture log = new LogCapture())
@@ -337,7 +331,7 @@ namespace Games.Tests.PhotonBlox
 			using (LogCapture log = new LogCapture())
 			{
 				plyBlox b = Scene(Event("In", Universal("ann", "pw", true)), Event("Out", Out()),
-					Event("Go", Block<ReadAllPlayerStats>(), XP(5), Block<GetLeaderboardPage>(), Block<LoopWithAchievements>(), Keep("after", Int(1))));
+					Event("Go", Block<ReadAllPlayerStats>(), XP(5), Block<GetLeaderboardPage>(), Block<LoopWithAchievements>(), SetLocal("after", Int(1))));
 				Do(b, "In");
 				Do(b, "In");
 				Do(b, "Out");

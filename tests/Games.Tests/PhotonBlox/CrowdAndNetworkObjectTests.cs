@@ -109,19 +109,15 @@ namespace Games.Tests.PhotonBlox
 			GameObject go = new GameObject("Spawn");
 			go.AddComponent<PhotonView>();
 			PhotonSpawnPoint sp = go.AddComponent<PhotonSpawnPoint>();
-			SetTempVar_plyBlock mark = BloxScene.Block<SetTempVar_plyBlock>(b => { b.varName = "cleared"; b.toValue = BloxScene.Bool(true); });
 			blox = BloxScene.Make(go, OnHandler("On Spawning", "timeBeforeSpawn"), OnHandler("On Spawned NPC", null), OnHandler("On Spawned Group", "groupCount"),
-				OnHandler("On Killed NPC", "deaths"), OnHandler("On Killed Group", "groupCount"), OnHandler("On Spawn Point Cleared", null, mark));
+				OnHandler("On Killed NPC", "deaths"), OnHandler("On Killed Group", "groupCount"), OnHandler("On Spawn Point Cleared", null));
 			return sp;
 		}
 
 		// A handler event that logs "identifier:" and the named argument, if any.
-		static plyEvent OnHandler(string ident, string arg, params plyBlock[] blocks)
+		static plyEvent OnHandler(string ident, string arg)
 		{
-			plyEvent e = BloxScene.Event(ident, blocks);
-			e.blocks.Add(BloxScene.Block<Debug_plyBlock>(d => { d.label = ident + ":"; d.val = arg == null ? null : BloxScene.Block<GetTempVar_plyBlock>(g => g.varName = arg); }));
-			e.handler = "PhotonBlox.PhotonSpawnPointHandler";
-			return e;
+			return BloxScene.Handled("PhotonBlox.PhotonSpawnPointHandler", ident, BloxScene.Block<Debug_plyBlock>(d => { d.label = ident + ":"; d.val = arg == null ? null : BloxScene.Temp(arg); }));
 		}
 
 		static object Arg(plyBlox blox, string ev, string name)
@@ -206,8 +202,11 @@ namespace Games.Tests.PhotonBlox
 				StandIn.RunFrame();
 				npcs[2].npcController.dataObject = "pack";
 				foreach (PhotonNPC n in npcs) n.ActorDeath();
+				npcs[0].DoSkill("Fly");
+				Assert.Null(Npc(PhotonNetwork.player, "NPC|5|99").spawnPoint);
 				Assert.Equal(new[] { "On Spawning:1", "On Spawning:0", "On Spawned NPC:", "On Spawned NPC:", "On Spawned Group:1", "On Spawned NPC:", "On Spawned Group:2",
-					"On Killed NPC:1", "On Killed NPC:2", "On Killed Group:1", "On Killed NPC:1", "On Killed Group:2", "On Spawn Point Cleared:" }, log.Lines);
+					"On Killed NPC:1", "On Killed NPC:2", "On Killed Group:1", "On Killed NPC:1", "On Killed Group:2", "On Spawn Point Cleared:",
+					"Warning: Could not find skill Fly defined.", "Warning: Instanteated npc 5 from spawn point, but could not find any with this view Id 99" }, log.Lines);
 			}
 			Assert.Equal(new object[] { 3, 1, npcs[2].gameObject, "pack" }, new[] { Arg(blox, "On Spawning", "npcCount"), Arg(blox, "On Killed NPC", "groupId"), Arg(blox, "On Killed NPC", "npc"), Arg(blox, "On Killed NPC", "npcData") });
 		}
@@ -457,34 +456,6 @@ namespace Games.Tests.PhotonBlox
 		}
 
 		[Fact]
-		public void NPCDeathIsReportedToItsSpawnPointAndUnknownNamesWarn()
-		{
-			Manager();
-			PhotonPlayer me = Join();
-			plyBlox blox;
-			PhotonSpawnPoint sp = SpawnPoint(out blox);
-			PhotonNPC a = Npc(me, "NPC|1|" + sp.photonView.viewID), b = Npc(me, "NPC|1|" + sp.photonView.viewID);
-			a.npcController.spawnGroupIdx = b.npcController.spawnGroupIdx = 2;
-			PhotonCharacter dead = null;
-			a.onDead.AddListener(c => dead = c);
-			StandIn.RunFrame();
-			a.photonView.RPC("ActorDeath", PhotonTargets.All);
-			Assert.Same(a, dead);
-			Assert.Equal(new object[] { a.gameObject, 2, 1, null }, new[] { Arg(blox, "On Killed NPC", "npc"), Arg(blox, "On Killed NPC", "groupId"), Arg(blox, "On Killed NPC", "deaths"), Arg(blox, "On Spawn Point Cleared", "cleared") });
-			b.photonView.RPC("ActorDeath", PhotonTargets.All);
-			Assert.Equal(new object[] { b.gameObject, 2, true }, new[] { Arg(blox, "On Killed NPC", "npc"), Arg(blox, "On Killed NPC", "deaths"), Arg(blox, "On Spawn Point Cleared", "cleared") });
-			a.photonView.RPC("ActorRestore", PhotonTargets.All);
-			Assert.False(a.GetComponent<Actor>().IsDead());
-
-			using (LogCapture log = new LogCapture())
-			{
-				a.photonView.RPC("DoSkill", PhotonTargets.All, "Fly");
-				Assert.Null(Npc(me, "NPC|5|99").spawnPoint);
-				Assert.Equal(new[] { "Warning: Could not find skill Fly defined.", "Warning: Instanteated npc 5 from spawn point, but could not find any with this view Id 99" }, log.Lines);
-			}
-		}
-
-		[Fact]
 		public void FailedLootAndUnknownItemsOrObjectsAreLogged()
 		{
 			Manager();
@@ -509,25 +480,6 @@ namespace Games.Tests.PhotonBlox
 					"Warning: [EquipmentSlots] Load error: Item definition could not be found.", "Warning: [EquipmentSlots] Load error: Equip slot 9 does not exist."
 				}, log.Lines);
 			}
-		}
-
-		[Fact]
-		public void PlayerCharacterTagsItsOwnerAndBecomesCurrent()
-		{
-			Manager();
-			PhotonPlayer me = Join();
-			int fired = 0;
-			UnityEngine.Events.UnityAction count = () => fired++;
-			PhotonCharacter.onCurrentCharacter.AddListener(count);
-			GameObject go = Inactive("Hero", me);
-			PhotonCharacter chr = go.AddComponent<PhotonCharacter>();
-			go.SetActive(true);
-			StandIn.RunFrame();
-			PhotonCharacter.onCurrentCharacter.RemoveListener(count);
-			Assert.Equal(new object[] { go, chr, 1 }, new object[] { me.TagObject, PhotonCharacter.current, fired });
-			Object.Destroy(go);
-			StandIn.RunFrame();
-			Assert.Null(me.TagObject);
 		}
 	}
 }

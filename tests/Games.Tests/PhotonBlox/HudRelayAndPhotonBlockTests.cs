@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Games.Tests.BloxScene;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Games.Tests.PhotonBlox
@@ -52,24 +53,11 @@ namespace Games.Tests.PhotonBlox
 			return new Skill { executionTimeout = time, def = new BasicDefinition { screenName = name } };
 		}
 
-		static plyEvent Handled(string handler, string ident, params plyBlock[] blocks)
-		{
-			plyEvent e = BloxScene.Event(ident, blocks);
-			e.handler = handler;
-			return e;
-		}
-
-		// A block that sets the temp variable "ran": shows that the event's chain ran.
-		static SetTempVar_plyBlock Mark()
-		{
-			return BloxScene.Block<SetTempVar_plyBlock>(b => { b.varName = "ran"; b.toValue = BloxScene.Bool(true); });
-		}
-
 		static CharacterHUD NewHUD(Actor actor, bool showOnTarget, bool stay = false)
 		{
-			plyBloxGlobal.Instance.SetVarValue("PlayerColor", Color.black);
-			plyBloxGlobal.Instance.SetVarValue("NeutralColor", Color.white);
-			plyBloxGlobal.Instance.SetVarValue("HostileColor", Color.grey);
+			plyBloxGlobal.Instance.SetVarValue("PlayerColor", UnityEngine.Color.black);
+			plyBloxGlobal.Instance.SetVarValue("NeutralColor", UnityEngine.Color.white);
+			plyBloxGlobal.Instance.SetVarValue("HostileColor", UnityEngine.Color.grey);
 			CharacterHUD hud = new GameObject("HUD").AddComponent<CharacterHUD>();
 			hud.nameText = UI<Text>("Name");
 			hud.levelText = UI<Text>("Level");
@@ -101,8 +89,8 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal("[HUD] Orc", hud.name);
 			Assert.Equal("Orc", hud.nameText.text);
 			Assert.Equal("1", hud.levelText.text);
-			Assert.Equal(Color.grey, hud.nameText.color);
-			Assert.Equal(Color.black, own.nameText.color);
+			Assert.Equal(UnityEngine.Color.grey, hud.nameText.color);
+			Assert.Equal(UnityEngine.Color.black, own.nameText.color);
 			Assert.Equal(new Vector3(0, 2, 10), hud.transform.position);
 			Assert.Equal(Vector3.one, hud.transform.localScale);
 			orc.actorClass.HP.ConsumableValue = 30f;
@@ -225,15 +213,18 @@ namespace Games.Tests.PhotonBlox
 			StandIn.RunFrame(0.5f);
 			StandIn.RunFrame(0.5f);
 			Assert.Equal(0f, group.alpha);
+			UnityEngine.Object.Destroy(hero.gameObject);
+			StandIn.RunFrame();
+			Assert.Null(PhotonNetwork.player.TagObject);
 		}
 
 		[Fact]
 		public void OnLevelWasLoadedEvents()
 		{
 			StandIn.buildScenes = new[] { "MainMenu", "Help", "Options", "Arena" };
-			plyBlox blox = BloxScene.Make(Handled("CustomBlox.MonoHandler", "On Level Was Loaded", Mark()), BloxScene.Event("Keep", BloxScene.Block<DontDestroyOnLoadObject_plyBlock>()));
+			plyBlox blox = Make(Handled("CustomBlox.MonoHandler", "On Level Was Loaded", Mark()), Event("Keep", Block<DontDestroyOnLoadObject_plyBlock>()));
 			blox.RunEvent("Keep");
-			plyBlox other = BloxScene.Make(Handled("CustomBlox.MonoHandler", "On Something Else"));
+			plyBlox other = Make(Handled("CustomBlox.MonoHandler", "On Something Else"));
 			Assert.False(other.GetComponent<MonoHandler>().enabled);
 			using (LogCapture log = new LogCapture())
 			{
@@ -252,7 +243,7 @@ namespace Games.Tests.PhotonBlox
 		[Fact]
 		public void TimerCountdownEvents()
 		{
-			plyBlox blox = BloxScene.Make(Handled("CustomBlox.TimeHandler", "[Timer]Boss", Mark()), Handled("CustomBlox.TimeHandler", "Boss[Timer]"), Handled("CustomBlox.TimeHandler", "[Timer]Wave"));
+			plyBlox blox = Make(Handled("CustomBlox.TimeHandler", "[Timer]Boss", Mark()), Handled("CustomBlox.TimeHandler", "Boss[Timer]"), Handled("CustomBlox.TimeHandler", "[Timer]Wave"));
 			TimeHandler timer = blox.GetComponent<TimeHandler>();
 			Assert.True(timer.enabled);
 			timer.OnCountDown("Boss", 5);
@@ -275,7 +266,7 @@ namespace Games.Tests.PhotonBlox
 
 		static DiaQ_DlgResTxt_plyBlock ResponseText(int index)
 		{
-			return BloxScene.Block<DiaQ_DlgResTxt_plyBlock>(b => b.idx = BloxScene.Int(index));
+			return Block<DiaQ_DlgResTxt_plyBlock>(b => b.idx = Int(index));
 		}
 
 		[Fact]
@@ -283,15 +274,15 @@ namespace Games.Tests.PhotonBlox
 		{
 			plyGraphManager m = Dialogue();
 			Assert.Same(m, DiaQEngine.Instance.graphManager);
-			Assert.Null(BloxScene.Eval(BloxScene.Block<DiaQ_ActiveGraph_plyBlock>()));
+			Assert.Null(Eval(Block<DiaQ_ActiveGraph_plyBlock>()));
 			m.BeginGraph(m.GetGraphByName("Talk"));
 			StandIn.RunFrame();
-			Assert.Same(m.GetGraphByName("Talk"), BloxScene.Eval(BloxScene.Block<DiaQ_ActiveGraph_plyBlock>()));
-			Assert.Same(m.NodeWaitingForData(), BloxScene.Eval(BloxScene.Block<DiaQ_ActiveNode_plyBlock>()));
+			Assert.Same(m.GetGraphByName("Talk"), Eval(Block<DiaQ_ActiveGraph_plyBlock>()));
+			Assert.Same(m.NodeWaitingForData(), Eval(Block<DiaQ_ActiveNode_plyBlock>()));
 			Assert.IsType<DiaQNode_Dlg>(m.NodeWaitingForData());
-			Assert.Equal("Halt! Who goes there?", BloxScene.Eval(BloxScene.Block<DiaQ_DlgText_plyBlock>()));
-			Assert.Equal(3, BloxScene.Eval(BloxScene.Block<DiaQ_DlgResCnt_plyBlock>()));
-			Assert.Equal("A friend", BloxScene.Eval(ResponseText(1)));
+			Assert.Equal("Halt! Who goes there?", Eval(Block<DiaQ_DlgText_plyBlock>()));
+			Assert.Equal(3, Eval(Block<DiaQ_DlgResCnt_plyBlock>()));
+			Assert.Equal("A friend", Eval(ResponseText(1)));
 		}
 
 		[Fact]
@@ -299,20 +290,20 @@ namespace Games.Tests.PhotonBlox
 		{
 			using (LogCapture log = new LogCapture())
 			{
-				plyBlox blox = BloxScene.Make(BloxScene.Event("Ping", BloxScene.Block<PhotonGetPing>(), Mark()));
+				plyBlox blox = Make(Event("Ping", Block<PhotonGetPing>(), Mark()));
 				blox.RunEvent("Ping");
 				Assert.Null(blox.GetEvent("Ping").GetTempVarValue("ran"));
 				Assert.Equal(new[] { "Warning: PhotonNetwork.player is not yet defined" }, log.Lines);
 			}
-			Assert.Null(BloxScene.Eval(BloxScene.Block<PhotonCurrentRoomObject>(b => b.value = "stale")));
+			Assert.Null(Eval(Block<PhotonCurrentRoomObject>(b => b.value = "stale")));
 			PhotonStandIn.JoinRoom("Arena", "Me", "Ann", "Bob");
 			PhotonStandIn.ping = 42;
-			Assert.Equal(3, BloxScene.Eval(BloxScene.Block<PhotonCountPlayers>()));
-			Assert.Equal(3, BloxScene.Eval(BloxScene.Block<PhotonCountPlayersInRooms>()));
-			Assert.Equal(1, BloxScene.Eval(BloxScene.Block<PhotonCountRooms>()));
-			Assert.Equal(3, BloxScene.Eval(BloxScene.Block<PhotonCountOfPlayersInRoom>()));
-			Assert.Equal("Arena", BloxScene.Eval(BloxScene.Block<PhotonCurrentRoomObject>()));
-			Assert.Equal(42, BloxScene.Eval(BloxScene.Block<PhotonGetPing>()));
+			Assert.Equal(3, Eval(Block<PhotonCountPlayers>()));
+			Assert.Equal(3, Eval(Block<PhotonCountPlayersInRooms>()));
+			Assert.Equal(1, Eval(Block<PhotonCountRooms>()));
+			Assert.Equal(3, Eval(Block<PhotonCountOfPlayersInRoom>()));
+			Assert.Equal("Arena", Eval(Block<PhotonCurrentRoomObject>()));
+			Assert.Equal(42, Eval(Block<PhotonGetPing>()));
 		}
 
 		static GameObject Owned(string name, PhotonPlayer owner)
@@ -327,11 +318,11 @@ namespace Games.Tests.PhotonBlox
 		{
 			PhotonStandIn.JoinRoom("Room", "Me", "Ann");
 			PhotonPlayer ann = PhotonPlayer.Find(1);
-			Assert.Same(PhotonNetwork.player, BloxScene.Eval(BloxScene.Block<PhotonGetLocalPlayer>()));
-			Assert.Same(ann, BloxScene.Eval(BloxScene.Block<PhotonGetPlayerById>(b => b.id = BloxScene.Int(1))));
-			Assert.Equal("Me", BloxScene.Eval(BloxScene.Block<PhotonGetPlayerName>()));
-			Assert.Equal("Ann", BloxScene.Eval(BloxScene.Block<PhotonGetPlayerName>(b => b.p = BloxScene.Any(ann))));
-			Assert.Equal("Ann", BloxScene.Eval(BloxScene.Block<PhotonGetPlayerName>(b => b.p = BloxScene.Object(Owned("Ship", ann)))));
+			Assert.Same(PhotonNetwork.player, Eval(Block<PhotonGetLocalPlayer>()));
+			Assert.Same(ann, Eval(Block<PhotonGetPlayerById>(b => b.id = Int(1))));
+			Assert.Equal("Me", Eval(Block<PhotonGetPlayerName>()));
+			Assert.Equal("Ann", Eval(Block<PhotonGetPlayerName>(b => b.p = Any(ann))));
+			Assert.Equal("Ann", Eval(Block<PhotonGetPlayerName>(b => b.p = Object(Owned("Ship", ann)))));
 
 			GameObject wolf = new GameObject("Wolf");
 			wolf.SetActive(false);
@@ -339,12 +330,12 @@ namespace Games.Tests.PhotonBlox
 			PhotonNPC npc = wolf.AddComponent<PhotonNPC>();
 			npc.id = 7;
 			wolf.SetActive(true);
-			Assert.Same(npc, BloxScene.Eval(BloxScene.Block<PhotonGetNPCById>(b => b.id = BloxScene.Int(7))));
-			Assert.Null(BloxScene.Eval(BloxScene.Block<PhotonGetNPCById>(b => b.id = BloxScene.Int(8))));
-			Assert.Equal(7, BloxScene.Eval(BloxScene.Block<PhotonGetNPCId>(), wolf));
+			Assert.Same(npc, Eval(Block<PhotonGetNPCById>(b => b.id = Int(7))));
+			Assert.Null(Eval(Block<PhotonGetNPCById>(b => b.id = Int(8))));
+			Assert.Equal(7, Eval(Block<PhotonGetNPCId>(), wolf));
 
-			SetTempVar_plyBlock get = BloxScene.Block<SetTempVar_plyBlock>(b => { b.varName = "result"; b.toValue = BloxScene.Block<PhotonGetHashtable>(h => { h.name = BloxScene.String("props"); h.key = BloxScene.String("hp"); }); });
-			plyBlox blox = BloxScene.Make(BloxScene.Event("Get", get));
+			SetTempVar_plyBlock get = SetTemp("result", Block<PhotonGetHashtable>(h => { h.name = String("props"); h.key = String("hp"); }));
+			plyBlox blox = Make(Event("Get", get));
 			blox.RunEvent("Get", new plyEventArg("props", new Hashtable { { "hp", 5 } }));
 			Assert.Equal(5, blox.GetEvent("Get").GetTempVarValue("result"));
 		}
@@ -356,18 +347,18 @@ namespace Games.Tests.PhotonBlox
 			crowd.AddComponent<PhotonCharacter>().useCrowdManager = true;
 			GameObject other = new GameObject("Other");
 			other.AddComponent<PhotonView>().ownerId = 1;
-			Assert.Equal(true, BloxScene.Eval(BloxScene.Block<PhotonViewIsMine>(b => b.go = BloxScene.Object(other))));
+			Assert.Equal(true, Eval(Block<PhotonViewIsMine>(b => b.go = Object(other))));
 			PhotonStandIn.JoinRoom("Room", "Me", "Ann");
 			GameObject own = Owned("Own", PhotonNetwork.player);
 			PhotonView view = own.GetComponent<PhotonView>();
-			Assert.Same(view, BloxScene.Eval(BloxScene.Block<PhotonViewObject>(), own));
-			Assert.Same(other, BloxScene.Eval(BloxScene.Block<PhotonViewGameObject>(b => b.from = BloxScene.Object(other)), own));
-			Assert.Equal(PhotonPlayer.Find(1), BloxScene.Eval(BloxScene.Block<PhotonViewOwner>(b => b.from = BloxScene.Object(other)), own));
-			Assert.Equal(true, BloxScene.Eval(BloxScene.Block<PhotonViewIsMine>(), own));
-			Assert.Equal(false, BloxScene.Eval(BloxScene.Block<PhotonViewIsMine>(b => b.go = BloxScene.Object(other)), own));
-			Assert.Equal(false, BloxScene.Eval(BloxScene.Block<PhotonViewIsMine>(), crowd));
+			Assert.Same(view, Eval(Block<PhotonViewObject>(), own));
+			Assert.Same(other, Eval(Block<PhotonViewGameObject>(b => b.from = Object(other)), own));
+			Assert.Equal(PhotonPlayer.Find(1), Eval(Block<PhotonViewOwner>(b => b.from = Object(other)), own));
+			Assert.Equal(true, Eval(Block<PhotonViewIsMine>(), own));
+			Assert.Equal(false, Eval(Block<PhotonViewIsMine>(b => b.go = Object(other)), own));
+			Assert.Equal(false, Eval(Block<PhotonViewIsMine>(), crowd));
 			PhotonStandIn.RemovePlayer(PhotonPlayer.Find(1));
-			Assert.Equal(true, BloxScene.Eval(BloxScene.Block<PhotonViewIsMine>(), crowd));
+			Assert.Equal(true, Eval(Block<PhotonViewIsMine>(), crowd));
 		}
 
 		const string Serializer = "PhotonBlox.PhotonSerializationHandler";
@@ -376,7 +367,7 @@ namespace Games.Tests.PhotonBlox
 		{
 			go.AddComponent<CharacterControllerBase>();
 			go.AddComponent<Actor>().actorClass = new ActorClass { HP = new ActorAttribute(10f) };
-			return BloxScene.Make(go, Handled(Serializer, "Serialize", BloxScene.Block<PhotonSynchAgent>()));
+			return Make(go, Handled(Serializer, "Serialize", Block<PhotonSynchAgent>()));
 		}
 
 		[Fact]
@@ -413,7 +404,7 @@ namespace Games.Tests.PhotonBlox
 			PhotonStandIn.JoinRoom("Room", "Me");
 			GameObject go = Owned("Ship", PhotonNetwork.player);
 			PhotonView view = go.GetComponent<PhotonView>();
-			plyBlox blox = BloxScene.Make(go, Handled(Serializer, "Serialize", Mark()));
+			plyBlox blox = Make(go, Handled(Serializer, "Serialize", Mark()));
 			PhotonSerializationHandler relay = go.GetComponent<PhotonSerializationHandler>();
 			Assert.Equal(new Component[] { relay }, view.ObservedComponents);
 			Assert.Equal(ViewSynchronization.UnreliableOnChange, view.synchronization);
@@ -433,8 +424,8 @@ namespace Games.Tests.PhotonBlox
 		{
 			foreach (string[] c in new[] { new[] { "nope", "hp", "Error: Name for Hashtable is undefined on Blox (brimeNix.plyBlox)" }, new[] { "props", "mp", "Error: Could not found the key: mp in Hashtable: props." } })
 			{
-				PhotonGetHashtable get = BloxScene.Block<PhotonGetHashtable>(b => { b.name = BloxScene.String(c[0]); b.key = BloxScene.String(c[1]); });
-				plyBlox blox = BloxScene.Make(BloxScene.Event("Get", get, Mark()));
+				PhotonGetHashtable get = Block<PhotonGetHashtable>(b => { b.name = String(c[0]); b.key = String(c[1]); });
+				plyBlox blox = Make(Event("Get", get, Mark()));
 				using (LogCapture log = new LogCapture())
 				{
 					blox.RunEvent("Get", new plyEventArg("props", new Hashtable { { "hp", 5 } }));
@@ -452,8 +443,8 @@ namespace Games.Tests.PhotonBlox
 			StandIn.RunFrame();
 			using (LogCapture log = new LogCapture())
 			{
-				plyBlox ask = BloxScene.Make(BloxScene.Event("Ask", ResponseText(3), Mark()));
-				plyBlox unset = BloxScene.Make(BloxScene.Event("Unset", BloxScene.Block<DiaQ_DlgResTxt_plyBlock>(), Mark()));
+				plyBlox ask = Make(Event("Ask", ResponseText(3), Mark()));
+				plyBlox unset = Make(Event("Unset", Block<DiaQ_DlgResTxt_plyBlock>(), Mark()));
 				ask.RunEvent("Ask");
 				unset.RunEvent("Unset");
 				Assert.Null(ask.GetEvent("Ask").GetTempVarValue("ran"));

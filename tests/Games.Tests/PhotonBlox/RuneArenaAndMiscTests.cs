@@ -114,7 +114,7 @@ namespace Games.Tests.PhotonBlox
 			Actor ann = Character(gm, 0, PhotonPlayer.Find(1));
 			Actor me = Character(gm, 1, PhotonNetwork.player);
 			StandIn.RunFrame();
-			plyBlox q = BloxScene.Make(BloxScene.Event("Q", BloxScene.Block<SetTempVar_plyBlock>(b => { b.varName = "id"; b.toValue = BloxScene.Block<GetPlayerFromSlot>(); })));
+			plyBlox q = BloxScene.Make(BloxScene.Event("Q", BloxScene.SetTemp("id", BloxScene.Block<GetPlayerFromSlot>())));
 			List<object> ids = new List<object>();
 			for (int i = 0; i < 5; i++)
 			{

@@ -187,7 +187,7 @@ namespace Games.Tests.PhotonBlox
 			Template(sm, "Shop");
 			plyEvent show = Relay("On Show Screen");
 			plyEvent hide = Relay("On Hide Screen");
-			plyEvent hideAll = Relay("On Hide All Screens", BloxScene.Block<SetTempVar_plyBlock>(b => { b.varName = "ran"; b.toValue = BloxScene.Bool(true); }));
+			plyEvent hideAll = Relay("On Hide All Screens", BloxScene.Mark());
 			BloxScene.Make(show, hide, hideAll);
 			FenleVik.ButtonShowScreen showHome = new GameObject("B1").AddComponent<FenleVik.ButtonShowScreen>();
 			showHome.screenID = "Home";
@@ -218,9 +218,7 @@ namespace Games.Tests.PhotonBlox
 
 		static plyEvent Relay(string ident, params plyBlock[] blocks)
 		{
-			plyEvent ev = BloxScene.Event(ident, blocks);
-			ev.handler = "FenleVik.ScreenEventHandler";
-			return ev;
+			return BloxScene.Handled("FenleVik.ScreenEventHandler", ident, blocks);
 		}
 
 		[Fact]
