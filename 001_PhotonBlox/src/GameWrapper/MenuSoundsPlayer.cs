@@ -103,8 +103,8 @@ namespace GameWrapper
 
         #region Player Functions
         /// <summary>
-        /// Update starts the clip only after a delay above zero has run down, but the loop flag
-        /// applies at once, even to the clip already playing.
+        /// Update starts the clip once the delay has run down, or on the next frame for a delay of
+        /// zero or less, but the loop flag applies at once, even to the clip already playing.
         /// </summary>
         public void PlayMusic(AudioClip clip, bool loop, float delay)
         {
@@ -119,7 +119,7 @@ namespace GameWrapper
                 _audioSource.Stop();
             }
 
-            _musicTimeCount = delay;
+            _musicTimeCount = Mathf.Max(delay, float.Epsilon);
         }
 
         public void StopMusic()

@@ -399,7 +399,8 @@ namespace PhotonBlox
             if (pobj != null)
             {
                 pobj.id = newId;
-                PhotonObject.crowd[newId] = pobj;
+                if (newId != -1)
+                    PhotonObject.crowd[newId] = pobj;
             }
         }
 

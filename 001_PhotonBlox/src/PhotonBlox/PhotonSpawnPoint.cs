@@ -105,6 +105,8 @@ namespace PhotonBlox
 				n -= groups[group].prefabs.Count;
 			npc.npcController.spawnGroupIdx = group;
 			alive.Add(npc);
+			// A point whose NPCs are set up has spawned its wave, so a new master doesn't spawn it again.
+			enabled = false;
 
 			if (handler != null)
 				handler.OnSpawnedNPC(npc);

@@ -209,6 +209,13 @@ namespace Games.Tests.PhotonBlox
 					"Warning: Could not find skill Fly defined.", "Warning: Instanteated npc 5 from spawn point, but could not find any with this view Id 99" }, log.Lines);
 			}
 			Assert.Equal(new object[] { 3, 1, npcs[2].gameObject, "pack" }, new[] { Arg(blox, "On Spawning", "npcCount"), Arg(blox, "On Killed NPC", "groupId"), Arg(blox, "On Killed NPC", "npc"), Arg(blox, "On Killed NPC", "npcData") });
+			// A point whose wave an earlier master spawned doesn't spawn it again on the new master.
+			GameObject linked = new GameObject("Linked");
+			linked.AddComponent<PhotonView>();
+			linked.AddComponent<PhotonSpawnPoint>().groups.Add(new PhotonSpawnPoint.Group { prefabs = { "Orc" } });
+			Npc(PhotonNetwork.player, "NPC|0|" + linked.GetComponent<PhotonView>().viewID);
+			StandIn.RunFrame();
+			Assert.Equal(3, PhotonStandIn.sent.Count(r => r.methodName == "Spawn"));
 		}
 
 		[Fact]
@@ -318,6 +325,10 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal(new object[] { crate, 1 }, new object[] { PhotonObject.FindById(0), PhotonObject.FindById(1)?.id });
 			PhotonCrowdManager.instance.photonView.RPC("Identify", PhotonNetwork.player, 12, crate.prefabId.ToString());
 			Assert.Same(crate, PhotonObject.FindById(12));
+			PhotonObject hero = Obj("Hero");
+			PhotonCrowdManager.instance.photonView.RPC("Identify", PhotonNetwork.player, -1, hero.prefabId.ToString());
+			PhotonCrowdManager.instance.photonView.RPC("Remove", PhotonNetwork.player, -1, "lamp-05");
+			Assert.True(PhotonObject.FindById(-1) == null && hero != null);
 		}
 
 		[Fact]

@@ -165,6 +165,10 @@ namespace Games.Tests.PhotonBlox
 			Assert.False(music.isPlaying);
 			p.OnGameResume(null);
 			Assert.True(music.isPlaying);
+			AudioClip next = new AudioClip();
+			p.PlayMusic(next, true, 0f);
+			StandIn.RunFrame();
+			Assert.True(music.clip == next && music.isPlaying);
 			p.PlayBackSound("Credits", true);
 			Assert.Same(p.BackSound, sfx.lastOneShot);
 			Assert.Equal(0.25f, sfx.lastOneShotVolume, 4);
