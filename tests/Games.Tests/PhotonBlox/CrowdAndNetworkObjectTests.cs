@@ -328,7 +328,8 @@ namespace Games.Tests.PhotonBlox
 			PhotonObject hero = Obj("Hero");
 			PhotonCrowdManager.instance.photonView.RPC("Identify", PhotonNetwork.player, -1, hero.prefabId.ToString());
 			PhotonCrowdManager.instance.photonView.RPC("Remove", PhotonNetwork.player, -1, "lamp-05");
-			Assert.True(PhotonObject.FindById(-1) == null && hero != null);
+			StandIn.RunFrame();
+			Assert.True(hero != null && PhotonObject.FindById(-1) == null);
 		}
 
 		[Fact]
