@@ -135,6 +135,12 @@ namespace cyveTra
 		/// <summary>Deserializes node data.</summary>
 		public void Deserialize()
 		{
+			// the data was already deserialized and cleared out
+			if(data == null)
+			{
+				return;
+			}
+
 			// deserialize data
 			_nodes = data.Deserialize<plyNode>();
 			if(_nodes == null)
@@ -143,6 +149,7 @@ namespace cyveTra
 				_nodes = new List<plyNode>();
 			}
 			
+			_startNode = null;
 			for(int i = 0; i < _nodes.Count; ++i)
 			{
 				if(_startNode == null && _nodes[i].GetType() == typeof(plyNode_Start))

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace cyveTra {
@@ -399,25 +400,25 @@ public class plyMetaData {
             ret += (md.boolValue) ? "1" : "0";
             break;
         case DataType.Int:
-            ret += md.intValue.ToString();
+            ret += md.intValue.ToString(CultureInfo.InvariantCulture);
             break;
         case DataType.Float:
-            ret += md.floatValue.ToString();
+            ret += md.floatValue.ToString(CultureInfo.InvariantCulture);
             break;
         case DataType.String:
             ret += md.stringValue;
             break;
         case DataType.Rect:
-            ret += md.rectValue.x.ToString() + '|' + md.rectValue.y.ToString() + '|' + md.rectValue.width.ToString() + '|' + md.rectValue.height.ToString();
+            ret += md.rectValue.x.ToString(CultureInfo.InvariantCulture) + '|' + md.rectValue.y.ToString(CultureInfo.InvariantCulture) + '|' + md.rectValue.width.ToString(CultureInfo.InvariantCulture) + '|' + md.rectValue.height.ToString(CultureInfo.InvariantCulture);
             break;
         case DataType.Color:
-            ret += md.colorValue.r.ToString() + '|' + md.colorValue.g.ToString() + '|' + md.colorValue.b.ToString() + '|' + md.colorValue.a.ToString();
+            ret += md.colorValue.r.ToString(CultureInfo.InvariantCulture) + '|' + md.colorValue.g.ToString(CultureInfo.InvariantCulture) + '|' + md.colorValue.b.ToString(CultureInfo.InvariantCulture) + '|' + md.colorValue.a.ToString(CultureInfo.InvariantCulture);
             break;
         case DataType.Vector2:
-            ret += md.vect2Value.x.ToString() + '|' + md.vect2Value.y.ToString();
+            ret += md.vect2Value.x.ToString(CultureInfo.InvariantCulture) + '|' + md.vect2Value.y.ToString(CultureInfo.InvariantCulture);
             break;
         case DataType.Vector3:
-            ret += md.vect3Value.x.ToString() + '|' + md.vect3Value.y.ToString() + '|' + md.vect3Value.z.ToString();
+            ret += md.vect3Value.x.ToString(CultureInfo.InvariantCulture) + '|' + md.vect3Value.y.ToString(CultureInfo.InvariantCulture) + '|' + md.vect3Value.z.ToString(CultureInfo.InvariantCulture);
             break;
         }
         
@@ -441,29 +442,29 @@ public class plyMetaData {
             md.boolValue = (parts[ 2] == "1");
             break;
         case DataType.Int:
-            md.intValue = int.Parse( parts[ 2]);
+            md.intValue = int.Parse( parts[ 2], CultureInfo.InvariantCulture);
             break;
         case DataType.Float:
-            md.floatValue = float.Parse( parts[ 2]);
+            md.floatValue = float.Parse( parts[ 2], CultureInfo.InvariantCulture);
             break;
         case DataType.String:
             md.stringValue = parts[ 2];
             break;
         case DataType.Rect:
             string[] rs = parts[ 2].Split( '|');
-            md.rectValue = new Rect( float.Parse( rs[0]), float.Parse( rs[1]), float.Parse( rs[2]), float.Parse( rs[3]));
+            md.rectValue = new Rect( float.Parse( rs[0], CultureInfo.InvariantCulture), float.Parse( rs[1], CultureInfo.InvariantCulture), float.Parse( rs[2], CultureInfo.InvariantCulture), float.Parse( rs[3], CultureInfo.InvariantCulture));
             break;
         case DataType.Color:
             string[] cs = parts[ 2].Split( '|');
-            md.colorValue = new Color( float.Parse( cs[0]), float.Parse( cs[1]), float.Parse( cs[2]), float.Parse( cs[3]));
+            md.colorValue = new Color( float.Parse( cs[0], CultureInfo.InvariantCulture), float.Parse( cs[1], CultureInfo.InvariantCulture), float.Parse( cs[2], CultureInfo.InvariantCulture), float.Parse( cs[3], CultureInfo.InvariantCulture));
             break;
         case DataType.Vector2:
             string[] v2s = parts[ 2].Split( '|');
-            md.vect2Value = new Vector2( float.Parse( v2s[0]), float.Parse( v2s[1]));
+            md.vect2Value = new Vector2( float.Parse( v2s[0], CultureInfo.InvariantCulture), float.Parse( v2s[1], CultureInfo.InvariantCulture));
             break;
         case DataType.Vector3:
             string[] v3s = parts[ 2].Split( '|');
-            md.vect3Value = new Vector3( float.Parse( v3s[0]), float.Parse( v3s[1]), float.Parse( v3s[2]));
+            md.vect3Value = new Vector3( float.Parse( v3s[0], CultureInfo.InvariantCulture), float.Parse( v3s[1], CultureInfo.InvariantCulture), float.Parse( v3s[2], CultureInfo.InvariantCulture));
             break;
         }
       

@@ -337,6 +337,11 @@ namespace cyveTra
 			List<FieldData> fields_data = new List<FieldData>();
 			for(int i = 0; i < fields.Length; ++i)
 			{
+				if(fields[i].GetCustomAttributes(typeof(NonSerializedAttribute), false).Length != 0)
+				{
+					continue;
+				}
+
 				object value = fields[i].GetValue(obj);
 				FieldData fd = SerializeField(fields[i], value);
 				
@@ -375,7 +380,7 @@ namespace cyveTra
 			if(t.IsEnum)
 			{
 				fd.type = FieldDataType.Enum;
-				fd.data = plyConversionUtil.GetBytes((int)value);
+				fd.data = plyConversionUtil.GetBytes(Convert.ToInt32(value));
 				
 				return fd;
 			}
@@ -590,9 +595,9 @@ namespace cyveTra
 
 					if(fields[i].Name.Equals(fd.name))
 					{
-						object val = DeserializeField(fields[i], fd);
 						try
 						{
+							object val = DeserializeField(fields[i], fd);
 							fields[i].SetValue(b, val);
 						}
 						catch(ArgumentException)
@@ -615,6 +620,7 @@ namespace cyveTra
 			else
 			{
 				val = DeserializeTypeData(fd);
+				val = field.FieldType.IsEnum ? Enum.ToObject(field.FieldType, val) : val;
 			}
 
 			return val;

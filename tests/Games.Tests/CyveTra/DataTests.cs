@@ -15,15 +15,15 @@ namespace Games.Tests.CyveTra
 		{
 			StandIn.Reset();
 			GameObject owner = new GameObject("Owner");
-			Inner inner = new Inner { weight = 1.5f, at = Vector3.up };
+			Inner inner = new Inner { weight = 1.5f, at = Vector3.up, cache = 4 };
 			List<Loot> list = new List<Loot> {
 				new Loot { item = "gem", counts = new[] { 1, 2 }, inner = inner, owner = owner, spot = owner.transform, cache = 9 },
 				new Loot { item = "sword" } };
 			plySerializedData data = new plySerializedData();
 			data.Serialize(list);
 			List<Loot> back = data.Deserialize<Loot>();
-			Assert.Equal(new object[] { "gem", 2, 1.5f, Vector3.up, owner, owner.transform, 0 },
-				new object[] { back[0].item, back[0].counts[1], back[0].inner.weight, back[0].inner.at, back[0].owner, back[0].spot, back[0].cache });
+			Assert.Equal(new object[] { "gem", 2, 1.5f, Vector3.up, owner, owner.transform, 0, 0 },
+				new object[] { back[0].item, back[0].counts[1], back[0].inner.weight, back[0].inner.at, back[0].owner, back[0].spot, back[0].cache, back[0].inner.cache });
 			Assert.Equal(new object[] { "sword", 0, null, null }, new object[] { back[1].item, back[1].counts.Length, back[1].inner, back[1].owner });
 			Assert.Equal(new[] { typeof(Loot).ToString() }, data.GetUsedTypes());
 			data.Cleanup();
@@ -40,6 +40,20 @@ namespace Games.Tests.CyveTra
 				Loot back = data.Deserialize<Loot>()[0];
 				Assert.Equal(new object[] { LogType.Warning, LogType.Error, null, 2f }, new object[] { back.kinds[0], back.kinds[1], back.parts[0], back.parts[1].weight });
 				Assert.Empty(log.Lines);
+			}
+		}
+
+		[Fact]
+		public void FieldNoLongerAnArrayIsLogged()
+		{
+			plySerializedData data = new plySerializedData();
+			data.Serialize(new List<Loot> { new Loot { item = "gem", counts = new[] { 1 } } });
+			FieldInfo types = typeof(plySerializedData).GetField("objTypes", BindingFlags.Instance | BindingFlags.NonPublic);
+			((List<string>)types.GetValue(data))[0] = typeof(ChangedLoot).ToString();
+			using (LogCapture log = new LogCapture())
+			{
+				Assert.Equal("gem", data.Deserialize<ChangedLoot>()[0].item);
+				Assert.Equal(new[] { "Error: The Type of Fields in Games.Tests.CyveTra.ChangedLoot has changed and differs from serialized data." }, log.Lines);
 			}
 		}
 

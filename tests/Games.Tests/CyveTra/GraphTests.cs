@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using cyveTra;
 using UnityEngine;
@@ -16,6 +17,7 @@ namespace Games.Tests.CyveTra
 			using (LogCapture log = new LogCapture())
 			{
 				plyGraphManager m = GraphScene.Play(prefab);
+				m.LoadGraphs();
 				plyGraph g = m.GetGraphByName("Walk");
 				m.BeginGraph(g);
 				Assert.Contains(m.ActiveNode(), g.nodes);
@@ -96,6 +98,17 @@ namespace Games.Tests.CyveTra
 			Assert.Equal(7, m.GetMetaDataValue("hp"));
 			Assert.Equal("hp\u001f1\u001f7", plyMetaData.Encode(m.GetMetaData("hp")));
 			Assert.Equal(new Vector3(1, 2, 3), plyMetaData.Decode(plyMetaData.Encode(g.AllMetaDataList()[0])).GetValue());
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal("speed\u001f2\u001f2.5", plyMetaData.Encode(speed));
+				Assert.Equal(new Vector2(0.5f, 1), plyMetaData.Decode("at\u001f6\u001f0.5|1").GetValue());
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 			g.SetMetaDataValue("pos", m.gameObject);
 			Assert.Null(plyMetaData.Encode(g.GetMetaData("pos")));
 			g.GetMetaData("pos").ResetToType(plyMetaData.DataType.Color);

@@ -74,6 +74,14 @@ namespace Games.Tests.CyveTra
 	{
 		public float weight;
 		public Vector3 at;
+		[NonSerialized] public int cache;
+	}
+
+	// Loot after its counts field was changed from an array to a single value.
+	public class ChangedLoot
+	{
+		public string item = "";
+		public int counts;
 	}
 
 	public class Target
