@@ -890,7 +890,7 @@ namespace brimeNix
          else
             Log(LogType.Error, "Failed to get the target object.");
 
-         return BlockReturn.Error;
+         return trg != null ? BlockReturn.OK : BlockReturn.Error;
       }
    }
    #endregion

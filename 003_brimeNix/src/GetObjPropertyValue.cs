@@ -38,14 +38,15 @@ namespace brimeNix
             }
 
             bool ret = propertyData.GetValue(ref value, cachedTarget, cacheTarget);
+
+            if (!cacheTarget) 
+                cachedTarget = null;
+
             if (!ret)
             {
                 Log(LogType.Error, "Error while trying to get value.");
                 return BlockReturn.Error;
             }
-
-            if (!cacheTarget) 
-                cachedTarget = null;
 
             return BlockReturn.OK;
         }

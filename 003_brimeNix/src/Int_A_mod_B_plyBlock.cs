@@ -36,7 +36,7 @@ namespace brimeNix
 					float valB = 0;
 
 					if (cyveTra.plyReflectionUtil.TryGetFloat(objA, out valA) && 
-						cyveTra.plyReflectionUtil.TryGetFloat(objB, out valB))
+						cyveTra.plyReflectionUtil.TryGetFloat(objB, out valB) && valB != 0)
 					{
 						value = (int)(valA % valB);
 						return BlockReturn.OK;

@@ -31,6 +31,7 @@ namespace brimeNix
 
             if (b == null)
             {
+                value = -1;
                 Log(LogType.Error, "The Target Blox is invalid.");
                 return BlockReturn.Error;
             }

@@ -52,8 +52,8 @@ namespace brimeNix
                 if (oneLess)
                 {
                     endCnt--;
-                    // don't count backwards!
-                    if ((endCnt + 1) == startCnt) endCnt = startCnt;
+                    // an empty range (start equals end) runs nothing
+                    if ((endCnt + 1) == startCnt) return BlockReturn.OK;
                 }
 
                 if (startCnt > endCnt)

@@ -27,9 +27,9 @@ namespace brimeNix
 
         public override void Created () 
         {
-            blockIsValid = target != null;
+            blockIsValid = target != null && value != null;
             if (!blockIsValid)
-                Log(LogType.Error, "The target must be set.");
+                Log(LogType.Error, "The target and value must be set.");
         }
 
         public override BlockReturn Run (BlockReturn param)
@@ -45,14 +45,15 @@ namespace brimeNix
             }
 
             bool ret = propertyData.SetValue(value.RunAndGetValue(), cachedTarget, cacheTarget);
+
+            if (!cacheTarget) 
+                cachedTarget = null;
+
             if (!ret)
             {
                 Log(LogType.Error, "Error while trying to set value.");
                 return BlockReturn.Error;
             }
-
-            if (!cacheTarget) 
-                cachedTarget = null;
 
             return BlockReturn.OK;
         }

@@ -227,6 +227,10 @@ namespace brimeNix
 		public override BlockReturn Run (BlockReturn param)
 		{
 			plyVar wrap = c.RunAndGetVariable();
+			if (wrap == null) {
+				Log(LogType.Error, "The velocity variable does not exist.");
+				return BlockReturn.Error;
+			}
 			if (wrap.type != VariableType.Vector3) {
 				wrap.SetValue(Vector3.zero);
 			}	

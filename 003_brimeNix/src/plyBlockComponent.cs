@@ -174,7 +174,9 @@ namespace brimeNix
                 }
                 else
                 {
+                    value = null;
                     Log(UnityEngine.LogType.Error, "Could not find the child object.");
+                    return BlockReturn.OK;
                 }
             }
             else

@@ -238,6 +238,7 @@ namespace Games.Tests.BrimeNix
 				With(Block<RepeatCountLoop_plyBlock>(b => { b.counterName = "i"; b.count = Int(3); }), Add("seen", TempInt("i"))),
 				With(Block<LoopWith_plyBlock>(b => { b.counterName = "j"; b.startCount = Int(5); b.endCount = Int(7); }), Add("seen", TempInt("j"))),
 				With(Block<LoopWith_plyBlock>(b => { b.counterName = "k"; b.startCount = Int(0); b.endCount = Int(2); b.oneLess = true; }), Add("seen", TempInt("k"))),
+				With(Block<LoopWith_plyBlock>(b => { b.counterName = "e"; b.startCount = Int(0); b.endCount = Int(0); b.oneLess = true; }), Add("seen", TempInt("e"))),
 				SetTemp("n", Int(0)),
 				With(Block<WhileLoop_plyBlock>(b => b.val = Lt(TempInt("n"), Int(4))), SetTemp("n", Plus(TempInt("n"), Int(1)))),
 				Block<Exit_plyBlock>(),

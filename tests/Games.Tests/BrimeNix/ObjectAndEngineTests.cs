@@ -113,6 +113,12 @@ namespace Games.Tests.BrimeNix
 				Assert.Equal(new object[] { hand, null, root, light, arm, hand, 1, true, true }, v);
 				Assert.Contains(log.Lines, l => l.StartsWith("Warning: [Root] [Run] [FindObjectByName_plyBlock] The object named [Nobody] was not find."));
 			}
+			// A missing component is a plain False; a child no longer there gives null, not the old child.
+			plyBlox x = Run(root, Block<HasComponent_plyBlock>(b => { b.componentName = "AudioSource"; b.target = Object(arm); }), Mark(),
+				SetTemp("child", Block<FindObjectChildByName_plyBlock>(b => b.name = "Arm")));
+			arm.name = "Leg";
+			x.RunEvent("Run");
+			Assert.Equal(new object[] { true, null }, new[] { Got(x, "ran"), Got(x, "child") });
 		}
 
 		[Fact]
@@ -135,6 +141,12 @@ namespace Games.Tests.BrimeNix
 			Assert.Equal(new object[] { "Hero", "Player", 8, 3f }, new[] { Got(x, "name"), Got(x, "tag"), go.layer, light.intensity });
 			Assert.Same(parent.transform, go.transform.parent);
 			Near(new Vector3(4, 0, 0), Got(x, "local"));
+			// A failed read leaves no stale target behind; a Set with no value is invalid and skipped.
+			plyBlox y = Make(parent, Event("Run", SetTemp("v", Block<GetObjPropertyValue>(b => { b.propertyData.path = "Light.intensity"; b.target = Temp("t"); })),
+				Block<SetObjPropertyValue>(b => { b.propertyData.path = "Light.intensity"; b.target = Object(go); }), Mark()));
+			y.RunEvent("Run", new plyEventArg("t", parent));
+			y.RunEvent("Run", new plyEventArg("t", go));
+			Assert.Equal(new object[] { 3f, true }, new[] { Got(y, "v"), Got(y, "ran") });
 		}
 
 		[Fact]
