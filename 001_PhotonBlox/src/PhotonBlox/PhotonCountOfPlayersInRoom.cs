@@ -1,6 +1,6 @@
 /*
  * Value block that, on each run, sets its int value to the player count of the current Photon room
- * and then passes param through unchanged.
+ * (0 outside a room) and then passes param through unchanged.
  */
 using UnityEngine;
 using brimeNix;
@@ -12,7 +12,7 @@ namespace PhotonBlox
 		{
 				public override BlockReturn Run (BlockReturn param)
 				{
-						value = PhotonNetwork.room.playerCount;
+						value = PhotonNetwork.room != null ? PhotonNetwork.room.playerCount : 0;
 
 						return param;
 				}

@@ -222,9 +222,11 @@ namespace PhotonBlox
                 {
                     string prefabName = en.Current.Key.Split('|')[0];
                     PhotonCharacter chr = en.Current.Value as PhotonCharacter;
+                    PhotonNPC npc = chr as PhotonNPC;
                     if (chr != null)
                     {
-                        table.Add(chr.id, new object[] { prefabName, chr.transform.position, chr.transform.rotation, chr.id, chr.spawnPointId, (chr as PhotonNPC).spawnPoint.photonView.viewID });
+                        // A view id of -1 marks a character spawned without a spawn point.
+                        table.Add(chr.id, new object[] { prefabName, chr.transform.position, chr.transform.rotation, chr.id, chr.spawnPointId, npc != null && npc.spawnPoint != null ? npc.spawnPoint.photonView.viewID : -1 });
                     }
                     else
                     {
@@ -235,10 +237,10 @@ namespace PhotonBlox
                 // Send current spawed NPCs
                 instance.photonView.RPC("BulkSpawn", player, table);
 
-                // Send orderschedule
+                // Send orderschedule to all others, the new player included
                 if (orders.Count > 0)
                 {
-                    photonView.RPC("BulkOrders", player, orders);
+                    photonView.RPC("BulkOrders", PhotonTargets.Others, orders);
                     orders.Clear();
                 }
             }
@@ -279,7 +281,7 @@ namespace PhotonBlox
                         ProcessOrder(order, en.Current.Value as Hashtable, (ch, o) =>
                         {
                             // Log issuing of this order
-                            if (debug) Debug.Log("Target " + o[0] + " consumable " + o[1] + " bonus " + o[2]);
+                            if (debug) Debug.Log("Target " + (o != null && o.Length > 0 ? o[0] : null) + " / " + ch);
                             if (o == null || o.Length == 0)
                             {
                                 ch.ClearTarget();
@@ -465,7 +467,7 @@ namespace PhotonBlox
             {
                 object[] o = en.Current.Value as object[];
 
-                Spawn(false, (string)o[0], (Vector3)o[1], (Quaternion)o[2], (int)o[3], new object[] { (int)o[4], (int)o[5] });
+                Spawn(false, (string)o[0], (Vector3)o[1], (Quaternion)o[2], (int)o[3], (int)o[5] == -1 ? null : new object[] { (int)o[4], (int)o[5] });
             }
         }
 

@@ -1,6 +1,6 @@
 /*
  * Mirrors a character's equipped items on other clients. On the owner, Update watches the item
- * list's count, and when it grows it sends the newest entry's prefab id and slot to the others
+ * list's count, and when it grows it sends each new entry's prefab id and slot to the others
  * through DoEquip. When a player joins, the owner sends that player the full list, plus each
  * single-stack item's encoded local variables, through SyncEquipment. Remote clients rebuild the
  * items with LoadItemToEquipSlot, which places each one under the slot's tagged child or under a
@@ -67,11 +67,11 @@ namespace PhotonBlox
                         GameObject go = new GameObject("Equipped Items");
 
                         t = go.transform;
-                        t.parent = this.gameObject.transform;
+                        t.SetParent(this.gameObject.transform, false);
                     }
                 }
                 equipped.item.transform.parent = t;
-                equipped.item.transform.position = Vector3.zero;
+                equipped.item.transform.localPosition = Vector3.zero;
             }
             else
             {
@@ -175,11 +175,11 @@ namespace PhotonBlox
         {
             if (photonView.isMine && items.Count != lastCount)
             {
-                // Only growth is sent, using the entry at the old count index. A shrinking list
+                // Only growth is sent, each entry from the old count index on. A shrinking list
                 // just moves the marker.
-                if (items.Count > lastCount)
+                for (int i = lastCount; i < items.Count; i++)
                 {
-                    EquippedItem newEquipped = items[lastCount];
+                    EquippedItem newEquipped = items[i];
                     if (newEquipped != null)
                     {
                         photonView.RPC("DoEquip", PhotonTargets.Others, 

@@ -1,7 +1,8 @@
 /*
  * Value block that resolves a PhotonPlayer and stores its nickname. With no from input it uses the
  * local player. Otherwise the input's value may be a PhotonPlayer, a GameObject whose PhotonView
- * owner is used, or a PhotonView whose owner is used.
+ * owner is used, or a PhotonView whose owner is used. When no player is found it clears the value,
+ * logs an error and returns Error.
  */
 using UnityEngine;
 using brimeNix;
@@ -27,18 +28,22 @@ namespace PhotonBlox
 								if (v is PhotonPlayer) {
 										target = v as PhotonPlayer;
 								} else if (v is GameObject) {
-										target = (v as GameObject).GetPhotonView ().owner;
+										pv = (v as GameObject).GetPhotonView ();
+										target = pv != null ? pv.owner : null;
 								} else if (v is PhotonView) {
 										target = (v as PhotonView).owner;
 								}
 						}
             
-						// Any other value type leaves target null, and value then keeps whatever
-						// it held before.
-						if (target != null) {
-								value = target.name;
+						// Any other value type, a GameObject without a PhotonView or a view without
+						// an owner leaves target null: value is cleared and Error returned.
+						if (target == null) {
+								value = null;
+								Debug.LogError ("Could not find a PhotonPlayer to get the name from", owningBlox.gameObject);
+								return BlockReturn.Error;
 						}
 						
+						value = target.name;
 						return param;
 				}
 		}

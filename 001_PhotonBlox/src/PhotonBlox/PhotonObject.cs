@@ -75,7 +75,8 @@ namespace PhotonBlox
             {
                 PhotonCrowdManager.Remove(this);
             }
-            if (instances.ContainsKey(this.prefabId.ToString()))
+            // Only this object's own entry is removed: another object may hold this prefab id.
+            if (instances.ContainsKey(this.prefabId.ToString()) && instances[this.prefabId.ToString()] == this)
                 instances.Remove(this.prefabId.ToString());
             if (this.id != -1 && crowd.ContainsKey(this.id))
                 crowd.Remove(this.id);

@@ -37,6 +37,8 @@ namespace PhotonBlox
                 AddToCache(info.characterPrefab);
                 for (var j = 0; j < info.artPrefabs.Count; j++)
                 {
+                    if (info.artPrefabs[j] == null)
+                        continue;
                     AddToCache(info.artPrefabs[j]);
                 }
             }

@@ -76,6 +76,7 @@ namespace PhotonBlox
             {
                 eventCode = this.eventCode,
                 eventName = this.eventName,
+                eventDescription = this.eventDescription,
             };
         }
 

@@ -1,8 +1,9 @@
 /*
  * Synchronizes a navigating object's destination through the Photon stream held by the owning
  * plyBlox event. The writing side sends the agent's destination only when it differs from the last
- * one sent. The reading side sets the object's position directly on the first update or while the
- * actor is dead, and otherwise asks the character controller to move there.
+ * one sent, and null in its place otherwise, so the reading side always reads one value. The
+ * reading side sets the object's position directly on the first update or while the actor is dead,
+ * and otherwise asks the character controller to move there.
  */
 using UnityEngine;
 using brimeNix;
@@ -14,7 +15,7 @@ namespace PhotonBlox {
 		private UnityEngine.NavMeshAgent agent ;
 		/// <summary>
 		/// Starts as the zero vector, so a zero destination is not written until a different one
-		/// has been.
+		/// has been (null is written in its place).
 		/// </summary>
 		private Vector3 lastDestination ;
 		private plyGame.CharacterControllerBase	controller ;
@@ -52,6 +53,8 @@ namespace PhotonBlox {
 				if(lastDestination != agent.destination){
 					stream.SendNext(agent.destination);
 					lastDestination = agent.destination ;
+				}else{
+					stream.SendNext(null);
 				}
 			}else{
 				object recData = stream.ReceiveNext() ;
@@ -66,7 +69,7 @@ namespace PhotonBlox {
 					 * ************************************************************
 					 * 
 					 */
-					if(firstTime || actor.IsDead()){
+					if(firstTime || (actor != null && actor.IsDead())){
 						firstTime = false ;
 						owningBlox.transform.position = (Vector3)recData ;
 					}else{

@@ -16,9 +16,16 @@ namespace PhotonBlox
 		public override BlockReturn Run(BlockReturn param)
 		{
 			// PhotonView.Get finds the view for the chosen object, and its gameObject becomes the
-			// block value. The incoming param is passed back unchanged, so this block never
-			// signals an error itself.
-			value = PhotonView.Get(from == null ? owningBlox.gameObject : from.RunAndGetGameObject()).gameObject;
+			// block value. The incoming param is passed back unchanged; an object without a view
+			// clears the value and returns Error.
+			PhotonView view = PhotonView.Get(from == null ? owningBlox.gameObject : from.RunAndGetGameObject());
+			if (view == null)
+			{
+				value = null;
+				Debug.LogError("Could not find a PhotonView on this gameObject", owningBlox.gameObject);
+				return BlockReturn.Error;
+			}
+			value = view.gameObject;
 
 			return param;
 		}

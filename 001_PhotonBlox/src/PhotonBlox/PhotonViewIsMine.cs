@@ -1,10 +1,10 @@
 /*
  * A plyBlox boolean block that says whether this client controls a target's PhotonView.
  * RunAndGetValue and Run take the same path. Each resolves the target, falling back to the owning
- * blox's object, and looks up a PhotonCharacter once. It then answers with the view's isMine. When
- * there is no view but the character uses the crowd manager, it answers with whether this client
- * is the master client. Only RunAndGetValue first returns true outright when offline, disconnected
- * or outside a room.
+ * blox's object, and looks up a PhotonCharacter once per target. It then answers with the view's
+ * isMine. When there is no view but the character uses the crowd manager, it answers with whether
+ * this client is the master client. Only RunAndGetValue first returns true outright when offline,
+ * disconnected or outside a room.
  */
 using brimeNix;
 using UnityEngine;
@@ -18,11 +18,11 @@ namespace PhotonBlox
 		public GameObject_Value go;
 
 	    /// <summary>
-	    /// Holds the PhotonCharacter found on the first resolved target. fetchedCharacter keeps
-	    /// later calls from looking it up again, even if the target changes.
+	    /// Holds the PhotonCharacter found on the resolved target. fetchedFrom keeps later calls
+	    /// from looking it up again until the target changes.
 	    /// </summary>
 	    private PhotonCharacter ch;
-	    private bool fetchedCharacter;
+	    private GameObject fetchedFrom;
 
 
         public override object RunAndGetValue()
@@ -50,10 +50,10 @@ namespace PhotonBlox
                 return BlockReturn.Error;
             }
 
-            if (!fetchedCharacter)
+            if (fetchedFrom != go_)
             {
                 ch = go_.GetComponent<PhotonCharacter>();
-                fetchedCharacter = true;
+                fetchedFrom = go_;
             }
 
 
@@ -96,10 +96,10 @@ namespace PhotonBlox
                 return BlockReturn.Error;
             }
 
-            if (!fetchedCharacter)
+            if (fetchedFrom != go_)
             {
                 ch = go_.GetComponent<PhotonCharacter>();
-                fetchedCharacter = true;
+                fetchedFrom = go_;
             }
 
             var photonView = PhotonView.Get(go_);

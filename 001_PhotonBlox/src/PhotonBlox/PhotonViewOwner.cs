@@ -17,8 +17,16 @@ namespace PhotonBlox
 		public override BlockReturn Run(BlockReturn param)
 		{
 			// The view's owner is stored as the block value, so for a scene object the result
-			// carries no player. The param is returned unchanged.
-			value = PhotonView.Get(from == null ? owningBlox.gameObject : from.RunAndGetGameObject()).owner;
+			// carries no player. The param is returned unchanged; an object without a view clears
+			// the value and returns Error.
+			PhotonView view = PhotonView.Get(from == null ? owningBlox.gameObject : from.RunAndGetGameObject());
+			if (view == null)
+			{
+				value = null;
+				Debug.LogError("Could not find a PhotonView on this gameObject", owningBlox.gameObject);
+				return BlockReturn.Error;
+			}
+			value = view.owner;
 			return param;
 		}
 	}

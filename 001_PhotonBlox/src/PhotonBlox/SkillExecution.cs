@@ -1,7 +1,8 @@
 /*
  * Shows a cast bar for the local character's skills. Awake registers the singleton and listens for
- * the current character. Setup subscribes Show to skill use and Hide to death. Show fills the
- * slider linearly over the skill's execution time and then fades out.
+ * the current character, until OnDestroy. Setup moves Show (skill use) and Hide (death) from the
+ * previous character to the current one. Show fills the slider linearly over the skill's execution
+ * time and then fades out.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,13 +39,25 @@ namespace PhotonBlox
 						PhotonCharacter.onCurrentCharacter.AddListener (Setup);
 				}
 
+				void OnDestroy ()
+				{
+						PhotonCharacter.onCurrentCharacter.RemoveListener (Setup);
+				}
+
 				void Setup ()
 				{
+						if (character != null) {
+								character.onUseSkill.RemoveListener (Show);
+								character.onDead.RemoveListener (OnDead);
+						}
 						character = PhotonCharacter.current;
-						character.onUseSkill.AddListener ((Skill sk) => Show (sk));
-						character.onDead.AddListener ((PhotonCharacter ch) => {
-								Hide ();
-						});
+						character.onUseSkill.AddListener (Show);
+						character.onDead.AddListener (OnDead);
+				}
+
+				void OnDead (PhotonCharacter ch)
+				{
+						Hide ();
 				}
 
 				public void Hide ()

@@ -178,6 +178,22 @@ namespace Games.Tests.PhotonBlox
 		}
 
 		[Fact]
+		public void ALateJoinerGetsNPCsSpawnedWithoutASpawnPoint()
+		{
+			Manager();
+			Join();
+			Prefab("Orc", true);
+			PhotonCrowdManager.SpawnNew("Orc", new Vector3(3, 0, 0), Quaternion.identity, null);
+			PhotonNPC npc = Object.FindObjectsOfType<PhotonNPC>().Single();
+			PhotonStandIn.Rpc bulk = Sent("BulkSpawn", PhotonStandIn.AddPlayer("late"));
+			PhotonStandIn.LeaveRoom();
+			Join("host");
+			Receive(bulk);
+			PhotonNPC copy = Object.FindObjectsOfType<PhotonNPC>().Single(n => n != npc);
+			Assert.Equal(new object[] { 0, new Vector3(3, 0, 0), null }, new object[] { copy.id, copy.transform.position, copy.spawnPoint });
+		}
+
+		[Fact]
 		public void SpawnPointSpawnsItsGroupsOnlyOnTheMasterAndRelaysAllSixEvents()
 		{
 			Manager();
@@ -248,8 +264,10 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal(new Vector3(5, 0, 5), npc.transform.position);
 			Assert.Equal(new object[] { 20f, 55f, hero.GetComponent<Targetable>(), slash, true }, new object[] { mana.ConsumableValue, mana.Value, c.target, actor.queuedSkill, actor.IsDead() });
 
-			PhotonPlayer late = PhotonStandIn.AddPlayer("late");
 			PhotonCrowdManager.Order(OrderType.Restore, npc.id);
+			PhotonPlayer late = PhotonStandIn.AddPlayer("late");
+			Assert.Equal(PhotonTargets.Others, Sent("BulkOrders").target); // orders queued when a player joins still reach every other client
+			Assert.Null(Sent("BulkOrders").targetPlayer);
 			PhotonCrowdManager.SyncOrder(late, npc.id, new Vector3(9, 0, 9), Quaternion.identity, new object[] { new object[] { mana.id.ToString(), 7f, 0f } }, 3, "", false, 2f, 90f, "", "");
 			StandIn.RunFrame(0.5f);
 			Receive(Sent("BulkOrders"));
@@ -389,18 +407,24 @@ namespace Games.Tests.PhotonBlox
 			GameObject other = Inactive("Remote", late);
 			PhotonEquipmentSlots remote = other.AddComponent<PhotonEquipmentSlots>();
 			other.SetActive(true);
+			other.transform.position = new Vector3(0, 0, 4);
 			GameObject hand = new GameObject("Hand");
 			hand.tag = "EquipSlot Hand";
 			hand.transform.parent = other.transform;
 			hand.transform.position = new Vector3(0, 2, 0);
 			Assert.False(remote.enabled);
 			Receive(equip, other.GetComponent<PhotonView>());
-			Assert.Equal("Equipped Items", remote.items[0].item.transform.parent.name);
+			Assert.Equal(new object[] { "Equipped Items", new Vector3(0, 0, 4) }, new object[] { remote.items[0].item.transform.parent.name, remote.items[0].item.transform.position });
 			Receive(sync, other.GetComponent<PhotonView>());
 			StandIn.RunFrame();
 			Item mirrored = remote.items[1].item;
 			Assert.Equal(new object[] { 2, hand.transform, new Vector3(0, 2, 0), 3 }, new object[] { remote.items.Count, mirrored.transform.parent, mirrored.transform.position, mirrored.blox.GetLocalVarValue("charges") });
 			Assert.Equal(4, Object.FindObjectsOfType<Item>().Length);
+			// Two items equipped in one frame are both sent.
+			owner.items.Add(new EquippedItem { slot = 0, item = Item.CreateItem(def.prefabId, Item.ItemLocation.Equipped, Vector3.zero, Quaternion.identity) });
+			owner.items.Add(new EquippedItem { slot = 1, item = Item.CreateItem(def.prefabId, Item.ItemLocation.Equipped, Vector3.zero, Quaternion.identity) });
+			StandIn.RunFrame();
+			Assert.Equal(new[] { 0, 1, 0, 1 }, PhotonStandIn.sent.Where(r => r.methodName == "DoEquip" && r.target == PhotonTargets.Others).Select(r => (int)r.parameters[1]));
 		}
 
 		[Fact]
@@ -410,7 +434,7 @@ namespace Games.Tests.PhotonBlox
 			GameObject orc = StandIn.NewAsset("Orc"), wolf = StandIn.NewAsset("Wolf"), hero = StandIn.NewAsset("Hero"), def = StandIn.NewAsset("Default");
 			PlayerManager.Instance.playerCharacters = new List<PlayerCharacterInfo>
 			{
-				new PlayerCharacterInfo { characterPrefab = hero, artPrefabs = { StandIn.NewAsset("HeroArt"), StandIn.NewAsset("Orc") } },
+				new PlayerCharacterInfo { characterPrefab = hero, artPrefabs = { StandIn.NewAsset("HeroArt"), null, StandIn.NewAsset("Orc") } },
 				new PlayerCharacterInfo { artPrefabs = { StandIn.NewAsset("Skipped") } }
 			};
 			PlayerManager.Instance.defaultPlayerFab = def;
@@ -433,7 +457,7 @@ namespace Games.Tests.PhotonBlox
 			Assert.Same(asset, PhotonRaiseEventAsset.Instance);
 			PhotonRaiseEventData trade = asset.GetDefinition("Trade");
 			PhotonRaiseEventData copy = trade.Copy();
-			Assert.Equal(new object[] { "3. Trade", 3, "Trade", null, true }, new object[] { trade.ToString(), copy.eventCode, copy.eventName, copy.eventDescription, copy.IsValid() });
+			Assert.Equal(new object[] { "3. Trade", 3, "Trade", "swap", true }, new object[] { trade.ToString(), copy.eventCode, copy.eventName, copy.eventDescription, copy.IsValid() });
 			Assert.True(asset.GetDefinition("") == null && asset.GetDefinition("Duel") == null);
 			Assert.Equal(new object[] { "-invalid-", false }, new object[] { asset.events[2].ToString(), asset.events[2].IsValid() });
 		}

@@ -296,6 +296,7 @@ namespace Games.Tests.PhotonBlox
 				Assert.Equal(new[] { "Warning: PhotonNetwork.player is not yet defined" }, log.Lines);
 			}
 			Assert.Null(Eval(Block<PhotonCurrentRoomObject>(b => b.value = "stale")));
+			Assert.Equal(0, Eval(Block<PhotonCountOfPlayersInRoom>()));
 			PhotonStandIn.JoinRoom("Arena", "Me", "Ann", "Bob");
 			PhotonStandIn.ping = 42;
 			Assert.Equal(3, Eval(Block<PhotonCountPlayers>()));
@@ -323,6 +324,7 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal("Me", Eval(Block<PhotonGetPlayerName>()));
 			Assert.Equal("Ann", Eval(Block<PhotonGetPlayerName>(b => b.p = Any(ann))));
 			Assert.Equal("Ann", Eval(Block<PhotonGetPlayerName>(b => b.p = Object(Owned("Ship", ann)))));
+			Assert.Null(Eval(Block<PhotonGetPlayerName>(b => b.p = Object(new GameObject("Rock")))));
 
 			GameObject wolf = new GameObject("Wolf");
 			wolf.SetActive(false);
@@ -382,20 +384,27 @@ namespace Games.Tests.PhotonBlox
 			StandIn.RunFrame();
 			Assert.Equal(new object[] { new Vector3(5, 0, 5) }, written());
 			StandIn.RunFrame();
-			Assert.Empty(written());
+			Assert.Equal(new object[] { null }, written()); // an unchanged destination still takes its place in the stream
 
 			GameObject remote = Owned("Remote", PhotonPlayer.Find(1));
 			Synched(remote);
-			PhotonSerializationHandler relay = remote.GetComponent<PhotonSerializationHandler>();
-			Action<Vector3> receive = v => relay.OnPhotonSerializeView(new PhotonStream(false, new object[] { v }), new PhotonMessageInfo(PhotonPlayer.Find(1), 0, remote.GetComponent<PhotonView>()));
-			receive(new Vector3(1, 0, 1));
+			Action<GameObject, Vector3> receive = (go, v) => go.GetComponent<PhotonSerializationHandler>().OnPhotonSerializeView(new PhotonStream(false, new object[] { v }), new PhotonMessageInfo(PhotonPlayer.Find(1), 0, go.GetComponent<PhotonView>()));
+			receive(remote, new Vector3(1, 0, 1));
 			Assert.Equal(new Vector3(1, 0, 1), remote.transform.position);
-			receive(new Vector3(3, 0, 3));
+			receive(remote, new Vector3(3, 0, 3));
 			Assert.Equal(new Vector3(1, 0, 1), remote.transform.position);
 			Assert.Equal(new Vector3(3, 0, 3), remote.GetComponent<CharacterControllerBase>().moveTarget);
 			remote.GetComponent<Actor>().actorClass.HP.ConsumableValue = 0f;
-			receive(new Vector3(7, 0, 7));
+			receive(remote, new Vector3(7, 0, 7));
 			Assert.Equal(new Vector3(7, 0, 7), remote.transform.position);
+
+			// The description asks for a nav agent and a controller only: an object without an Actor moves too.
+			GameObject cart = Owned("Cart", PhotonPlayer.Find(1));
+			cart.AddComponent<CharacterControllerBase>();
+			Make(cart, Handled(Serializer, "Serialize", Block<PhotonSynchAgent>()));
+			receive(cart, new Vector3(1, 0, 1));
+			receive(cart, new Vector3(2, 0, 2));
+			Assert.Equal(new Vector3(2, 0, 2), cart.GetComponent<CharacterControllerBase>().moveTarget);
 		}
 
 		[Fact]
