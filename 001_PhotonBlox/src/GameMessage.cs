@@ -47,6 +47,8 @@ public class GameMessage : MonoBehaviour
                 yield return new WaitForSeconds(delayBeforeHide + 2f);
                 i++;
             }
+            // Played messages leave the queue, so a later instance does not replay them.
+            messageQueue.RemoveRange(0, imax);
         }
     }
 

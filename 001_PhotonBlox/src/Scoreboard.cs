@@ -76,6 +76,10 @@ public class Scoreboard : MonoBehaviour {
 
 		void Awake () 
 		{
+			// Rows of a scoreboard that was destroyed, as on a scene reload, leave the shared pools.
+			empty.RemoveAll (x => x == null);
+			used.RemoveAll (x => x == null);
+			unUsed.RemoveAll (x => x == null);
 		}
 
 		/// <summary>
@@ -122,11 +126,12 @@ public class Scoreboard : MonoBehaviour {
 				}
 
 				// A name containing EMPTY never takes a placeholder. A taken placeholder is
-				// renamed in place, without being reparented or added to used.
+				// renamed and moved under parent; it is already in used.
 				if (empty.Count > 0 && !name.Contains (EMPTY)) {
 						go = empty [0];
 						empty.RemoveAt (0);
 						go.name = name;
+						go.transform.SetParent (parent, false);
 						return go;
 				}
 
@@ -272,6 +277,8 @@ public class Scoreboard : MonoBehaviour {
 				//cont number of spectators
 				
 				int spectators = 0;
+				// The rows filled in this update; any other player row is removed below.
+				var rows = new List<Transform> ();
 
 				for (int i = 0, imax = PhotonNetwork.playerList.Length; i < imax; ++i) {
 						var player = PhotonNetwork.playerList [i];
@@ -289,10 +296,14 @@ public class Scoreboard : MonoBehaviour {
 												// RedTeam, and parent ends up as the row from the
 												// last matching faction.
 												if ((PhotonPlayerProps.GetProperty (player, "Faction") as string).StartsWith (data.factionName)) {
-														var pgo = GetItem (player.name, data.content);
+														var pgo = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, data.content);
 														parent = pgo.transform;
 												}
 
+										}
+										// A faction value that matches no column gets no row.
+										if (parent == null) {
+												continue;
 										}
 										if (f != null && !string.IsNullOrEmpty (factionColorProperty)) {
 												parent.GetComponent<Image> ().color = (Color)f.GetFactionVarValue (factionColorProperty, f);
@@ -300,9 +311,11 @@ public class Scoreboard : MonoBehaviour {
 								}
 								else {
 										//without faction
-										var pgo = GetItem (player.name, singleFaction.content);
+										var pgo = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, singleFaction.content);
 										parent = pgo.transform;
 								}
+
+								rows.Add (parent);
 
 								//player content look  
 							//Content can contain name, level and a childStat with all others scores
@@ -363,14 +376,20 @@ public class Scoreboard : MonoBehaviour {
 						spectatorsText.text = string.Format (spectatorsFormat, spectators);
 				}
 
-				// Every child whose name still contains EMPTY is made transparent and given the
-				// default colour, so placeholders keep their layout space without showing.
+				// A player row that this update did not fill belongs to a player who left or changed
+				// faction, and is removed. Every child whose name still contains EMPTY is made
+				// transparent and given the default colour, so placeholders keep their layout space
+				// without showing.
 				for (int i = 0, imax = factions.Length; i < imax; ++i) {
 						var f = factions [i];
 
 						//we should keep minimun items setted up and invisible on scoreboard
 						for (int j = 0, jmax = f.content.childCount; j < jmax; ++j) {
 								var go = f.content.GetChild (j);
+
+								if (!go.name.Contains (EMPTY) && go.gameObject.activeSelf && !rows.Contains (go)) {
+										RemoveItem (go.gameObject);
+								}
 
 								if (go.name.Contains (EMPTY)) {
 										go.Find ("Content").GetComponent<CanvasGroup> ().alpha = 0;

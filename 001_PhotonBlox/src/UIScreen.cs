@@ -133,8 +133,12 @@ public class UIScreen : MonoBehaviour
     public virtual void Show()
     {
         // Killing running tweens without completing them stops a pending fade-out, so its callback
-        // never removes or destroys a screen that is reopened mid-fade.
-        group.DOKill(false);
+        // never removes or destroys a screen that is reopened mid-fade. A fade-out had switched the
+        // content off, so after a kill the content is switched back on.
+        if (group.DOKill(false) > 0)
+        {
+            ToggleContent(true);
+        }
         gameObject.SetActive(true);
         group.DOFade(1, fadeInSpeed).SetEase(easing);
     }
@@ -280,8 +284,8 @@ public class UIScreen : MonoBehaviour
     public static UIScreen Show(string id, bool hideOthers)
     {
         // Hiding runs before the lookup. So when Show gets an ID that is already open, HideAll
-        // starts that screen's fade-out, and the reuse branch below cancels it through the
-        // instance Show.
+        // starts that screen's fade-out, and the reuse branch below cancels it and restores its
+        // content through the instance Show.
         if(hideOthers)
         {
             HideAll();

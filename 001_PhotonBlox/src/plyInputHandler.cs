@@ -14,7 +14,7 @@ public class plyInputHandler : MonoBehaviour
 				// if there is at least 1 touch, and this touch just began
 				if (Input.touchCount > 0) {
 						if (Input.GetTouch(0).phase == TouchPhase.Began) {
-								if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) {
+								if (EventSystem.current != null && EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) {
 										Debug.Log("plyInput");
 										plyGame.plyInput.MouseInputHandled = true;
 								}

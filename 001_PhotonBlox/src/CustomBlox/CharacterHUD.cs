@@ -25,6 +25,9 @@ namespace CustomBlox
 
         private plyGame.Actor actor = null;
         private HUDOwner hud = null;
+        // The owner whose target events SetupTarget hooked, and the hooks, for OnDestroy to remove.
+        private HUDOwner targetOwner = null;
+        private Events.UnityAction<plyGame.Targetable> onSelected = null, onCleared = null;
 
         void Awake()
         {
@@ -118,7 +121,10 @@ namespace CustomBlox
 
         void SetupTarget()
         {
-            HUDOwner.current.onTargetSelected.AddListener((t) =>
+            // A repeated assignment of the same owner adds no duplicate hooks.
+            if (targetOwner == HUDOwner.current) return;
+            targetOwner = HUDOwner.current;
+            HUDOwner.current.onTargetSelected.AddListener(onSelected = (t) =>
             {
                 var other = t.GetComponent<plyGame.Actor>();
                 // Only selecting or clearing this display's own actor shows or hides it; other
@@ -130,7 +136,7 @@ namespace CustomBlox
                     Show();
                 }
             });
-            HUDOwner.current.onTargetCleared.AddListener((t) =>
+            HUDOwner.current.onTargetCleared.AddListener(onCleared = (t) =>
             {
                 var other = t.GetComponent<plyGame.Actor>();
                 if (other == actor)
@@ -177,6 +183,9 @@ namespace CustomBlox
         /// </summary>
         void UpdateColor()
         {
+            // Setup allows a display without a name text; there is nothing to colour then.
+            if (!nameText) return;
+
             if (changeColorByFaction && actor != null)
             {
                 // Reads only the first faction, and expects its variable to hold a Color.
@@ -196,7 +205,14 @@ namespace CustomBlox
 
         void OnDestroy()
         {
-            // Mirrors the subscriptions made in Setup.
+            // Mirrors the subscriptions made in Awake, DoSetup, SetupTarget and Setup.
+            HUDOwner.onCurrent.RemoveListener(UpdateColor);
+            HUDOwner.onCurrent.RemoveListener(SetupTarget);
+            if (targetOwner)
+            {
+                targetOwner.onTargetSelected.RemoveListener(onSelected);
+                targetOwner.onTargetCleared.RemoveListener(onCleared);
+            }
             if (hideIfDead)
             {
                 hud.onDead.RemoveListener(OnDead);

@@ -43,9 +43,12 @@ namespace CustomBlox
 
         public void OnCountDown(string id, int countDown)
         {
-            // The dictionary indexer throws KeyNotFoundException for an id that no event
-            // registered.
-            RunEvents(events[id], new plyEventArg("countDown", countDown));
+            // An id that no event registered, or that StateChanged cleared, runs nothing.
+            List<plyEvent> list;
+            if (events.TryGetValue(id, out list))
+            {
+                RunEvents(list, new plyEventArg("countDown", countDown));
+            }
         }
     }
 }

@@ -75,18 +75,12 @@ namespace GameWrapper
 
             if (_optionSelected == OptionSelection.Names.Fx)
             {
-                if (TestFxClip != null)
-                {
-                    // With no test clip, the countdown is left as it was.
-                    _timeCount = TestFxDelay;
-                }
+                // With no test clip, the countdown stops.
+                _timeCount = (TestFxClip != null) ? TestFxDelay : 0;
             }
             else if (_optionSelected == OptionSelection.Names.Speech)
             {
-                if (TestSpeechClip != null)
-                {
-                    _timeCount = TestSpeechDelay;
-                }
+                _timeCount = (TestSpeechClip != null) ? TestSpeechDelay : 0;
             }
             else
             {

@@ -38,8 +38,8 @@ namespace RuneArena
     public override BlockReturn Run (BlockReturn param)
     {
       // Both parameters are evaluated on every run, and the circle index is slot*2+choice, so slot
-      // 1 with choice 1 lights circles[3].
-      GameManager.Instance.ApplyCurrentChoiceCircle(slot.RunAndGetInt(), choice.RunAndGetInt());
+      // 1 with choice 1 lights circles[3]. An empty field counts as 0.
+      GameManager.Instance.ApplyCurrentChoiceCircle(slot == null ? 0 : slot.RunAndGetInt(), choice == null ? 0 : choice.RunAndGetInt());
 
       return BlockReturn.OK;
     }

@@ -162,7 +162,7 @@ namespace RuneArena
 		
 		/// <summary>
 		/// Uses the blox field, which is filled when Start first reads the Blox property. Each
-		/// player object's parent is its slot, and the selection is stored at that slot's index.
+		/// player object's parent is its slot, and the selections are stored in slot order.
 		/// The same array serves as the spell key and the log entry. Clearing "Players" afterwards
 		/// lets the next turn start from an empty list.
 		/// </summary>
@@ -170,6 +170,7 @@ namespace RuneArena
 		{
 			var choices = blox.GetList("Players");
 			var array   = new int[choices.Count];
+			var bySlot  = new SortedList<int, int>();
 
 			foreach (Dictionary<string, object> dic in choices)
 			{                
@@ -177,14 +178,11 @@ namespace RuneArena
 				var player           = (GameObject)dic["Player"];
 				var slot             = FindSlot(player.transform.parent.gameObject);
 				
-				// With two players, a player in slot 3 has its selection written to index 1.
-				if(slot >= choices.Count)
-				{
-					slot = choices.Count - 1;
-				}
-				
-				array[slot] = currentSelection; 
+				bySlot[slot] = currentSelection; 
 			}
+
+			// The selections go in slot order, so players in slots 1 and 2 fill indices 0 and 1.
+			bySlot.Values.CopyTo(array, 0);
 
 			var spell = GetSpell(array);
 			choicesLog.Add(array);
@@ -300,7 +298,11 @@ namespace RuneArena
 
 		void Update() 
 		{
-			symbolsLogTest();
+			// The symbol log shortcuts are for testing in the editor, not for a match.
+			if (Application.isEditor)
+			{
+				symbolsLogTest();
+			}
 		}
 
 		/// <summary>
@@ -348,7 +350,8 @@ namespace RuneArena
 		}
    
 		/// <summary>
-		/// Keyboard shortcuts checked every frame: H clears the log, and J, K and L add fixed rows.
+		/// Keyboard shortcuts checked every frame in the editor: H clears the log, and J, K and L add
+		/// fixed rows.
 		/// </summary>
 		void symbolsLogTest()
 		{

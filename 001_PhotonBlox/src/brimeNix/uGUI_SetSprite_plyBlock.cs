@@ -1,7 +1,8 @@
 /*
- * Finds an Image once and assigns a sprite to it each time the block runs. Created marks the block
- * valid and turns caching on when no target is set. Run then finds the Image on the blox's own
- * GameObject or on the target value, stores it in comp, and writes the sprite.
+ * Finds an Image, only once when cacheTarget is on, and assigns a sprite to it each time the block
+ * runs. Created marks the block valid and turns caching on when no target is set. Run then finds
+ * the Image on the blox's own GameObject or on the target value, stores it in comp, and writes the
+ * sprite.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +21,7 @@ namespace brimeNix {
         public bool					cacheTarget;
         
         /// <summary>
-        /// Holds the Image that was found. Once it is non-null, later runs skip the target lookup
+        /// Holds the Image that was found. With cacheTarget on, later runs skip the target lookup
         /// entirely.
         /// </summary>
         Image						comp;
@@ -69,6 +70,10 @@ namespace brimeNix {
             
             // A null val clears the Image's sprite instead of keeping the previous one.
             comp.sprite = (Sprite)((val == null) ? null : val.RunAndGetUnityObject());
+            
+            // Without caching, the next run looks the target up again.
+            if(!cacheTarget)
+                comp = null;
             
             return BlockReturn.OK;
         }

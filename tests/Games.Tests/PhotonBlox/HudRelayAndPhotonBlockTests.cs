@@ -251,7 +251,10 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal(true, blox.GetEvent("[Timer]Boss").GetTempVarValue("ran"));
 			Assert.Equal(5, blox.GetEvent("Boss[Timer]").GetTempVarValue("countDown"));
 			Assert.Null(blox.GetEvent("[Timer]Wave").GetTempVarValue("countDown"));
-			Assert.Throws<KeyNotFoundException>(() => timer.OnCountDown("Dragon", 1));
+			timer.OnCountDown("Dragon", 1);
+			timer.StateChanged();
+			timer.OnCountDown("Boss", 2);
+			Assert.Equal(5, blox.GetEvent("[Timer]Boss").GetTempVarValue("countDown"));
 		}
 
 		// A DiaQ engine whose graph "Talk" starts with a dialogue node of three responses.
@@ -481,6 +484,25 @@ namespace Games.Tests.PhotonBlox
 			StandIn.RunFrame();
 			Assert.Equal(Vector3.zero, picked.transform.localScale);
 			Assert.Null(StandIn.lastException);
+		}
+
+		[Fact]
+		public void CharacterHUDWithoutNameTextAndAfterItIsDestroyed()
+		{
+			Actor hero = NewHero();
+			CharacterHUD gone = NewHUD(NewActor("Orc", 120f), false);
+			CharacterHUD bare = new GameObject("HUD").AddComponent<CharacterHUD>();
+			bare.Setup(NewActor("Wolf", 30f), true, true, true, false, true, true, false);
+			StandIn.RunFrame();
+			StandIn.RunFrame();
+			Assert.Null(StandIn.lastException);
+			Assert.Equal(Vector3.zero, bare.transform.localScale);
+			UnityEngine.Object.Destroy(gone.gameObject);
+			StandIn.RunFrame();
+			Color left = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+			gone.nameText.color = left;
+			hero.gameObject.SendMessage("OnActorReady", Quiet);
+			Assert.Equal(left, gone.nameText.color);
 		}
 	}
 }

@@ -229,6 +229,19 @@ namespace Games.Tests.PhotonBlox
 			return row.Find("Content/" + path).GetComponent<Text>().text;
 		}
 
+		static Scoreboard Board()
+		{
+			GameObject go = new GameObject("Board");
+			go.SetActive(false);
+			Scoreboard board = go.AddComponent<Scoreboard>();
+			board.itemPrefab = RowPrefab();
+			board.minimunItems = 2;
+			board.spectatorsText = Child<Text>(go, "Spectators");
+			board.factions = new[] { Column(go, "Red"), Column(go, "Blue") };
+			go.SetActive(true);
+			return board;
+		}
+
 		[Fact]
 		public void RoomScoreboard()
 		{
@@ -246,14 +259,7 @@ namespace Games.Tests.PhotonBlox
 			PhotonPlayer[] ps = PhotonNetwork.playerList;
 			ps[0].SetCustomProperties(new Hashtable { { "Faction", "Red" }, { "Rank", 2 }, { "Kills", 5 } });
 			ps[1].SetCustomProperties(new Hashtable { { "Faction", "BlueTeam" }, { "Rank", 0 } });
-			GameObject go = new GameObject("Board");
-			go.SetActive(false);
-			Scoreboard board = go.AddComponent<Scoreboard>();
-			board.itemPrefab = RowPrefab();
-			board.minimunItems = 2;
-			board.spectatorsText = Child<Text>(go, "Spectators");
-			board.factions = new[] { Column(go, "Red"), Column(go, "Blue") };
-			go.SetActive(true);
+			Scoreboard board = Board();
 			StandIn.RunFrame();
 			PhotonNetwork.room.SetCustomProperties(new Hashtable { { "RedScore", 7 } });
 			Scoreboard.FactionData r = board.factions[0], b = board.factions[1];
@@ -273,6 +279,30 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal("2 Spectators", board.spectatorsText.text);
 			PhotonStandIn.RemovePlayer(ps[2]);
 			Assert.Equal("1 Spectators", board.spectatorsText.text);
+		}
+
+		[Fact]
+		public void ScoreboardRowsFollowJoinsLeavesAndReloads()
+		{
+			Fresh();
+			ActorFactionManager.Instance.factions = new List<ActorFaction> { Faction("Red", "Red Team", Color.white), Faction("Blue", "Blue Team", Color.black) };
+			PhotonStandIn.JoinRoom("Room", "Me", "Ann", "Bob");
+			PhotonPlayer[] ps = PhotonNetwork.playerList;
+			ps[0].SetCustomProperties(new Hashtable { { "Faction", "Red" } });
+			Scoreboard board = Board();
+			StandIn.RunFrame();
+			Transform red = board.factions[0].content, blue = board.factions[1].content;
+			ps[1].SetCustomProperties(new Hashtable { { "Faction", "Blue" } });
+			Assert.Equal(new[] { "-Empty-0", "-Empty-1", "Bob" }, Names(blue));
+			ps[1].SetCustomProperties(new Hashtable { { "Faction", "Red" } });
+			Assert.DoesNotContain("Bob", Names(blue));
+			PhotonStandIn.RemovePlayer(ps[0]);
+			Assert.DoesNotContain("Ann", Names(red));
+			ps[2].SetCustomProperties(new Hashtable { { "Faction", "Green" } });
+			Assert.Null(StandIn.lastException);
+			UnityEngine.Object.Destroy(board.gameObject);
+			StandIn.RunFrame();
+			Assert.True(Board().factions[0].content.Find("Bob") != null);
 		}
 
 		static string[] Names(Transform t)
@@ -304,6 +334,9 @@ namespace Games.Tests.PhotonBlox
 			es.pointerOverGameObject = false;
 			StandIn.RunFrame();
 			Assert.False(plyInput.MouseInputHandled);
+			es.gameObject.SetActive(false);
+			StandIn.RunFrame();
+			Assert.Null(StandIn.lastException);
 		}
 	}
 }

@@ -150,6 +150,8 @@ namespace Games.Tests.PhotonBlox
 			Assert.Equal(1f, sr.color.a);
 			blox.RunEvent("Reset");
 			Assert.Empty(ActiveCircles(gm));
+			BloxScene.Run(BloxScene.Block<ApplyChoiceCircles>());
+			Assert.Equal(new[] { 0 }, ActiveCircles(gm));
 		}
 
 		[Fact]
@@ -295,6 +297,13 @@ namespace Games.Tests.PhotonBlox
 			Assert.Null(other.sprite);
 			blox.RunEvent("ByImage");
 			Assert.Same(sprite, other.sprite);
+			Sprite next = new Sprite();
+			plyBlox moving = BloxScene.Make(BloxScene.Event("Set", BloxScene.Block<uGUI_SetSprite_plyBlock>(b => { b.target = BloxScene.Local("to"); b.val = BloxScene.Block<UnityObject_Value>(v => v.value = next); })));
+			moving.SetLocalVarValue("to", icon.gameObject);
+			moving.RunEvent("Set");
+			moving.SetLocalVarValue("to", other.gameObject);
+			moving.RunEvent("Set");
+			Assert.Same(next, other.sprite);
 		}
 
 		sealed class Friend : FriendInfo
@@ -377,6 +386,19 @@ namespace Games.Tests.PhotonBlox
 				gm.ApplyCurrentChoices();
 				Assert.Contains("Error: Not found!", log.Lines);
 			}
+			Assert.Equal(new[] { 1, 0 }, gm.choicesLog.Last());
+		}
+
+		[Fact]
+		public void ChoicesFromTheLastTwoSlots()
+		{
+			GameManager gm = Arena();
+			PhotonStandIn.JoinRoom("arena", "me", "ann", "bob");
+			Actor[] chars = Enumerable.Range(0, 3).Select(i => Character(gm, i, PhotonNetwork.playerList[i])).ToArray();
+			StandIn.RunFrame();
+			Choose(gm, 0, chars[2]);
+			Choose(gm, 1, chars[1]);
+			gm.ApplyCurrentChoices();
 			Assert.Equal(new[] { 1, 0 }, gm.choicesLog.Last());
 		}
 

@@ -141,6 +141,9 @@ namespace Games.Tests.PhotonBlox
 			Assert.False(ui.content[0].activeSelf);
 			ui.ToggleContent(true);
 			Frames(1.1f);
+			Assert.Same(ui, UIScreen.Show("Info", true));
+			Assert.True(ui.content[0].activeSelf);
+			Frames(1.1f);
 			ui.Hide();
 			Assert.False(ui.content[0].activeSelf);
 			Frames(0.5f);
@@ -221,6 +224,17 @@ namespace Games.Tests.PhotonBlox
 			return BloxScene.Handled("FenleVik.ScreenEventHandler", ident, blocks);
 		}
 
+		static GameMessage Toast()
+		{
+			GameObject go = new GameObject("Messages");
+			go.SetActive(false);
+			GameMessage msg = go.AddComponent<GameMessage>();
+			msg.group = Child<CanvasGroup>(go, "Panel");
+			msg.text = Child<Text>(msg.group.gameObject, "Text");
+			go.SetActive(true);
+			return msg;
+		}
+
 		[Fact]
 		public void ToastMessage()
 		{
@@ -230,12 +244,8 @@ namespace Games.Tests.PhotonBlox
 				GameMessage.Show("Early");
 				Assert.Equal(new[] { "Warning: There is no instance GameMessages set." }, log.Lines);
 			}
-			GameObject go = new GameObject("Messages");
-			go.SetActive(false);
-			GameMessage msg = go.AddComponent<GameMessage>();
-			msg.group = Child<CanvasGroup>(go, "Panel");
-			msg.text = Child<Text>(msg.group.gameObject, "Text");
-			go.SetActive(true);
+			GameMessage msg = Toast();
+			GameObject go = msg.gameObject;
 			GameObject panel = msg.group.gameObject;
 			Assert.False(panel.activeSelf);
 			StandIn.RunFrame(0.1f);
@@ -255,6 +265,12 @@ namespace Games.Tests.PhotonBlox
 			GameMessage.Show("Hi");
 			Assert.Equal("Hi", msg.text.text);
 			Assert.Equal(0f, msg.group.alpha);
+			// After a scene reload, the next instance does not replay the queue that was played.
+			UnityEngine.Object.Destroy(go);
+			StandIn.RunFrame();
+			GameMessage next = Toast();
+			StandIn.RunFrame(0.1f);
+			Assert.False(next.group.gameObject.activeSelf);
 		}
 	}
 }
