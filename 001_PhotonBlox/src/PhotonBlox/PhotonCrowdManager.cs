@@ -281,7 +281,7 @@ namespace PhotonBlox
                         ProcessOrder(order, en.Current.Value as Hashtable, (ch, o) =>
                         {
                             // Log issuing of this order
-                            if (debug) Debug.Log("Target " + (o != null && o.Length > 0 ? o[0] : null) + " / " + ch);
+                            if (debug) Debug.Log("Target " + (o != null && o.Length > 0 ? o[0] : null));
                             if (o == null || o.Length == 0)
                             {
                                 ch.ClearTarget();

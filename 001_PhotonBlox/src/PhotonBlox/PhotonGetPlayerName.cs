@@ -1,8 +1,8 @@
 /*
  * Value block that resolves a PhotonPlayer and stores its nickname. With no from input it uses the
  * local player. Otherwise the input's value may be a PhotonPlayer, a GameObject whose PhotonView
- * owner is used, or a PhotonView whose owner is used. When no player is found it clears the value,
- * logs an error and returns Error.
+ * owner is used, or a PhotonView whose owner is used. When no player is found it clears the value
+ * and returns Error.
  */
 using UnityEngine;
 using brimeNix;
@@ -39,7 +39,6 @@ namespace PhotonBlox
 						// an owner leaves target null: value is cleared and Error returned.
 						if (target == null) {
 								value = null;
-								Debug.LogError ("Could not find a PhotonPlayer to get the name from", owningBlox.gameObject);
 								return BlockReturn.Error;
 						}
 						

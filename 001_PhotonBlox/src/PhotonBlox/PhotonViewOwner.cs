@@ -23,7 +23,6 @@ namespace PhotonBlox
 			if (view == null)
 			{
 				value = null;
-				Debug.LogError("Could not find a PhotonView on this gameObject", owningBlox.gameObject);
 				return BlockReturn.Error;
 			}
 			value = view.owner;
