@@ -173,6 +173,11 @@ namespace Games.Tests.PhotonBlox
 			Assert.Same(chars[e.TargetIndex], source.GetComponent<CharacterControllerBase>().target);
 			Assert.True(source.GetComponent<CharacterControllerBase>().hint_DoNotMove);
 			Assert.Empty(gm.Blox.GetList("Players"));
+			// Two players in the last two slots fill the turn in slot order.
+			Choose(gm, 0, chars[2]);
+			Choose(gm, 1, chars[1]);
+			gm.ApplyCurrentChoices();
+			Assert.Equal(new[] { 1, 0 }, gm.choicesLog.Last());
 			using (LogCapture log = new LogCapture())
 			{
 				new GameObject("Test").AddComponent<SpellsRandomaizerTest>();
@@ -386,19 +391,6 @@ namespace Games.Tests.PhotonBlox
 				gm.ApplyCurrentChoices();
 				Assert.Contains("Error: Not found!", log.Lines);
 			}
-			Assert.Equal(new[] { 1, 0 }, gm.choicesLog.Last());
-		}
-
-		[Fact]
-		public void ChoicesFromTheLastTwoSlots()
-		{
-			GameManager gm = Arena();
-			PhotonStandIn.JoinRoom("arena", "me", "ann", "bob");
-			Actor[] chars = Enumerable.Range(0, 3).Select(i => Character(gm, i, PhotonNetwork.playerList[i])).ToArray();
-			StandIn.RunFrame();
-			Choose(gm, 0, chars[2]);
-			Choose(gm, 1, chars[1]);
-			gm.ApplyCurrentChoices();
 			Assert.Equal(new[] { 1, 0 }, gm.choicesLog.Last());
 		}
 
