@@ -379,9 +379,13 @@ public class Scoreboard : MonoBehaviour {
 				// A player row that this update did not fill belongs to a player who left or changed
 				// faction, and is removed. Every child whose name still contains EMPTY is made
 				// transparent and given the default colour, so placeholders keep their layout space
-				// without showing.
-				for (int i = 0, imax = factions.Length; i < imax; ++i) {
-						var f = factions [i];
+				// without showing. Without factions, singleFaction's rows are cleaned up as well.
+				var columns = new List<FactionData> (factions);
+				if (!useFactions) {
+						columns.Add (singleFaction);
+				}
+				for (int i = 0, imax = columns.Count; i < imax; ++i) {
+						var f = columns [i];
 
 						//we should keep minimun items setted up and invisible on scoreboard
 						for (int j = 0, jmax = f.content.childCount; j < jmax; ++j) {

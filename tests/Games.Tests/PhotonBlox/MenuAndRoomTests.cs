@@ -302,7 +302,14 @@ namespace Games.Tests.PhotonBlox
 			Assert.Null(StandIn.lastException);
 			UnityEngine.Object.Destroy(board.gameObject);
 			StandIn.RunFrame();
-			Assert.True(Board().factions[0].content.Find("Bob") != null);
+			Scoreboard last = Board();
+			Assert.True(last.factions[0].content.Find("Bob") != null);
+			last.useFactions = false;
+			last.singleFaction = Column(last.gameObject, "All");
+			last.UpdateContent();
+			Assert.True(last.singleFaction.content.Find("Bob") != null);
+			PhotonStandIn.RemovePlayer(ps[1]);
+			Assert.Null(last.singleFaction.content.Find("Bob"));
 		}
 
 		static string[] Names(Transform t)
