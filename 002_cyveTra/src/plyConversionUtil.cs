@@ -190,7 +190,7 @@ namespace cyveTra
 
 		public static byte ToByte(byte[] value)
 		{
-			return (byte)value[0];
+			return value[0];
 		}
 
 		public static int ToInt(byte[] value)
