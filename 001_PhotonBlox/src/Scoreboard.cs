@@ -323,7 +323,7 @@ public class Scoreboard : MonoBehaviour {
 
 								if (parent.Find ("Content/Name") != null) {
 										var n = player.name;
-										if (string.IsNullOrEmpty ((string)n)) {
+										if (string.IsNullOrEmpty (n)) {
                                                 n = "Unamed Player " + player.ID;
 										}
 										parent.Find ("Content/Name").GetComponent<Text> ().text = n;
@@ -340,7 +340,7 @@ public class Scoreboard : MonoBehaviour {
 												var levels = LoadSaveBlox_BrainCloud.LoadSave.xpLevels;
 												if (rankValue is int && levels != null) {
 														int rankf = (int)rankValue;
-														if (rankf >= 0 && rankf < ((System.Collections.ICollection)levels).Count) {
+														if (rankf >= 0 && rankf < levels.Length) {
 																var ranktext = levels [rankf].statusTitle;
 																parent.Find ("Content/Rank").GetComponent<Text> ().text = ranktext;
 														} else {

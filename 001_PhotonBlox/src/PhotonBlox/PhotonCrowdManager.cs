@@ -355,7 +355,7 @@ namespace PhotonBlox
             GameObject prefab = null;
             PhotonNetwork.PrefabCache.TryGetValue(prefabName, out prefab);
 
-            GameObject go = Instantiate(prefab) as GameObject;
+            GameObject go = Instantiate(prefab);
             go.GetComponent<PhotonObject>().id = uniqueId;
             PhotonObject.crowd[uniqueId] = go.GetComponent<PhotonObject>();
 
