@@ -296,8 +296,7 @@ public class Scoreboard : MonoBehaviour {
 												// RedTeam, and parent ends up as the row from the
 												// last matching faction.
 												if ((PhotonPlayerProps.GetProperty (player, "Faction") as string).StartsWith (data.factionName)) {
-														var pgo = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, data.content);
-														parent = pgo.transform;
+														parent = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, data.content).transform;
 												}
 
 										}
@@ -311,8 +310,7 @@ public class Scoreboard : MonoBehaviour {
 								}
 								else {
 										//without faction
-										var pgo = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, singleFaction.content);
-										parent = pgo.transform;
+										parent = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, singleFaction.content).transform;
 								}
 
 								rows.Add (parent);
@@ -341,8 +339,7 @@ public class Scoreboard : MonoBehaviour {
 												if (rankValue is int && levels != null) {
 														int rankf = (int)rankValue;
 														if (rankf >= 0 && rankf < levels.Length) {
-																var ranktext = levels [rankf].statusTitle;
-																parent.Find ("Content/Rank").GetComponent<Text> ().text = ranktext;
+																parent.Find ("Content/Rank").GetComponent<Text> ().text = levels [rankf].statusTitle;
 														} else {
 																parent.Find ("Content/Rank").GetComponent<Text> ().text = string.Empty;
 														}

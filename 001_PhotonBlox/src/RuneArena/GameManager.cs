@@ -250,7 +250,6 @@ namespace RuneArena
 		/// </summary>
 		public void ApplyCurrentChoiceCircle(int slot, int choice)
 		{
-			int index = slot*2+choice; 
 			circles[slot*2+choice].SetActive(true);
 		}
 		
