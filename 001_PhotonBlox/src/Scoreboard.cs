@@ -337,9 +337,9 @@ public class Scoreboard : MonoBehaviour {
 												var rankValue = PhotonPlayerProps.GetProperty (player, "Rank");
 												var levels = LoadSaveBlox_BrainCloud.LoadSave.xpLevels;
 												if (rankValue is int && levels != null) {
-														int rankf = (int)rankValue;
-														if (rankf >= 0 && rankf < levels.Length) {
-																parent.Find ("Content/Rank").GetComponent<Text> ().text = levels [rankf].statusTitle;
+														int rank = (int)rankValue;
+														if (rank >= 0 && rank < levels.Length) {
+																parent.Find ("Content/Rank").GetComponent<Text> ().text = levels [rank].statusTitle;
 														} else {
 																parent.Find ("Content/Rank").GetComponent<Text> ().text = string.Empty;
 														}
