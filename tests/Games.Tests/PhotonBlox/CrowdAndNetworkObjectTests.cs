@@ -162,7 +162,7 @@ namespace Games.Tests.PhotonBlox
 			Assert.Single(table);
 			Assert.Equal(new object[] { "Orc", at, Quaternion.identity, 0, 4, spView }, (object[])table[0]);
 			Assert.Equal(new[] { 0, 1 }, PhotonStandIn.sent.Where(r => r.methodName == "Identify" && late.Equals(r.targetPlayer)).Select(r => (int)r.parameters[0]).OrderBy(i => i));
-			Assert.Equal(1, Spawned()); // M2: the chest's own entry is dropped
+			Assert.Equal(1, Spawned()); // the chest's own entry is dropped
 
 			PhotonCrowdManager.spawnInfo["wave"] = 1;
 			PhotonStandIn.LeaveRoom();
