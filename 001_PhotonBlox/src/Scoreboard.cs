@@ -296,8 +296,7 @@ public class Scoreboard : MonoBehaviour {
 												// RedTeam, and parent ends up as the row from the
 												// last matching faction.
 												if ((PhotonPlayerProps.GetProperty (player, "Faction") as string).StartsWith (data.factionName)) {
-														var pgo = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, data.content);
-														parent = pgo.transform;
+														parent = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, data.content).transform;
 												}
 
 										}
@@ -311,8 +310,7 @@ public class Scoreboard : MonoBehaviour {
 								}
 								else {
 										//without faction
-										var pgo = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, singleFaction.content);
-										parent = pgo.transform;
+										parent = GetItem (string.IsNullOrEmpty (player.name) ? "Player" + player.ID : player.name, singleFaction.content).transform;
 								}
 
 								rows.Add (parent);
@@ -323,7 +321,7 @@ public class Scoreboard : MonoBehaviour {
 
 								if (parent.Find ("Content/Name") != null) {
 										var n = player.name;
-										if (string.IsNullOrEmpty ((string)n)) {
+										if (string.IsNullOrEmpty (n)) {
                                                 n = "Unamed Player " + player.ID;
 										}
 										parent.Find ("Content/Name").GetComponent<Text> ().text = n;
@@ -339,10 +337,9 @@ public class Scoreboard : MonoBehaviour {
 												var rankValue = PhotonPlayerProps.GetProperty (player, "Rank");
 												var levels = LoadSaveBlox_BrainCloud.LoadSave.xpLevels;
 												if (rankValue is int && levels != null) {
-														int rankf = (int)rankValue;
-														if (rankf >= 0 && rankf < ((System.Collections.ICollection)levels).Count) {
-																var ranktext = levels [rankf].statusTitle;
-																parent.Find ("Content/Rank").GetComponent<Text> ().text = ranktext;
+														int rank = (int)rankValue;
+														if (rank >= 0 && rank < levels.Length) {
+																parent.Find ("Content/Rank").GetComponent<Text> ().text = levels [rank].statusTitle;
 														} else {
 																parent.Find ("Content/Rank").GetComponent<Text> ().text = string.Empty;
 														}
