@@ -194,7 +194,7 @@ namespace Games.Tests.BrimeNix
 			x.SetLocalVarValue("v2", new Vector2(1, 2));
 			x.SetLocalVarValue("w", new Vector3(1, 2, 3));
 			x.RunEvent("Run");
-			Assert.Equal(new Vector3(9, 2, 3), x.GetLocalVarValue("v3")); // M5: z kept
+			Assert.Equal(new Vector3(9, 2, 3), x.GetLocalVarValue("v3")); // z kept
 			Assert.Equal(new Vector2(1, 8), x.GetLocalVarValue("v2"));
 			Assert.Equal(new Vector3(1, 2, 7), x.GetLocalVarValue("w"));
 		}
@@ -250,7 +250,7 @@ namespace Games.Tests.BrimeNix
 			Assert.Equal("ell", Eval(Block<StringSub_plyBlock>(b => { b.start = Int(1); b.len = Int(3); b.target = S("Hello"); })));
 			Assert.Equal("llo", Eval(Block<StringSub_plyBlock>(b => { b.start = Int(2); b.target = S("Hello"); })));
 			Assert.Equal("heLLo", Eval(Block<StringReplace_plyBlock>(b => { b.val = S("l"); b.val2 = S("L"); b.target = S("hello"); })));
-			Assert.Equal("hello", Eval(Block<StringReplace_plyBlock>(b => { b.val = S("l"); b.val2 = S(null); b.target = S("hello"); }))); // M6
+			Assert.Equal("hello", Eval(Block<StringReplace_plyBlock>(b => { b.val = S("l"); b.val2 = S(null); b.target = S("hello"); })));
 			Assert.Equal(2, Eval(Block<StringIndex_plyBlock>(b => { b.val = S("l"); b.target = S("hello"); })));
 			Assert.Equal(3, Eval(Block<StringIndex_plyBlock>(b => { b.val = S("l"); b.target = S("hello"); b.pos = Int(3); })));
 			Assert.Equal(-1, Eval(Block<StringIndex_plyBlock>(b => { b.val = S("z"); b.target = S("hello"); })));
