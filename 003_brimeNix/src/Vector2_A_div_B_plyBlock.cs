@@ -29,7 +29,7 @@ namespace brimeNix
 			Vector2 a = this.a.RunAndGetVector2();
 			float b =  this.b.RunAndGetFloat();
 
-			value = (Vector2)(a / b);
+			value = a / b;
 
 			return BlockReturn.OK;
 		}

@@ -29,7 +29,7 @@ namespace brimeNix
 			Vector3 a = this.a.RunAndGetVector3();
 			float b =  this.b.RunAndGetFloat();
 
-			value = (Vector3)(a * b);
+			value = a * b;
 
 			return BlockReturn.OK;
 		}

@@ -29,7 +29,7 @@ namespace brimeNix
 			Vector3 a = this.a.RunAndGetVector3();
 			Vector3 b = this.b.RunAndGetVector3();
 
-			value = (Vector3)(a - b);
+			value = a - b;
 
 			return BlockReturn.OK;
 		}

@@ -73,7 +73,7 @@ namespace brimeNix
 
         public override BlockReturn Run(BlockReturn param)
         {
-            UnityEngine.Component c = (target == null) ? (UnityEngine.Component)owningBlox : target.RunAndGetComponent();
+            UnityEngine.Component c = (target == null) ? owningBlox : target.RunAndGetComponent();
 
             if (c != null)
             {
