@@ -46,8 +46,7 @@ namespace brimeNix
 				value = currentTarget.GetLocalVariable(varName);
 				if(value == null)
 				{
-					object o = null;
-					value = currentTarget.SetLocalVarValue(varName, o);
+					value = currentTarget.SetLocalVarValue(varName, null);
 				}
 				return BlockReturn.OK;
 			}
@@ -226,8 +225,7 @@ namespace brimeNix
 				value = owningBlox.BloxGlobal.GetVariable(varName);
 				if(value == null)
 				{
-					object o = null;
-					value = owningBlox.BloxGlobal.SetVarValue(varName, o);
+					value = owningBlox.BloxGlobal.SetVarValue(varName, null);
 				}
 				return BlockReturn.OK;
 			}
@@ -272,8 +270,7 @@ namespace brimeNix
 			value = owningEvent.GetTempVariable(varName);
 			if(value == null)
 			{
-				object o = null;
-				value = owningEvent.SetTempVarValue(varName, o);
+				value = owningEvent.SetTempVarValue(varName, null);
 			}
 			return BlockReturn.OK;
 		}
