@@ -308,11 +308,11 @@ namespace brimeNix
 			
 			if ( metaInt != null )
 			{
-				Dictionary<string,plyMetaData> dnt = metaInt.AllMetaData();
+				Dictionary<string,plyMetaData> allMeta = metaInt.AllMetaData();
 				
-				if ( dnt != null )
+				if ( allMeta != null )
 				{
-					value = dnt.ContainsKey( varName );
+					value = allMeta.ContainsKey( varName );
 					return BlockReturn.OK;
 				}
 			}
